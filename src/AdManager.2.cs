@@ -1,0 +1,7 @@
+public enum ADType
+{
+    SDK_LOGIN,
+    SDK_PAY,
+}
+
+public delegate void OnPurcasePackageSuccess(string skuId);

@@ -1,0 +1,21 @@
+/*
+ * Attribute holding a lower and an upper float limit for a serialized field's range.
+ */
+using UnityEngine;
+
+public class MinMaxRangeAttribute : PropertyAttribute
+{
+	
+	public float minLimit;    
+
+	public float maxLimit;     
+	
+	public MinMaxRangeAttribute(float minLimit, float maxLimit)
+	
+	{
+		
+		this.minLimit = minLimit;
+		
+		this.maxLimit = maxLimit;
+	}
+}

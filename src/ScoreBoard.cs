@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScoreBoard : MonoBehaviour
+{
+    public UILabel label;
+
+    void Update()
+    {
+        label.text = "Diff: " + GameManager.Instance.actorList[5].teamId.ToString();
+    }
+}

@@ -1,0 +1,949 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using _Scripts.CsvDataUtil;
+using DG.Tweening;
+using UnityEngine;
+
+namespace _Scripts.UI._UIBase
+{
+	public class ShellManager : MonoBehaviour
+	{
+		protected virtual void Awake()
+		{
+			ShellManager.Instance = this;
+			this.popupsRoot = base.transform.Find("popup");
+			BackKeyManager.Instance.PopAllFromStack();
+		}
+
+		protected void InitPopupObj(GameObject obj, Transform ts)
+		{
+			obj.transform.parent = ts;
+			obj.transform.localPosition = Vector3.zero;
+			obj.transform.localRotation = Quaternion.identity;
+			obj.transform.localScale = Vector3.one;
+		}
+
+		private void Start()
+		{
+			this.Init();
+		}
+
+		public void PlayBlackDelayNew(Action action, int index = 1)
+		{
+			 StartCoroutine(this.StartShowAdAnim(action, index));
+		}
+
+		private IEnumerator StartShowAdAnim(Action action, int index)
+		{
+			this.adObj.SetActive(true);
+			yield return new WaitForSeconds(1f);
+			this.adObj.SetActive(false);
+			this.PlayBlackDelay(action, index);
+			yield break;
+		}
+
+		public void PlayBlackDelay(Action action, int index = 1)
+		{
+			this.tran.doneAction = action;
+			this.tran.InitAnima(true, index);
+		}
+
+		public void PlayBlack(Action action, int index = 1)
+		{
+			this.tran.doneAction = action;
+			this.tran.InitAnima(false, index);
+		}
+
+		private void Update()
+		{
+			if (BackKeyManager.Instance != null)
+			{
+				BackKeyManager.Instance.CheckBackKey();
+			}
+			this.labelLevel.text = "Lv." + GameManager.Instance.modeManager.GetLevel();
+			if (Input.GetKeyDown(KeyCode.A))
+			{
+				this.ShowDialogOpenCard(true);
+			}
+			this.UpdateMoney();
+		}
+
+		public bool ProposeClick(Collider collider)
+		{
+			bool result = false;
+			float realtimeSinceStartup = Time.realtimeSinceStartup;
+			if (this.lastClickTime == -1f || this.lastClickTime + this.MinumumClickDelay <= realtimeSinceStartup || (collider == this.lastClickCollider && collider != null))
+			{
+				result = true;
+				this.lastClickTime = realtimeSinceStartup;
+				this.lastClickCollider = collider;
+			}
+			else
+			{
+				Debug.Log("This click was too fast, skipping...");
+			}
+			return result;
+		}
+
+		public bool ProposeClick(float time)
+		{
+			bool result = false;
+			float realtimeSinceStartup = Time.realtimeSinceStartup;
+			if (this.lastClickTime == -1f || this.lastClickTime + time <= realtimeSinceStartup)
+			{
+				result = true;
+				this.lastClickTime = realtimeSinceStartup;
+				this.lastClickCollider = null;
+			}
+			else
+			{
+				Debug.Log("This click was too fast, skipping...");
+			}
+			return result;
+		}
+
+		public void ShowDialogOpenBoxNew(int id, int progress, int maxNum)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBoxNew"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogOpenBoxNew component = gameObject.GetComponent<DialogOpenBoxNew>();
+			if (component != null)
+			{
+				component.Set(id, progress, maxNum);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogOpenBox(int id)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBox"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogOpenBox component = gameObject.GetComponent<DialogOpenBox>();
+			if (component != null)
+			{
+				component.Set(id);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogResultProgress()
+		{
+			Debug.Log("游戏结束");
+			GameObject gameObject;
+			if (Platform.GetVersion29() == 0)
+			{
+				gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgress"));
+			}
+			else
+			{
+				gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgressNew"));
+			}
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogResultProgress component = gameObject.GetComponent<DialogResultProgress>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogResultEasy(Action action, bool isWin, int sc0, int sc1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultEasy"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogResultEasy component = gameObject.GetComponent<DialogResultEasy>();
+			if (component != null)
+			{
+				component.Set(action, isWin, sc0, sc1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogOpenCard(bool isWin = true)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenCard"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogOpenCard component = gameObject.GetComponent<DialogOpenCard>();
+			if (component != null)
+			{
+				component.Set(isWin);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogAdRewardNew(int id, int type)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdRewardNew"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogAdRewardNew component = gameObject.GetComponent<DialogAdRewardNew>();
+			if (component != null)
+			{
+				component.Set(id, type);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogCountry()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogCountry"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogCountry component = gameObject.GetComponent<DialogCountry>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogAdReward(int id, int type = 0)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdReward"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogAdReward component = gameObject.GetComponent<DialogAdReward>();
+			if (component != null)
+			{
+				component.Set(id, type);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRankReward(int oldLevel, int newLevel, int rankNum, int rewardNum)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankReward"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRankReward component = gameObject.GetComponent<DialogRankReward>();
+			if (component != null)
+			{
+				component.Set(oldLevel, newLevel, rankNum, rewardNum);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRankRewardNew(bool isDay, int level, int rewardNum)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankRewardNew"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRankRewardNew component = gameObject.GetComponent<DialogRankRewardNew>();
+			if (component != null)
+			{
+				component.Set(isDay, level, rewardNum);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogInfo1()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo1"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogInfo1 component = gameObject.GetComponent<DialogInfo1>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogTimeWay(Action action)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeWay"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogTimeWay component = gameObject.GetComponent<DialogTimeWay>();
+			if (component != null)
+			{
+				component.Set(action);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogInfo()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogInfo component = gameObject.GetComponent<DialogInfo>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogGetMoney(int num = -1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogGetMoney"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogGetMoney component = gameObject.GetComponent<DialogGetMoney>();
+			if (component != null)
+			{
+				component.Set(num);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogScoreInGame(Action action, int sc0, int sc1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScoreInGame"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogScoreInGame component = gameObject.GetComponent<DialogScoreInGame>();
+			if (component != null)
+			{
+				component.Set(action, sc0, sc1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogTimeMode(Action action, bool isWin, int _score0, int _score1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeMode"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogTimeMode component = gameObject.GetComponent<DialogTimeMode>();
+			if (component != null)
+			{
+				component.Set(action, isWin, _score0, _score1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogLeagueMode(int rewardNum)
+		{
+			this.isShowLeagueMode = false;
+			if (this.score0 == -1 && this.score1 == -1)
+			{
+				if (this.leagueMode != null)
+				{
+					this.leagueMode.labelMoeny.text = LocalDataManager.GetLocalData(LocalDataType.Money, 0).ToString();
+					this.leagueMode.labelStar.text = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0).ToString();
+				}
+				return;
+			}
+			GameManager.Instance.leagueMoney += rewardNum;
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogLeagueMode component = gameObject.GetComponent<DialogLeagueMode>();
+			if (component != null)
+			{
+				component.Set(this.showAction, this.isWin, this.score0, this.score1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogLeagueMode(Action action, bool isWin, int _score0, int _score1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogLeagueMode component = gameObject.GetComponent<DialogLeagueMode>();
+			if (component != null)
+			{
+				component.Set(action, isWin, _score0, _score1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogResult(bool isWin)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResult"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogResult component = gameObject.GetComponent<DialogResult>();
+			if (component != null)
+			{
+				component.Set(isWin);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogScore(bool isWin, bool isFinal, Action action, int score0, int score1, bool isDrawMode = false)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogScore component = gameObject.GetComponent<DialogScore>();
+			if (component != null)
+			{
+				component.Set(isWin, isFinal, action, score0, score1, isDrawMode);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogScore1(bool isWin, Action action, int score0, int score1, bool isDrawMode = false)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore1"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogScore1 component = gameObject.GetComponent<DialogScore1>();
+			if (component != null)
+			{
+				component.Set(isWin, action, score0, score1, isDrawMode);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogExit()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogExit"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			if (component != null)
+			{
+				component.Set(E_QuertyType.Exit);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRate()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRate"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			if (component != null)
+			{
+				component.Set(E_QuertyType.Rate);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogQuitGame(Action action)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuitGame"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			if (component != null)
+			{
+				component.Set(E_QuertyType.QuitGame, action);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRematch(Action action, Action rty, Action res)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRematch"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRematch component = gameObject.GetComponent<DialogRematch>();
+			if (component != null)
+			{
+				component.Set(action, rty, res);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogFiveGame(int id, Action retryAction, Action resetAction, int maxWinNum)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogFiveGame"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogFiveGame component = gameObject.GetComponent<DialogFiveGame>();
+			if (component != null)
+			{
+				component.Set(id, retryAction, resetAction, maxWinNum);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogQuery()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuery"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRank()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRank"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRank component = gameObject.GetComponent<DialogRank>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogSetting()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogSetting"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogSetting component = gameObject.GetComponent<DialogSetting>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRankShow(Action action, bool isWin, int _score0, int _score1)
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankShowNew"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRankShowNew component = gameObject.GetComponent<DialogRankShowNew>();
+			if (component != null)
+			{
+				component.Set(action, isWin, _score0, _score1);
+				component.Show();
+			}
+		}
+
+		public void ShowDialogRankLeague()
+		{
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankLeagueNewNew"));
+			this.InitPopupObj(gameObject, this.popupsRoot);
+			DialogRankLeagueNewNew component = gameObject.GetComponent<DialogRankLeagueNewNew>();
+			if (component != null)
+			{
+				component.Set();
+				component.Show();
+			}
+		}
+
+		private ShellMenu GenMenu(int index)
+		{
+			string text = ((E_MenuType)index).ToString();
+			GameObject gameObject = Instantiate(Resources.Load("UI/Menu/" + text)) as GameObject;
+			this.InitPopupObj(gameObject, base.transform);
+			gameObject.name = ((E_MenuType)index).ToString();
+			return gameObject.GetComponent<ShellMenu>();
+		}
+
+		private ShellHeader GenHeader(int index)
+		{
+			string text = ((E_HeaderType)index).ToString();
+			GameObject gameObject = Instantiate(Resources.Load("UI/Header/" + text)) as GameObject;
+			this.InitPopupObj(gameObject, base.transform);
+			return gameObject.GetComponent<ShellHeader>();
+		}
+
+		private void Init()
+		{
+			this.menuMap = new Dictionary<E_MenuType, ShellMenu>();
+			this.headerMap = new Dictionary<E_HeaderType, ShellHeader>();
+			int num = 0;
+			num = 2;
+			for (int i = 1; i < num; i++)
+			{
+				this.headerMap.Add((E_HeaderType)i, this.GenHeader(i));
+			}
+			num = 7;
+			for (int i = 0; i < num; i++)
+			{
+				ShellMenu shellMenu = this.GenMenu(i);
+				this.menuMap.Add((E_MenuType)i, shellMenu);
+				if (shellMenu.headerType != E_HeaderType.Null)
+				{
+					shellMenu.header = this.headerMap[shellMenu.headerType];
+				}
+				if (shellMenu.subHeaderType != E_HeaderType.Null)
+				{
+					shellMenu.subHeader = this.headerMap[shellMenu.subHeaderType];
+				}
+			}
+			this.SetActiveMenu(E_MenuType.StartMenu);
+			GameManager.Instance.OnEnterDunkAction += this.StartDunk;
+		}
+
+		public void MenuPassed(E_MenuType type)
+		{
+			if (this.ProposeClick(null))
+			{
+				this.SetActiveMenu(type);
+			}
+		}
+
+		public void SetActiveMenu(E_MenuType type)
+		{
+			if (Platform.GetVersion30() == 0)
+			{
+				ShellMenu shellMenu = this.menuMap[type];
+				if (shellMenu != null)
+				{
+					this.showActiveMenu(shellMenu);
+				}
+			}
+			else
+			{
+				if (type == E_MenuType.StartMenu)
+				{
+					type = E_MenuType.StartNewMenu;
+				}
+				ShellMenu shellMenu = this.menuMap[type];
+				if (shellMenu != null)
+				{
+					this.showActiveMenu(shellMenu);
+				}
+			}
+		}
+
+		private void showActiveMenu(ShellMenu curMenu)
+		{
+			ShellMenu shellMenu = this.activeMenu;
+			this.activeMenu = curMenu;
+			ShellHeader preHeader = (shellMenu != null && shellMenu.headerType != E_HeaderType.Null) ? this.headerMap[shellMenu.headerType] : null;
+			ShellHeader preHeader2 = (shellMenu != null && shellMenu.subHeaderType != E_HeaderType.Null) ? this.headerMap[shellMenu.subHeaderType] : null;
+			ShellHeader header = (curMenu.headerType != E_HeaderType.Null) ? this.headerMap[curMenu.headerType] : null;
+			ShellHeader subHeader = (curMenu.subHeaderType != E_HeaderType.Null) ? this.headerMap[curMenu.subHeaderType] : null;
+			this.showMenu(shellMenu, curMenu);
+			this.showHeader(preHeader, header, curMenu.headerIndex);
+			this.showHeader(preHeader2, subHeader, curMenu.subHeaderIndex);
+			if (curMenu is GameMenu)
+			{
+				this.menuMap[E_MenuType.TopMenu].OnExit();
+				return;
+			}
+			this.menuMap[E_MenuType.TopMenu].OnEnter();
+		}
+
+		private void showMenu(ShellMenu preMenu, ShellMenu curMenu)
+		{
+			if (curMenu != preMenu)
+			{
+				if (preMenu != null)
+				{
+					preMenu.OnExit();
+				}
+				if (curMenu != null)
+				{
+					curMenu.OnEnter();
+					return;
+				}
+			}
+			else
+			{
+				curMenu.OnEnter();
+			}
+		}
+
+		private void showHeader(ShellHeader preHeader, ShellHeader curHeader, int index)
+		{
+			if (preHeader != curHeader)
+			{
+				if (preHeader != null)
+				{
+					preHeader.OnExit();
+				}
+				if (curHeader != null)
+				{
+					curHeader.OnEnter();
+				}
+			}
+			if (curHeader != null)
+			{
+				curHeader.SetActiveTabIndex(index);
+			}
+		}
+
+		public void BackPressed()
+		{
+			if (this.activeMenu != null && !(this.activeMenu is GameMenu))
+			{
+				if (this.activeMenu is StartMenu || this.activeMenu is StartNewMenu)
+				{
+					AudioManager.Instance.PlaySound(SoundIds.Ui_open);
+					this.ShowDialogExit();
+					return;
+				}
+				AudioManager.Instance.PlaySound(SoundIds.Ui_click);
+				this.SetActiveMenu(E_MenuType.StartMenu);
+			}
+		}
+
+		public void UpdateRedPoint()
+		{
+			if (this.activeMenu != null)
+			{
+				this.activeMenu.header.RefreshRedPoint();
+			}
+		}
+
+		public void UpdateGameMenu()
+		{
+			if (this.activeMenu != null)
+			{
+				((GameMenu)this.activeMenu).UpdateItem();
+			}
+		}
+
+		public void RefreshGameMenu()
+		{
+			if (this.activeMenu != null)
+			{
+				((GameMenu)this.activeMenu).UpdateUpItem();
+			}
+		}
+
+		public void HideGameMenu()
+		{
+			if (this.activeMenu != null && this.activeMenu is GameMenu)
+			{
+				((GameMenu)this.activeMenu).HideAll();
+			}
+		}
+
+		public void StartHideHand()
+		{
+			if (this.activeMenu != null && this.activeMenu is GameMenu)
+			{
+				((GameMenu)this.activeMenu).StartHideHand();
+			}
+		}
+
+		public void HideHand()
+		{
+			if (this.activeMenu != null && this.activeMenu is GameMenu)
+			{
+				((GameMenu)this.activeMenu).HideHandNow();
+			}
+		}
+
+		public void StartShowHand()
+		{
+			if (!Ball.Instance.isDunk && this.activeMenu != null && this.activeMenu is GameMenu)
+			{
+				((GameMenu)this.activeMenu).StartShowHand();
+			}
+		}
+
+		private void StartDunk(Actor actor)
+		{
+			this.HideGameMenu();
+			if (this.activeMenu != null && this.activeMenu is GameMenu)
+			{
+				((GameMenu)this.activeMenu).handObj.SetActive(false);
+			}
+		}
+
+		public void StartUnlock(E_InventoryType type)
+		{
+			this.unlock.Show(type);
+		}
+
+		public void ShowProgress()
+		{
+			int num = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1) - 1;
+			int sceneReward = GameManager.Instance.GetSceneReward(num);
+			int localData = LocalDataManager.GetLocalData(LocalDataType.sceneProgress, 0);
+			int progressMax = CsvUtils.GetProgressMax(LocalDataManager.GetLocalData(LocalDataType.sceneLoopNum, 0));
+			if (Platform.GetVersion29() == 0)
+			{
+				if (localData >= progressMax)
+				{
+					this.isShowBox = true;
+					this.ShowDialogOpenBox(sceneReward);
+					return;
+				}
+				this.isShowBox = false;
+				this.ShowDialogResultProgress();
+				return;
+			}
+			else
+			{
+				int id = (localData <= progressMax) ? GameManager.Instance.GetCloestSceneReward(num) : 0;
+				this.isShowBox = false;
+				this.ShowDialogOpenBoxNew(id, localData, progressMax);
+			}
+		}
+
+		public void ShowShotTime()
+		{
+			this.shotItem.Show();
+		}
+
+		public void ShowBannerBg()
+		{
+			this.bannerBg.SetActive(true);
+		}
+
+		public void HideBannerBg()
+		{
+			this.bannerBg.SetActive(false);
+		}
+
+		private void UpdateMoney()
+		{
+			if (this.queue.Count == 0)
+			{
+				return;
+			}
+			CoinNode coinNode = this.queue.Peek();
+			this.coin_change_time -= Time.unscaledDeltaTime;
+			float num = 1f - this.coin_change_time / 0.5f;
+			num = Mathf.Min(1f, num);
+			this.coinLabel.text = string.Empty + (int)DOVirtual.EasedValue((float)coinNode.coinBase, (float)(coinNode.coinBase + coinNode.coinDelta), num, Ease.Linear);
+			if (this.coin_change_time < 0f)
+			{
+				this.queue.Dequeue();
+				if (this.queue.Count != 0)
+				{
+					this.coin_change_time = 0.5f;
+				}
+			}
+		}
+
+		public void ShowCoin(Transform ts, int oldNum, int coin_num, UILabel label, UISprite sprite, bool isSp = false)
+		{
+			this.coinSprite = sprite;
+			this.coinLabel = label;
+			CoinNode item;
+			item.coinBase = oldNum;
+			item.coinDelta = coin_num;
+			coin_num /= 4;
+			int num;
+			if (coin_num < 5)
+			{
+				num = Mathf.CeilToInt((float)(2 * coin_num) / 5f + 1f);
+			}
+			else if (coin_num < 15)
+			{
+				num = Mathf.CeilToInt((float)(7 * coin_num) / 10f - 0.5f);
+			}
+			else if (coin_num < 30)
+			{
+				num = Mathf.CeilToInt((float)(4 * coin_num) / 15f + 6f);
+			}
+			else
+			{
+				num = Mathf.CeilToInt((float)coin_num / 20f + 12.5f);
+			}
+			if (QualityManager.CurrentQuality == QualityLevel.Low && num > 3)
+			{
+				num = 3;
+			}
+			this.initPos = Vector3.zero;
+			this.coins = new UISprite[num];
+			for (int i = 0; i < this.coins.Length; i++)
+			{
+				GameObject coinObject = new GameObject();
+				coinObject.transform.parent = ts.transform;
+				coinObject.layer = LayerMask.NameToLayer("UI");
+				coinObject.transform.localPosition = this.initPos;
+				coinObject.transform.localScale = new Vector3(0f, 0f, 0f);
+				this.coins[i] = coinObject.AddComponent<UISprite>();
+				this.coins[i].atlas = this.coinSprite.atlas;
+				this.coins[i].spriteName = sprite.spriteName;
+				this.coins[i].depth = 600;
+				this.coins[i].width = 70;
+				this.coins[i].height = 70;
+				int _i = i;
+				bool isAudio = true;
+				float num2 = 1f;
+				if (isSp)
+				{
+					if (num == 1)
+					{
+						isAudio = false;
+					}
+					num2 = 0.5f;
+				}
+				DOTween.Sequence().Append(this.coins[_i].transform.DOLocalMove(this.initPos + new Vector3((float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-150, 150), 0f), num2, false)).AppendInterval((float)(_i / 3) * 0.1f).Append(this.coins[_i].transform.DOMove(this.coinSprite.transform.position, num2, false)).AppendCallback(delegate()
+				{
+					if (coinObject != null)
+					{
+						DestroyImmediate(coinObject);
+						if (this.coins[this.coins.Length - 1] == null)
+						{
+							this.coins = null;
+						}
+						if (this.coinSprite != null)
+						{
+							this.coinSprite.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
+						}
+						if (_i == 0)
+						{
+							if (this.queue.Count == 0)
+							{
+								this.coin_change_time = 0.5f;
+							}
+							this.queue.Enqueue(item);
+						}
+					}
+				}).AppendCallback(delegate()
+				{
+					if (this.coinSprite != null)
+					{
+						this.coinSprite.transform.DOScale(new Vector3(0.885f, 0.885f, 0.885f), 0.2f);
+					}
+				});
+				this.coins[i].transform.DOScale(new Vector3(0.885f, 0.885f, 0.885f), 0.5f);
+			}
+			coin_num = 0;
+		}
+
+		[NonSerialized]
+		public ShellMenu activeMenu;
+
+		[NonSerialized]
+		public static ShellManager Instance;
+
+		protected Transform popupsRoot;
+
+		public UIAtlas newAtlas;
+
+		public GameObject ballLight;
+
+		public GameObject ballLightScene;
+
+		public UILabel labelLevel;
+
+		private int h = 220;
+
+		public ChangeUI tran;
+
+		public GameObject boxObj;
+
+		public ShotItem shotItem;
+
+		private float lastClickTime = -1f;
+
+		[NonSerialized]
+		public float MinumumClickDelay = 0.2f;
+
+		[NonSerialized]
+		public bool isEndGame;
+
+		[NonSerialized]
+		public bool stopUpdateMoney;
+
+		[NonSerialized]
+		public bool isBallPress;
+
+		public GameObject bannerBg;
+
+		[NonSerialized]
+		public bool isShowLeagueMode;
+
+		[NonSerialized]
+		public int score0;
+
+		[NonSerialized]
+		public int score1;
+
+		[NonSerialized]
+		public bool isWin;
+
+		public Action showAction;
+
+		private Collider lastClickCollider;
+
+		public GameObject adObj;
+
+		public DialogLeagueMode leagueMode;
+
+		public Dictionary<E_MenuType, ShellMenu> menuMap;
+
+		public Dictionary<E_HeaderType, ShellHeader> headerMap;
+
+		public UnlockItem unlock;
+
+		public bool isShowBox;
+
+		private UISprite[] coins;
+
+		private Vector3 initPos;
+
+		private UISprite coinSprite;
+
+		private UILabel coinLabel;
+
+		private Queue<CoinNode> queue = new Queue<CoinNode>();
+
+		private float coin_change_time;
+	}
+}
