@@ -180,7 +180,7 @@ public class Actor : MonoBehaviour
         //设置角色属性
         SetTeam();
         //为AI添加AI的方向控制器，否则为玩家添加玩家的方向控制器
-        if (actorType == E_ActorType.AI)
+        if (actorType == E_ActorType.Ai)
         {
             // actorType must be set before Init. AI actors get an initialised AIDirection, which
             // ResetPos later casts and resets, so Init must run before ResetPos for AI actors.
@@ -260,7 +260,7 @@ public class Actor : MonoBehaviour
         // Matching desiredDir to the new facing keeps the bump controller from turning the actor
         // away after the reset.
         bumpController.desiredDir = transform.forward;
-        if (actorType == E_ActorType.AI)
+        if (actorType == E_ActorType.Ai)
         {
             (directionController as AIDirection).Reset();
         }

@@ -203,7 +203,7 @@ public class AnimatorController : MonoBehaviour
                     float curSpeed = Mathf.Lerp(0.5f, runAnimSpeed, lerpSpeed);
                     PlayAnimation(MyAnimationName.Run, curSpeed);
                 }
-                moveType = (isCatch ? E_MoveType.Hold : E_MoveType.Run);
+                moveType = (isCatch ? E_MoveType.Hold : E_MoveType.Runing);
                 if(moveType == E_MoveType.Hold){
                     actor.SetLineFx();
                     

@@ -167,7 +167,7 @@ public class BgManager : MonoBehaviour
 		}
 	}
 
-	public void SetBasketAlpha(int index, bool isAlpha)
+	public void SetBasketAlpha(int index, bool isAlpha = false)
 	{
 		index = GetIndex(index - 1);
 		// Only slots 1 and 2 (scene ids 1 and 3) get see-through; alpha is 0.5 when on and 1

@@ -369,7 +369,7 @@ public class BumpController : MonoBehaviour
     void StatusBumpFly()
     {
         // Counts knock-downs in saved local data and passes the new total to UnlockManager.
-        bumpFly = LocalDataManager.GetLocalData<int>(LocalDataType.Bump, 0);
+        bumpFly = LocalDataManager.GetLocalData(LocalDataType.Bump, 0);
         bumpFly++;
         LocalDataManager.SetLocalData(LocalDataType.Bump, bumpFly);
         //解锁
@@ -419,7 +419,7 @@ public class BumpController : MonoBehaviour
                 // loser was not holding the ball.
                 if (!CheckBallInterception(data, type))
                 {
-                    speed = CsvDataUtil.GlobalCsv.Get().role_fireSpeed;
+                    speed = GlobalCsv.Get().role_fireSpeed;
                     GameManager.Instance.fxManager.ShowFire();
                     actor.MoveType = E_MoveType.Sprinting;
                 }
@@ -468,7 +468,7 @@ public class BumpController : MonoBehaviour
                 if (data.isPlayerBump) StatusBumpFly();
                 break;
             case E_ActorType.MyPlayer:
-                speed = CsvDataUtil.GlobalCsv.Get().role_fireSpeed;
+                speed = GlobalCsv.Get().role_fireSpeed;
                 GameManager.Instance.fxManager.ShowFire();
                 actor.MoveType = E_MoveType.Sprinting;
                 break;
@@ -547,7 +547,7 @@ public class BumpController : MonoBehaviour
 
     public void StatusSteal()
     {
-        int steal = LocalDataManager.GetLocalData<int>(LocalDataType.Steal, 0);
+        int steal = LocalDataManager.GetLocalData(LocalDataType.Steal, 0);
         steal++;
         LocalDataManager.SetLocalData(LocalDataType.Steal, steal);
         //解锁

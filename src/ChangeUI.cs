@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using _Scripts.DataModel;
 using _Scripts.CsvDataUtil;
 
 public class ChangeUI : MonoBehaviour

@@ -144,7 +144,7 @@ public class DialogResult : UIDialog
         
         UpdateInfo();
         
-        if (GameManager.Instance.modeManager.type == E_ModeStateType.Normal)
+        if (GameManager.Instance.modeManager.type == E_ModeStateType.Game)
         {
             Platform.FlurryLogEventMap(FlurryTitle.MatchResult, FlurryEvent.Win, GameManager.Instance.rankData.id.ToString());
             Platform.FlurryLogEventMap(FlurryTitle.MatchResult, FlurryEvent.Finish, GameManager.Instance.rankData.id.ToString());
@@ -614,7 +614,7 @@ public class DialogResult : UIDialog
         grayObj.SetActive(true);
         StartCoroutine(addStar());
 
-        if (GameManager.Instance.modeManager.type == E_ModeStateType.Normal)
+        if (GameManager.Instance.modeManager.type == E_ModeStateType.Game)
         {
             Platform.FlurryLogEventMap(FlurryTitle.MatchResult, FlurryEvent.AD, GameManager.Instance.rankData.id.ToString());
         }

@@ -521,7 +521,7 @@ public class GameManager : MonoBehaviour
         GameCamera.Instance.CameraBehaviour.Switch3RD();
         Instance.SetSkinInDunk(true);
         BgManager.Instance.SetBasketAlpha(LocalDataManager.GetInventoryId(E_InventoryType.Scene), true);
-        if(modeManager.type == E_ModeStateType.PLAY)
+        if(modeManager.type == E_ModeStateType.Game)
         {
             Platform.FlurryLogEventMap(FlurryTitle.EachMatchResult, FlurryEvent.Start, rankData.id + "-" + modeManager.GetGameNum());
             Platform.FlurryLogEventMap(FlurryTitle.DifficultResult, FlurryEvent.Start, modeManager.GetGameNum() + "-" + modeManager.GetLevel());

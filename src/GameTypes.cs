@@ -2,6 +2,8 @@ public enum E_ActorType
 {
     Ai,
     MyPlayer,
+    Mate,
+    Center,
 }
 
 public enum E_InventoryType

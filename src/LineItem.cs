@@ -1,7 +1,5 @@
 using _Scripts.CsvDataUtil;
 using _Scripts.UI;
-using _Scripts.UI.Model;
-using _Scripts.CsvDataUtil.Csv;
 using UnityEngine;
 
 using System.Collections;

@@ -54,9 +54,9 @@ public static class LocalDataManager
         PlayerPrefs.SetInt(name + string.Empty, ok ? 1 : 0);
     }
 
-    public static bool GetLocalData(LocalDataType name)
+    public static int GetLocalData(LocalDataType name)
     {
-        return PlayerPrefs.GetInt(name + string.Empty, 1) == 1;
+        return PlayerPrefs.GetInt(name + string.Empty, 0);
     }
 
     public static bool GetLocalData(LocalDataType name, bool defaultValue)

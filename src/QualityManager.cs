@@ -1,9 +1,4 @@
 using UnityEngine;
-public enum Quality
-{
-    Worst, Low, Medium, High
-}
-
 public class QualityManager
 {
     public static Quality CurrentQuality

@@ -11,7 +11,6 @@ using _Scripts.CsvData;
 using _Scripts.CsvDataUtil;
 using _Scripts.UI;
 using _Scripts.UI._UIBase;
-using Framework.Data;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@
  */
 using _Scripts.CsvData;
 using _Scripts.UI._UIBase;
-using Framework;
 using UnityEngine;
 
 public class TargetLabelPicPos : MonoBehaviour

@@ -5,7 +5,6 @@
  * the key is held.
  */
 using _Scripts.UI._UIBase;
-using Framework.Data;
 using UnityEngine;
 
 public class TestRagdoll : MonoBehaviour

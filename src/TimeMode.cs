@@ -10,13 +10,9 @@
 using UnityEngine;
 using _Scripts.UI._UIBase;
 using _Scripts.UI;
-using Spine.Unity;
-using DG.Tweening.Plugins;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 using _Scripts.CsvData;
-using Framework;
-using Framework.Data;
 
 public class TimeMode : ModeState
 {

@@ -638,6 +638,36 @@ namespace _Scripts.CsvData
 
 	}
 
+	public class BasicBall
+	{
+		public int id;
+		public string resource;
+		public int[] unlockType;
+		public int levelUnlock;
+		public int videoUnlock;
+	}
+	public class BasicRole
+	{
+		public int id;
+		public string resource;
+		public int modelType;
+		public int[] unlockType;
+		public int levelUnlock;
+		public int videoUnlock;
+		public int chestUnlock;
+		public int[] cheerAct;
+		public int[] dunkAct;
+		public int standAct;
+		public int colorGroup;
+		public int[] colorValue;
+	}
+	public class BasicScene
+	{
+		public int id;
+		public string resource;
+		public int[] unlockType;
+		public int unlockNumber;
+	}
 	public class Dial
 	{
 		public int id;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using _Scripts.UI._UIBase;
-using _Scripts.I2Temp;
 
 namespace _Scripts.UI
 {

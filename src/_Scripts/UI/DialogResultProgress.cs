@@ -4,7 +4,6 @@ using _Scripts.CsvData;
 using _Scripts.CsvDataUtil;
 using _Scripts.UI._UIBase;
 using DG.Tweening;
-using PlatformSDK;
 using ThinkingAnalytics;
 using UnityEngine;
 using UnityEngine.Rendering;

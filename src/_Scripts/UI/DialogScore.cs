@@ -1,6 +1,5 @@
 using _Scripts.CsvDataUtil;
 using _Scripts.UI._UIBase;
-using PlatformSDK;
 using ThinkingAnalytics;
 using UnityEngine;
 
@@ -112,7 +111,7 @@ namespace _Scripts.UI
         public void RetryAction()
         {
             AudioManager.Instance.PlaySound(SoundIds.Ui_click);
-            if (ShellManager.Instance.ProposeClick() && fTime > 0 && Platform.IsVideoAdsReady())
+            if (ShellManager.Instance.ProposeClick(null) && fTime > 0 && Platform.IsVideoAdsReady())
             {
                 Platform.ShowVideoAds(AdDone);
             }

@@ -1,6 +1,5 @@
 using _Scripts.CsvDataUtil;
 using _Scripts.UI._UIBase;
-using PlatformSDK;
 using ThinkingAnalytics;
 using UnityEngine;
 

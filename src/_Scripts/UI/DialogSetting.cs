@@ -1,5 +1,4 @@
 using _Scripts.UI._UIBase;
-using PlatformSDK;
 
 namespace _Scripts.UI
 {

@@ -172,7 +172,7 @@ namespace _Scripts.UI
             this.UpdateInfo();
             base.StartCoroutine(this.addStar());
             this.HideAd();
-            if (GameManager.Instance.modeManager.type == E_ModeStateType.None)
+            if (GameManager.Instance.modeManager.type == E_ModeStateType.Game)
             {
                 Platform.FlurryLogEventMap(FlurryTitle.MatchResult, FlurryEvent.AD, GameManager.Instance.rankData.id.ToString());
             }

@@ -75,7 +75,7 @@ namespace _Scripts.UI
             GameManager.Instance.tutorStepStart = false;
             handObj.SetActive(true);
             stepBox.SetActive(false);
-            if(manager.type == E_ModeStateType.None)
+            if(manager.type == E_ModeStateType.Game)
             {
             }
             else if(manager.type == E_ModeStateType.Time)
@@ -116,7 +116,7 @@ namespace _Scripts.UI
 
         public void UpdateUpItem()
         {
-            if (manager.type == E_ModeStateType.None)
+            if (manager.type == E_ModeStateType.Game)
             {
                 float scale = 0.25f;
                 int stepIconValue = (GameManager.Instance.rankData.id - 1) / 3;
@@ -201,7 +201,7 @@ namespace _Scripts.UI
             LocalDataManager.SetLocalData(LocalDataType.FirstGame, true);
             HideAll();
             tutorObjNew.SetActive(false);
-            if (manager.type == E_ModeStateType.None)
+            if (manager.type == E_ModeStateType.Game)
             {
                 fiveLabelName.text = GameManager.Instance.fakeRankManager.GetRandomName();
                 playerIcon.spriteName = GameManager.Instance.fakeRankManager.GetRoleIcon(GameManager.Instance.skinIdPlayer);
@@ -349,7 +349,7 @@ namespace _Scripts.UI
         {
             manager = GameManager.Instance.modeManager;
             isShow = true;
-            if (manager.type == E_ModeStateType.None)
+            if (manager.type == E_ModeStateType.Game)
             {
                 fiveObj.SetActive(true);
             }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using _Scripts;
 using _Scripts.CsvDataUtil;
-using _Scripts.Data;
 using _Scripts.UI;
 using _Scripts.UI._UIBase;
 

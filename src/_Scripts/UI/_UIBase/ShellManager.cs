@@ -527,11 +527,11 @@ namespace _Scripts.UI._UIBase
 			{
 				ShellMenu shellMenu = this.GenMenu(i);
 				this.menuMap.Add((E_MenuType)i, shellMenu);
-				if (shellMenu.headerType != E_HeaderType.Null)
+				if (shellMenu.headerType != E_HeaderType.None)
 				{
 					shellMenu.header = this.headerMap[shellMenu.headerType];
 				}
-				if (shellMenu.subHeaderType != E_HeaderType.Null)
+				if (shellMenu.subHeaderType != E_HeaderType.None)
 				{
 					shellMenu.subHeader = this.headerMap[shellMenu.subHeaderType];
 				}
@@ -576,10 +576,10 @@ namespace _Scripts.UI._UIBase
 		{
 			ShellMenu shellMenu = this.activeMenu;
 			this.activeMenu = curMenu;
-			ShellHeader preHeader = (shellMenu != null && shellMenu.headerType != E_HeaderType.Null) ? this.headerMap[shellMenu.headerType] : null;
-			ShellHeader preHeader2 = (shellMenu != null && shellMenu.subHeaderType != E_HeaderType.Null) ? this.headerMap[shellMenu.subHeaderType] : null;
-			ShellHeader header = (curMenu.headerType != E_HeaderType.Null) ? this.headerMap[curMenu.headerType] : null;
-			ShellHeader subHeader = (curMenu.subHeaderType != E_HeaderType.Null) ? this.headerMap[curMenu.subHeaderType] : null;
+			ShellHeader preHeader = (shellMenu != null && shellMenu.headerType != E_HeaderType.None) ? this.headerMap[shellMenu.headerType] : null;
+			ShellHeader preHeader2 = (shellMenu != null && shellMenu.subHeaderType != E_HeaderType.None) ? this.headerMap[shellMenu.subHeaderType] : null;
+			ShellHeader header = (curMenu.headerType != E_HeaderType.None) ? this.headerMap[curMenu.headerType] : null;
+			ShellHeader subHeader = (curMenu.subHeaderType != E_HeaderType.None) ? this.headerMap[curMenu.subHeaderType] : null;
 			this.showMenu(shellMenu, curMenu);
 			this.showHeader(preHeader, header, curMenu.headerIndex);
 			this.showHeader(preHeader2, subHeader, curMenu.subHeaderIndex);
@@ -802,7 +802,7 @@ namespace _Scripts.UI._UIBase
 			{
 				num = Mathf.CeilToInt((float)coin_num / 20f + 12.5f);
 			}
-			if (QualityManager.CurrentQuality == QualityLevel.Low && num > 3)
+			if (QualityManager.CurrentQuality == Quality.Low && num > 3)
 			{
 				num = 3;
 			}

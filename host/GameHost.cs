@@ -1,0 +1,129 @@
+/*
+ * The start: does Unity's part for the game. Scene 0 holds SDKMgr and EnterGame, whose button calls
+ * MyEnterGame; SceneManager.LoadScene(1) then builds scene 1 from placeholder objects that carry the
+ * game's own classes, wires them as the scene does and wakes them in script execution order. Main runs
+ * the frame loop for the seconds given on the command line (5 by default) and saves PlayerPrefs on
+ * exit, as the player does on quit.
+ */
+using System;
+using System.Globalization;
+using System.Reflection;
+using _Scripts.UI._UIBase;
+using UnityEngine;
+
+public static class GameHost
+{
+    // Scene 1's objects, a root each, in the order their Awake and Start run: GameManager wakes before
+    // GameCamera and starts before ShellManager, whose menus read the tables GameManager loads.
+    static readonly Type[][] scene1 =
+    {
+        new[] { typeof(GameManager), typeof(FxManager), typeof(ModeStateManager), typeof(StatusManager), typeof(FakeRankManager), typeof(RagdollManager) },
+        new[] { typeof(AudioManager) }, new[] { typeof(UnlockManager) }, new[] { typeof(BgManager) },
+        new[] { typeof(GameCamera), typeof(CameraBehaviour) },
+        new[] { typeof(PointManager) }, new[] { typeof(AnimationPos) }, new[] { typeof(ShotAnimationPos) },
+        new[] { typeof(FakeManager) }, new[] { typeof(TutorMananger) }, new[] { typeof(AdManager) },
+        new[] { typeof(ShellManager) },
+    };
+
+    /// <summary>Builds scene 0 and presses its button, which loads scene 1 on the next frame.</summary>
+    public static void BuildScenes()
+    {
+        StandIn.SceneLoading -= BuildScene;
+        StandIn.SceneLoading += BuildScene;
+        StandIn.PlaceholderFilled -= ShapePrefab;
+        StandIn.PlaceholderFilled += ShapePrefab;
+        NewRoot(typeof(SDKMgr)).SetActive(true);
+        GameObject enter = NewRoot(typeof(EnterGame));
+        enter.SetActive(true);
+        enter.GetComponent<EnterGame>().MyEnterGame();
+    }
+
+    static GameObject NewRoot(params Type[] types)
+    {
+        GameObject prefab = (GameObject)Resources.Load(types[0].Name);
+        prefab.SetActive(false);
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        go.name = types[0].Name;
+        for (int i = 1; i < types.Length; i++)
+        {
+            go.AddComponent(types[i]);
+        }
+        return go;
+    }
+
+    // A menu or header keeps its content under the Main panel that its controller shows and hides.
+    static void ShapePrefab(Component c)
+    {
+        ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
+        if (main == null) return;
+        for (int i = c.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = c.transform.GetChild(i);
+            if (child != main.transform) child.SetParent(main.transform, false);
+        }
+    }
+
+    static void BuildScene(int index)
+    {
+        GameObject[] roots = new GameObject[scene1.Length];
+        for (int i = 0; i < roots.Length; i++)
+        {
+            roots[i] = NewRoot(scene1[i]);
+        }
+        // A reference to a scene object points at its root, not at a blank placeholder of that class.
+        foreach (GameObject root in roots)
+        {
+            foreach (MonoBehaviour owner in root.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                for (Type t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        Component blank = field.GetValue(owner) as Component;
+                        if (blank == null || Array.IndexOf(roots, blank.gameObject) >= 0) continue;
+                        for (int k = 0; k < roots.Length; k++)
+                        {
+                            if (Array.IndexOf(scene1[k], field.FieldType) >= 0)
+                            {
+                                field.SetValue(owner, roots[k].GetComponent(field.FieldType));
+                                UnityEngine.Object.DestroyImmediate(blank.gameObject);
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        roots[4].AddComponent<Camera>();
+        // Data the scene holds.
+        roots[0].GetComponent<FakeRankManager>().asset = Resources.Load<TextAsset>("scene/FakeRankNames");
+        roots[1].GetComponent<AudioManager>().soundIds = (SoundIds[])Enum.GetValues(typeof(SoundIds));
+        BgManager bg = roots[3].GetComponent<BgManager>();
+        Array.Resize(ref bg.bg, bg.basket.Length / 2);
+        ShellManager shell = roots[roots.Length - 1].GetComponent<ShellManager>();
+        for (int i = 0; i < shell.shotItem.curve.Length; i++)
+        {
+            shell.shotItem.curve[i] = new AnimationCurve();
+            shell.shotItem.curve[i].AddKey(0f, 0f);
+            shell.shotItem.curve[i].AddKey(1f, 1f);
+        }
+        // The panels that the code shows itself start hidden.
+        foreach (Component panel in new Component[] { shell.tran, shell.shotItem, shell.unlock, shell.leagueMode })
+        {
+            panel.gameObject.SetActive(false);
+        }
+        foreach (GameObject root in roots)
+        {
+            root.SetActive(true);
+        }
+    }
+
+    static int Main(string[] args)
+    {
+        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f;
+        BuildScenes();
+        StandIn.RunSeconds(seconds);
+        PlayerPrefs.Save();
+        return 0;
+    }
+}

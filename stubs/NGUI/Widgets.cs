@@ -1,0 +1,267 @@
+// Stand-in for NGUI's widgets and containers (the UI toolkit): UIRect, UIWidget, UIBasicSprite,
+// UISprite, UITexture, UILabel, UIPanel, UIRoot, UIAnchor, UIAtlas, UIDrawCall, UIProgressBar,
+// UIScrollBar, UIScrollView, UIGrid, UIPopupList, UIWrapContent. Nothing is drawn: each widget keeps
+// what is set on it and gives it back. UIWidgetContainer is the project's copy in src/.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+// Base of widgets and panels: anything with an alpha.
+public abstract class UIRect : MonoBehaviour
+{
+    public abstract float alpha { get; set; }
+}
+
+public class UIDrawCall : MonoBehaviour
+{
+    public delegate void OnRenderCallback(Material mat);
+}
+
+public class UIWidget : UIRect
+{
+    protected Color mColor = Color.white;
+    protected int mWidth = 100;
+    protected int mHeight = 100;
+    protected int mDepth;
+    protected Texture mTexture;
+    protected Material mMaterial;
+
+    // Called with the material whenever the widget is "drawn" (here: every LateUpdate while it has a material).
+    public UIDrawCall.OnRenderCallback onRender;
+
+    public Color color { get { return mColor; } set { mColor = value; } }
+    public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
+    public int width { get { return mWidth; } set { mWidth = value; } }
+    public int height { get { return mHeight; } set { mHeight = value; } }
+    public int depth { get { return mDepth; } set { mDepth = value; } }
+    public virtual Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
+    public virtual Material material { get { return mMaterial; } set { mMaterial = value; } }
+
+    public void SetDimensions(int w, int h) { mWidth = w; mHeight = h; }
+    public virtual void MakePixelPerfect() { }
+    public void SetDirty() { }
+
+    protected void LateUpdate()
+    {
+        if (onRender != null && mMaterial != null) onRender(mMaterial);
+    }
+}
+
+public class UIBasicSprite : UIWidget
+{
+    protected float mFillAmount = 1f;
+
+    public float fillAmount
+    {
+        get { return mFillAmount; }
+        set { mFillAmount = Mathf.Clamp01(value); }
+    }
+}
+
+public class UISprite : UIBasicSprite
+{
+    UIAtlas mAtlas;
+    string mSpriteName;
+
+    public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}
+
+public class UITexture : UIBasicSprite
+{
+}
+
+public class UILabel : UIWidget
+{
+    string mText = "";
+
+    public string text { get { return mText; } set { mText = value ?? ""; } }
+    public int fontSize = 16;
+}
+
+public class UIPanel : UIRect
+{
+    float mAlpha = 1f;
+    Vector2 mClipOffset = Vector2.zero;
+
+    public int depth;
+    public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+    public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
+    public void SetDirty() { }
+    public void Refresh() { }
+}
+
+public class UIRoot : MonoBehaviour
+{
+    public int manualWidth = 1280;
+    public int manualHeight = 720;
+    public int minimumHeight = 320;
+    public int maximumHeight = 1536;
+}
+
+public class UIAnchor : MonoBehaviour
+{
+}
+
+public class UIAtlas : MonoBehaviour
+{
+}
+
+public class UIProgressBar : UIWidgetContainer
+{
+    public static UIProgressBar current;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    protected float mValue = 1f;
+
+    // Setting a new value runs onChange with current set to this bar.
+    public float value
+    {
+        get { return mValue; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (mValue == v) return;
+            mValue = v;
+            if (onChange.Count > 0)
+            {
+                UIProgressBar before = current;
+                current = this;
+                EventDelegate.Execute(onChange);
+                current = before;
+            }
+        }
+    }
+}
+
+public class UIScrollBar : UIProgressBar
+{
+    float mSize = 1f;
+    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+
+    // NGUI's default is Horizontal; every scroll view this game builds a wrap content in is a
+    // vertical list (their callbacks negate realIndex), and there are no prefabs to say so.
+    public Movement movement = Movement.Vertical;
+
+    public void ResetPosition() { }
+    public void UpdatePosition() { }
+    public void InvalidateBounds() { }
+}
+
+public class UIGrid : UIWidgetContainer
+{
+    public enum Arrangement { Horizontal, Vertical, CellSnap }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool hideInactive;
+
+    // Lays the children out in a grid, in child order.
+    public virtual void Reposition()
+    {
+        int x = 0, y = 0;
+        Transform t = transform;
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform c = t.GetChild(i);
+            if (hideInactive && !c.gameObject.activeSelf) continue;
+            Vector3 p = c.localPosition;
+            c.localPosition = arrangement == Arrangement.Vertical
+                ? new Vector3(cellWidth * y, -cellHeight * x, p.z)
+                : new Vector3(cellWidth * x, -cellHeight * y, p.z);
+            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+        }
+    }
+}
+
+public class UIPopupList : UIWidgetContainer
+{
+    public static UIPopupList current;
+    public List<string> items = new List<string>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    string mSelected;
+
+    // Setting a new value runs onChange with current set to this list.
+    public string value
+    {
+        get { return mSelected; }
+        set
+        {
+            if (mSelected == value) return;
+            mSelected = value;
+            UIPopupList before = current;
+            current = this;
+            EventDelegate.Execute(onChange);
+            current = before;
+        }
+    }
+
+    public void Clear() { items.Clear(); }
+    public void AddItem(string text) { items.Add(text); }
+}
+
+public class UIWrapContent : MonoBehaviour
+{
+    public delegate void OnInitializeItem(GameObject go, int wrapIndex, int realIndex);
+
+    public int itemSize = 100;
+    public bool cullContent = true;
+    public int minIndex;
+    public int maxIndex;
+    public bool hideInactive;
+    public OnInitializeItem onInitializeItem;
+
+    bool Horizontal()
+    {
+        Transform p = transform.parent;
+        UIScrollView sv = p != null ? p.GetComponent<UIScrollView>() : null;
+        return sv != null && sv.movement == UIScrollView.Movement.Horizontal;
+    }
+
+    List<Transform> Children()
+    {
+        var list = new List<Transform>();
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform c = transform.GetChild(i);
+            if (!hideInactive || c.gameObject.activeSelf) list.Add(c);
+        }
+        return list;
+    }
+
+    // Orders the children along the scroll direction, lays them out itemSize apart from 0 and
+    // initializes each: realIndex is its position / itemSize (0, -1, -2 ... for a vertical list).
+    public virtual void SortBasedOnScrollMovement()
+    {
+        bool h = Horizontal();
+        List<Transform> list = h
+            ? Children().OrderBy(c => c.localPosition.x).ToList()
+            : Children().OrderByDescending(c => c.localPosition.y).ToList();
+        Reset(list, h);
+    }
+
+    public virtual void SortAlphabetically()
+    {
+        Reset(Children().OrderBy(c => c.name).ToList(), Horizontal());
+    }
+
+    void Reset(List<Transform> list, bool h)
+    {
+        for (int i = 0; i < list.Count; i++)
+        {
+            Transform t = list[i];
+            t.localPosition = h ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
+            if (onInitializeItem != null)
+            {
+                int realIndex = h ? Mathf.RoundToInt(t.localPosition.x / itemSize) : Mathf.RoundToInt(t.localPosition.y / itemSize);
+                onInitializeItem(t.gameObject, i, realIndex);
+            }
+        }
+    }
+}
