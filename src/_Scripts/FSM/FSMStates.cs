@@ -71,7 +71,7 @@ namespace _Scripts.FSM
 
     /// <summary>
     /// Chases the ball carrier, aiming ahead of it along its facing by half the distance between
-    /// them to cut it off (at most 27 degrees off the carrier).
+    /// them to cut it off (at most 30 degrees off the carrier).
     /// </summary>
     public class DefendHolderState : FSMState
     {
