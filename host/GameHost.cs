@@ -6,8 +6,11 @@
  * exit, as the player does on quit.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using _Scripts.CsvDataUtil;
+using _Scripts.UI;
 using _Scripts.UI._UIBase;
 using UnityEngine;
 
@@ -54,6 +57,20 @@ public static class GameHost
     // A menu or header keeps its content under the Main panel that its controller shows and hides.
     static void ShapePrefab(Component c)
     {
+        // The shop menus show the shop header on their own tab; the court shop has a preview per court.
+        if (c is ShopRoleMenu || c is ShopBallMenu || c is ShopSceneMenu)
+        {
+            ((ShellMenu)c).headerType = E_HeaderType.ShopHeader;
+            ((ShellMenu)c).headerIndex = c is ShopRoleMenu ? 0 : c is ShopBallMenu ? 1 : 2;
+        }
+        if (c is ShopSceneMenu)
+        {
+            List<GameObject> courts = ((ShopSceneMenu)c).sceneList;
+            int count = CsvUtils.GetInventoryKey(E_InventoryType.Scene).Count;
+            courts.RemoveRange(count, courts.Count - count);
+        }
+        // A road label's score sits on its own backdrop, which the label shows and hides.
+        if (c is NewRoadItem) ((NewRoadItem)c).labelScore.transform.SetParent(c.transform.Find("scoreBg"), false);
         ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
         if (main == null) return;
         for (int i = c.transform.childCount - 1; i >= 0; i--)

@@ -1,0 +1,84 @@
+/*
+ * Rules the home and shop jobs rest on: unlock thresholds per stat, buying and the random ball with
+ * too little Money, and the order in which the back key closes dialogs.
+ */
+using System.Linq;
+using _Scripts.UI;
+using _Scripts.UI._UIBase;
+using UnityEngine;
+using Xunit;
+
+public class HomeRulesTests
+{
+    // Thresholds from the tables: ball 5 at 20 steals, ball 4 at 30 bumps, role 7 at 50 dunks,
+    // role 4 at 5 wins, court 3 at 10 wins.
+    [Theory]
+    [InlineData(E_UnlockType.Steal, 19, E_InventoryType.Ball, 5, false)]
+    [InlineData(E_UnlockType.Steal, 20, E_InventoryType.Ball, 5, true)]
+    [InlineData(E_UnlockType.Bump, 30, E_InventoryType.Ball, 4, true)]
+    [InlineData(E_UnlockType.Score, 50, E_InventoryType.Role, 7, true)]
+    [InlineData(E_UnlockType.Win, 5, E_InventoryType.Role, 4, true)]
+    [InlineData(E_UnlockType.Win, 10, E_InventoryType.Scene, 3, true)]
+    [InlineData(E_UnlockType.Exp, 1000, E_InventoryType.Ball, 5, false)]
+    public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat, E_InventoryType inventory, int id, bool owned)
+    {
+        Play.Start();
+        UnlockManager.Instance.Unlock(type, stat);
+        Assert.Equal(owned, LocalDataManager.IsHaveInventory(inventory, id));
+        Assert.Equal(owned, LocalDataManager.IsNewInventory(inventory, id));
+        Assert.Equal(owned, ShellManager.Instance.unlock.gameObject.activeSelf);
+    }
+
+    // Role 2 costs 300; ball 4 is unlocked by bumps and is not for sale.
+    [Theory]
+    [InlineData(E_InventoryType.Role, 2, 299, false, 299)]
+    [InlineData(E_InventoryType.Role, 2, 300, true, 0)]
+    [InlineData(E_InventoryType.Ball, 4, 1000, false, 1000)]
+    public void BuyNeedsAMoneyItemAndEnoughMoney(E_InventoryType type, int id, int money, bool bought, int moneyAfter)
+    {
+        Play.Start();
+        LocalDataManager.SetLocalData(LocalDataType.Money, money);
+        Assert.Equal(bought, UnlockManager.Instance.Buy(type, id));
+        Assert.Equal(bought, LocalDataManager.IsHaveInventory(type, id));
+        Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
+    }
+
+    // The random ball costs Global.unlockBall[owned balls]: 100 with one owned, 300 with three.
+    [Theory]
+    [InlineData(1, 99, 99, 1)]
+    [InlineData(3, 299, 299, 3)]
+    [InlineData(3, 1000, 700, 4)]
+    public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney(int ownedBalls, int money, int moneyAfter, int ownedAfter)
+    {
+        Play.Start();
+        for (int id = 2; id <= ownedBalls; id++)
+        {
+            LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, id, false);
+        }
+        LocalDataManager.SetLocalData(LocalDataType.Money, money);
+        HomeTests.OpenBallShop();
+        HomeTests.ShopItemOf(E_MenuType.ShopBallMenu).UnlockAction();
+        Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
+        Assert.Equal(ownedAfter, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
+    }
+
+    [Fact]
+    public void BackKeyClosesTheLastOpenedDialogFirstThenActsOnTheMenu()
+    {
+        Play.Start();
+        ((TopMenu)ShellManager.Instance.menuMap[E_MenuType.TopMenu]).SettingAction();
+        StandIn.RunFrames(5);
+        ((StartMenu)ShellManager.Instance.activeMenu).CountryAction();
+        StandIn.RunFrames(5);
+
+        HomeTests.Escape();
+        Assert.Empty(HomeTests.Dialogs<DialogCountry>());
+        Assert.Single(HomeTests.Dialogs<DialogSetting>());
+        HomeTests.Escape();
+        Assert.Empty(HomeTests.Dialogs<DialogSetting>());
+        Assert.Empty(HomeTests.Dialogs<DialogQuery>());
+        HomeTests.Escape();
+        Assert.Single(HomeTests.Dialogs<DialogQuery>());
+        Assert.Empty(StandIn.Exceptions);
+    }
+}
