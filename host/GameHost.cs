@@ -52,8 +52,12 @@ public static class GameHost
     }
 
     // A menu or header keeps its content under the Main panel that its controller shows and hides.
+    // The chest dialog's 9th-card money label sits in its own group, which the dialog shows or hides;
+    // the league ranking's tiers are 950 high.
     static void ShapePrefab(Component c)
     {
+        if (c is _Scripts.UI.DialogRankLeagueNewNew) ((_Scripts.UI.DialogRankLeagueNewNew)c).wrapContent.itemSize = 950;
+        if (c is _Scripts.UI.DialogOpenCard) ((_Scripts.UI.DialogOpenCard)c).labelCardMoney.transform.SetParent(c.transform.Find("cardMoney"), false);
         ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
         if (main == null) return;
         for (int i = c.transform.childCount - 1; i >= 0; i--)

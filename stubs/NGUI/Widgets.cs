@@ -251,6 +251,32 @@ public class UIWrapContent : MonoBehaviour
         Reset(Children().OrderBy(c => c.name).ToList(), Horizontal());
     }
 
+    Vector2 lastClip;
+
+    // As NGUI does when the parent panel's view moves: a child more than half the list's length from
+    // the view's centre moves by the list's length to the other side and is initialized again, if its
+    // realIndex stays within minIndex..maxIndex (when they differ).
+    void LateUpdate()
+    {
+        UIPanel panel = transform.parent != null ? transform.parent.GetComponent<UIPanel>() : null;
+        if (panel == null || panel.clipOffset == lastClip) return;
+        lastClip = panel.clipOffset;
+        bool h = Horizontal();
+        List<Transform> list = Children();
+        float ext = itemSize * list.Count * 0.5f;
+        float centre = h ? lastClip.x - transform.localPosition.x : lastClip.y - transform.localPosition.y;
+        for (int i = 0; i < list.Count; i++)
+        {
+            float pos = h ? list[i].localPosition.x : list[i].localPosition.y;
+            if (Mathf.Abs(pos - centre) <= ext) continue;
+            pos -= Mathf.Sign(pos - centre) * ext * 2f;
+            int realIndex = Mathf.RoundToInt(pos / itemSize);
+            if (minIndex != maxIndex && (realIndex < minIndex || realIndex > maxIndex)) continue;
+            list[i].localPosition = h ? new Vector3(pos, 0f, 0f) : new Vector3(0f, pos, 0f);
+            if (onInitializeItem != null) onInitializeItem(list[i].gameObject, i, realIndex);
+        }
+    }
+
     void Reset(List<Transform> list, bool h)
     {
         for (int i = 0; i < list.Count; i++)
