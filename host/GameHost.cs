@@ -54,7 +54,7 @@ public static class GameHost
         return go;
     }
 
-    // A menu or header keeps its content under the Main panel that its controller shows and hides.
+    // Shapes a placeholder prefab as the real one is shaped where a job depends on it.
     static void ShapePrefab(Component c)
     {
         // The shop menus show the shop header on their own tab; the court shop has a preview per court.
@@ -71,6 +71,11 @@ public static class GameHost
         }
         // A road label's score sits on its own backdrop, which the label shows and hides.
         if (c is NewRoadItem) ((NewRoadItem)c).labelScore.transform.SetParent(c.transform.Find("scoreBg"), false);
+        // The chest dialog's 9th-card money label sits in its own group, which the dialog shows or hides;
+        // the league ranking's tiers are 950 high.
+        if (c is DialogRankLeagueNewNew) ((DialogRankLeagueNewNew)c).wrapContent.itemSize = 950;
+        if (c is DialogOpenCard) ((DialogOpenCard)c).labelCardMoney.transform.SetParent(c.transform.Find("cardMoney"), false);
+        // A menu or header keeps its content under the Main panel that its controller shows and hides.
         ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
         if (main == null) return;
         for (int i = c.transform.childCount - 1; i >= 0; i--)
