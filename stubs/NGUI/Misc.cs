@@ -9,23 +9,17 @@ public class UICamera : MonoBehaviour
     public static Vector2 lastEventPosition = Vector2.zero;
 }
 
-// Per-object event hooks: UIEventListener.Get(go).onPress += ...; the messages OnClick, OnPress,
-// OnDrag and OnHover delivered to the object call them.
+// Per-object event hooks: UIEventListener.Get(go).onPress += ...; the messages OnPress and OnDrag
+// delivered to the object call them.
 public class UIEventListener : MonoBehaviour
 {
-    public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    public object parameter;
-    public VoidDelegate onClick;
     public BoolDelegate onPress;
-    public BoolDelegate onHover;
     public VectorDelegate onDrag;
 
-    void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-    void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
     void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
     public static UIEventListener Get(GameObject go)
@@ -39,18 +33,11 @@ public class UIEventListener : MonoBehaviour
 public class UIForwardEvents : MonoBehaviour
 {
     public GameObject target;
-    public bool onHover;
-    public bool onPress;
-    public bool onClick;
-    public bool onDrag;
 }
 
 public class UIButtonScale : MonoBehaviour
 {
     public Transform tweenTarget;
-    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
-    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
-    public float duration = 0.2f;
 }
 
 public static class NGUITools
@@ -91,6 +78,4 @@ public static class Localization
         get { return mLanguage; }
         set { if (!string.IsNullOrEmpty(value)) mLanguage = value; }
     }
-
-    public static string Get(string key) { return key; }
 }

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's springs (the UI toolkit): SpringPosition and SpringPanel ease an object
-// toward a target on the frame loop, stop there and run onFinished.
-// SpringPosition.Begin springs transform.localPosition (or position when worldSpace, false by
-// default, as in NGUI); BeginLocalPosition, this game's own addition, always springs the local one.
+// toward a target on the frame loop and stop there.
+// SpringPosition.Begin springs transform.localPosition (NGUI's default); BeginLocalPosition, this
+// game's own addition, does the same.
 using System;
 using UnityEngine;
 
@@ -20,22 +20,16 @@ static class Spring
 
 public class SpringPosition : MonoBehaviour
 {
-    public static SpringPosition current;
-
-    public delegate void OnFinished();
-
     public Vector3 target = Vector3.zero;
     public float strength = 10f;
-    public bool worldSpace;
     public bool ignoreTimeScale;
-    public OnFinished onFinished;
 
     float mThreshold;
 
     Vector3 Pos
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
-        set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
     }
 
     protected void Update()
@@ -48,12 +42,6 @@ public class SpringPosition : MonoBehaviour
         {
             Pos = target;
             enabled = false;
-            if (onFinished != null)
-            {
-                current = this;
-                onFinished();
-                current = null;
-            }
         }
         else Pos = pos;
     }
@@ -64,7 +52,6 @@ public class SpringPosition : MonoBehaviour
         if (sp == null) sp = go.AddComponent<SpringPosition>();
         sp.target = pos;
         sp.strength = strength;
-        sp.onFinished = null;
         sp.mThreshold = 0f;
         sp.enabled = true;
         return sp;
@@ -72,9 +59,7 @@ public class SpringPosition : MonoBehaviour
 
     public static SpringPosition BeginLocalPosition(GameObject go, Vector3 pos, float strength)
     {
-        SpringPosition sp = Begin(go, pos, strength);
-        sp.worldSpace = false;
-        return sp;
+        return Begin(go, pos, strength);
     }
 }
 
@@ -82,25 +67,18 @@ public class SpringPosition : MonoBehaviour
 // (so the content scrolls and the clip window stays put).
 public class SpringPanel : MonoBehaviour
 {
-    public static SpringPanel current;
-
-    public delegate void OnFinished();
-
     public Vector3 target = Vector3.zero;
     public float strength = 10f;
-    public OnFinished onFinished;
 
     protected void Update()
     {
         float delta = Time.unscaledDeltaTime;
         Vector3 before = transform.localPosition;
         Vector3 after = Vector3.Lerp(before, target, Spring.Lerp(strength, delta));
-        bool done = false;
         if ((after - target).sqrMagnitude < 0.01f)
         {
             after = target;
             enabled = false;
-            done = true;
         }
         transform.localPosition = after;
 
@@ -113,13 +91,6 @@ public class SpringPanel : MonoBehaviour
             co.y -= offset.y;
             panel.clipOffset = co;
         }
-
-        if (done && onFinished != null)
-        {
-            current = this;
-            onFinished();
-            current = null;
-        }
     }
 
     public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
@@ -128,7 +99,6 @@ public class SpringPanel : MonoBehaviour
         if (sp == null) sp = go.AddComponent<SpringPanel>();
         sp.target = pos;
         sp.strength = strength;
-        sp.onFinished = null;
         sp.enabled = true;
         return sp;
     }

@@ -24,9 +24,8 @@ public class UIWidget : UIRect
     protected int mHeight = 100;
     protected int mDepth;
     protected Texture mTexture;
-    protected Material mMaterial;
 
-    // Called with the material whenever the widget is "drawn" (here: every LateUpdate while it has a material).
+    // Called with the material whenever the widget is "drawn" (never here: a widget has no material).
     public UIDrawCall.OnRenderCallback onRender;
 
     public Color color { get { return mColor; } set { mColor = value; } }
@@ -35,16 +34,11 @@ public class UIWidget : UIRect
     public int height { get { return mHeight; } set { mHeight = value; } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
     public virtual Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
-    public virtual Material material { get { return mMaterial; } set { mMaterial = value; } }
+    public virtual Material material { get { return null; } }
 
     public void SetDimensions(int w, int h) { mWidth = w; mHeight = h; }
     public virtual void MakePixelPerfect() { }
     public void SetDirty() { }
-
-    protected void LateUpdate()
-    {
-        if (onRender != null && mMaterial != null) onRender(mMaterial);
-    }
 }
 
 public class UIBasicSprite : UIWidget
@@ -76,7 +70,6 @@ public class UILabel : UIWidget
     string mText = "";
 
     public string text { get { return mText; } set { mText = value ?? ""; } }
-    public int fontSize = 16;
 }
 
 public class UIPanel : UIRect
@@ -84,19 +77,14 @@ public class UIPanel : UIRect
     float mAlpha = 1f;
     Vector2 mClipOffset = Vector2.zero;
 
-    public int depth;
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
     public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
     public void SetDirty() { }
-    public void Refresh() { }
 }
 
 public class UIRoot : MonoBehaviour
 {
-    public int manualWidth = 1280;
     public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
 }
 
 public class UIAnchor : MonoBehaviour
@@ -109,27 +97,12 @@ public class UIAtlas : MonoBehaviour
 
 public class UIProgressBar : UIWidgetContainer
 {
-    public static UIProgressBar current;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
     protected float mValue = 1f;
 
-    // Setting a new value runs onChange with current set to this bar.
     public float value
     {
         get { return mValue; }
-        set
-        {
-            float v = Mathf.Clamp01(value);
-            if (mValue == v) return;
-            mValue = v;
-            if (onChange.Count > 0)
-            {
-                UIProgressBar before = current;
-                current = this;
-                EventDelegate.Execute(onChange);
-                current = before;
-            }
-        }
+        set { mValue = Mathf.Clamp01(value); }
     }
 }
 
@@ -141,26 +114,20 @@ public class UIScrollBar : UIProgressBar
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+    public enum Movement { Vertical }
 
     // NGUI's default is Horizontal; every scroll view this game builds a wrap content in is a
     // vertical list (their callbacks negate realIndex), and there are no prefabs to say so.
     public Movement movement = Movement.Vertical;
 
     public void ResetPosition() { }
-    public void UpdatePosition() { }
-    public void InvalidateBounds() { }
 }
 
 public class UIGrid : UIWidgetContainer
 {
-    public enum Arrangement { Horizontal, Vertical, CellSnap }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive;
 
     // Lays the children out in a grid, in child order.
     public virtual void Reposition()
@@ -170,11 +137,8 @@ public class UIGrid : UIWidgetContainer
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);
-            if (hideInactive && !c.gameObject.activeSelf) continue;
             Vector3 p = c.localPosition;
-            c.localPosition = arrangement == Arrangement.Vertical
-                ? new Vector3(cellWidth * y, -cellHeight * x, p.z)
-                : new Vector3(cellWidth * x, -cellHeight * y, p.z);
+            c.localPosition = new Vector3(cellWidth * x, -cellHeight * y, p.z);
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
     }
@@ -203,7 +167,6 @@ public class UIPopupList : UIWidgetContainer
     }
 
     public void Clear() { items.Clear(); }
-    public void AddItem(string text) { items.Add(text); }
 }
 
 public class UIWrapContent : MonoBehaviour
@@ -211,18 +174,9 @@ public class UIWrapContent : MonoBehaviour
     public delegate void OnInitializeItem(GameObject go, int wrapIndex, int realIndex);
 
     public int itemSize = 100;
-    public bool cullContent = true;
     public int minIndex;
     public int maxIndex;
-    public bool hideInactive;
     public OnInitializeItem onInitializeItem;
-
-    bool Horizontal()
-    {
-        Transform p = transform.parent;
-        UIScrollView sv = p != null ? p.GetComponent<UIScrollView>() : null;
-        return sv != null && sv.movement == UIScrollView.Movement.Horizontal;
-    }
 
     List<Transform> Children()
     {
@@ -230,25 +184,16 @@ public class UIWrapContent : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform c = transform.GetChild(i);
-            if (!hideInactive || c.gameObject.activeSelf) list.Add(c);
+            list.Add(c);
         }
         return list;
     }
 
-    // Orders the children along the scroll direction, lays them out itemSize apart from 0 and
-    // initializes each: realIndex is its position / itemSize (0, -1, -2 ... for a vertical list).
+    // Orders the children along the (vertical) scroll direction, lays them out itemSize apart from 0 and
+    // initializes each: realIndex is its position / itemSize (0, -1, -2 ...).
     public virtual void SortBasedOnScrollMovement()
     {
-        bool h = Horizontal();
-        List<Transform> list = h
-            ? Children().OrderBy(c => c.localPosition.x).ToList()
-            : Children().OrderByDescending(c => c.localPosition.y).ToList();
-        Reset(list, h);
-    }
-
-    public virtual void SortAlphabetically()
-    {
-        Reset(Children().OrderBy(c => c.name).ToList(), Horizontal());
+        Reset(Children().OrderByDescending(c => c.localPosition.y).ToList());
     }
 
     Vector2 lastClip;
@@ -261,31 +206,30 @@ public class UIWrapContent : MonoBehaviour
         UIPanel panel = transform.parent != null ? transform.parent.GetComponent<UIPanel>() : null;
         if (panel == null || panel.clipOffset == lastClip) return;
         lastClip = panel.clipOffset;
-        bool h = Horizontal();
         List<Transform> list = Children();
         float ext = itemSize * list.Count * 0.5f;
-        float centre = h ? lastClip.x - transform.localPosition.x : lastClip.y - transform.localPosition.y;
+        float centre = lastClip.y - transform.localPosition.y;
         for (int i = 0; i < list.Count; i++)
         {
-            float pos = h ? list[i].localPosition.x : list[i].localPosition.y;
+            float pos = list[i].localPosition.y;
             if (Mathf.Abs(pos - centre) <= ext) continue;
             pos -= Mathf.Sign(pos - centre) * ext * 2f;
             int realIndex = Mathf.RoundToInt(pos / itemSize);
             if (minIndex != maxIndex && (realIndex < minIndex || realIndex > maxIndex)) continue;
-            list[i].localPosition = h ? new Vector3(pos, 0f, 0f) : new Vector3(0f, pos, 0f);
+            list[i].localPosition = new Vector3(0f, pos, 0f);
             if (onInitializeItem != null) onInitializeItem(list[i].gameObject, i, realIndex);
         }
     }
 
-    void Reset(List<Transform> list, bool h)
+    void Reset(List<Transform> list)
     {
         for (int i = 0; i < list.Count; i++)
         {
             Transform t = list[i];
-            t.localPosition = h ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
+            t.localPosition = new Vector3(0f, -i * itemSize, 0f);
             if (onInitializeItem != null)
             {
-                int realIndex = h ? Mathf.RoundToInt(t.localPosition.x / itemSize) : Mathf.RoundToInt(t.localPosition.y / itemSize);
+                int realIndex = Mathf.RoundToInt(t.localPosition.y / itemSize);
                 onInitializeItem(t.gameObject, i, realIndex);
             }
         }

@@ -86,22 +86,11 @@ namespace UnityEngine
             return i >= 0 ? path.Substring(i + 1) : path;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-
         internal static void ClearCache()
         {
             foreach (Object o in cache.Values) Engine.DestroyNow(o);
             cache.Clear();
         }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>
@@ -359,7 +348,7 @@ namespace UnityEngine
     /// into the copied hierarchy remapped to the copies), then Awake/OnEnable on the copy if it is active.</summary>
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
+        internal static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject;
@@ -378,10 +367,8 @@ namespace UnityEngine
             root.m_Name = src.m_Name + "(Clone)";
 
             Transform rt = root.transform, st = src.transform;
-            if (parent != null) rt.SetParentRaw(parent);
-            if (hasPose) { rt.position = pos; rt.rotation = rot; }
-            else if (parent != null && !worldStays) { rt.m_LocalPosition = st.m_LocalPosition; rt.m_LocalRotation = st.m_LocalRotation; }
-            else { rt.position = st.position; rt.rotation = st.rotation; }
+            rt.position = st.position;
+            rt.rotation = st.rotation;
             rt.m_LocalScale = st.m_LocalScale;
 
             if (root.activeInHierarchy) Engine.ActivateTree(root);
@@ -392,9 +379,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.m_Name);
             go.m_Active = src.m_Active;
-            go.tag = src.tag;
             go.layer = src.layer;
-            go.isStatic = src.isStatic;
             go.hideFlags = src.hideFlags;
             go.m_Placeholder = src.m_Placeholder;
             go.m_PlaceholderDepth = src.m_PlaceholderDepth;

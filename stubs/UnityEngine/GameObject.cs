@@ -26,15 +26,8 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return m_Transform; } }
-        public string tag { get; set; } = "Untagged";
-        public bool isStatic { get; set; }
         public int layer { get { return m_Layer; } set { m_Layer = value; } }
         public bool activeSelf { get { return m_Active; } }
 
@@ -64,8 +57,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public void SetActive(bool value)
         {
             if (m_Active == value || m_Destroyed) return;
@@ -89,8 +80,8 @@ namespace UnityEngine
             if (m_Destroyed) return null;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && FindComponent(req) == null && Placeholders.CanMake(req)) AddComponent(req);
+                Type req = rc.m_Type0;
+                if (req != null && FindComponent(req) == null && Placeholders.CanMake(req)) AddComponent(req);
             }
             var c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
@@ -128,23 +119,19 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return FindOrMake(type); }
 
         public T[] GetComponents<T>() { return Engine.ToArray<T>(CollectComponents(typeof(T), false, true, false)); }
-        public Component[] GetComponents(Type type) { return CollectComponents(type, false, true, false).ToArray(); }
 
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public Component GetComponentInChildren(Type type)
         {
-            var list = CollectComponents(type, true, includeInactive, true);
+            var list = CollectComponents(type, true, false, true);
             if (list.Count > 0) return list[0];
-            if (m_Placeholder && !m_Destroyed && (includeInactive || ActiveChain) && Placeholders.CanMake(type)) return AddComponent(type);
+            if (m_Placeholder && !m_Destroyed && ActiveChain && Placeholders.CanMake(type)) return AddComponent(type);
             return null;
         }
 
         public T[] GetComponentsInChildren<T>() { return Engine.ToArray<T>(CollectComponents(typeof(T), true, false, false)); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.ToArray<T>(CollectComponents(typeof(T), true, includeInactive, false)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return CollectComponents(type, true, includeInactive, false).ToArray(); }
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
@@ -157,14 +144,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.m_GO.ActiveChain) t.m_GO.AddMatches(typeof(T), list);
-            return Engine.ToArray<T>(list);
         }
 
         void AddMatches(Type type, List<Component> into)
@@ -192,46 +171,7 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, false); }
-        public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options, false); }
-        public void BroadcastMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true); }
-        public void BroadcastMessage(string methodName, object parameter) { Messages.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, true); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options, true); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Messages.Send(this, methodName, parameter, true, options, true); }
-
-        // ---- scene queries ----
-        /// <summary>An active scene object by name, or by path "root/child/...".</summary>
-        public static GameObject Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            string[] parts = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length == 0) return null;
-            bool rootOnly = name.StartsWith("/");
-            string rest = string.Join("/", parts, 1, parts.Length - 1);
-            foreach (GameObject go in Engine.SceneObjects())
-            {
-                if (go.m_Name != parts[0] || (rootOnly && go.transform.m_Parent != null)) continue;
-                Transform t = parts.Length == 1 ? go.transform : go.transform.FindNoCreate(rest);
-                if (t != null && t.m_GO.activeInHierarchy) return t.m_GO;
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
+        public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, false); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Messages.Send(this, methodName, parameter, true, true); }
     }
 }

@@ -73,7 +73,7 @@ namespace UnityEngine
         public static int Send(GameObject go, string method, object arg)
         {
             if (go == null || !go.activeInHierarchy) return 0;
-            return Messages.Send(go, method, arg, true, SendMessageOptions.DontRequireReceiver, false);
+            return Messages.Send(go, method, arg, true, false);
         }
 
         /// <summary>A Collision describing a contact with 'other' (for Send(go, "OnCollisionEnter", ...)).</summary>
@@ -117,17 +117,14 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<Object, double>> timedDestroys = new List<KeyValuePair<Object, double>>();
         internal static bool inLoop;
         internal static int pendingScene = -1;
-        internal static int activeScene;
 
         sealed class InvokeEntry
         {
             public MonoBehaviour target;
             public string name;
             public double due;
-            public float repeat;
             public bool dead;
         }
 
@@ -142,7 +139,7 @@ namespace UnityEngine
             }
         }
 
-        internal static List<Object> FindObjects(Type type, bool firstOnly)
+        internal static List<Object> FindObjects(Type type)
         {
             var r = new List<Object>();
             foreach (GameObject go in SceneObjects())
@@ -151,7 +148,7 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(go)) r.Add(go);
                 foreach (Component c in go.m_Components)
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) r.Add(c);
-                if (firstOnly && r.Count > 0) break;
+                if (r.Count > 0) break;
             }
             return r;
         }
@@ -183,7 +180,7 @@ namespace UnityEngine
             {
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.m_Destroyed) continue;
-                StopCoroutine(mb, null, null);
+                StopCoroutine(mb);
                 if (mb.m_Live) Disable(mb);
             }
             foreach (Transform ch in go.transform.m_Children.ToArray())
@@ -345,13 +342,11 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine, Coroutine co)
+        internal static void StopCoroutine(MonoBehaviour mb)
         {
             foreach (Coroutine c in coroutines)
             {
                 if (c.m_Owner != mb || c.m_Done) continue;
-                if (routine != null && c.m_Root != routine) continue;
-                if (co != null && c != co) continue;
                 c.m_Done = true;
             }
         }
@@ -374,10 +369,8 @@ namespace UnityEngine
                 object y = e.Current;
                 c.m_WaitFrame = Time.frameCount + 1;
                 c.m_WaitTime = 0;
-                c.m_Realtime = false;
                 c.m_WaitFor = null;
                 if (y is WaitForSeconds) c.m_WaitTime = Time.m_Time + ((WaitForSeconds)y).m_Seconds;
-                else if (y is WaitForSecondsRealtime) { c.m_Realtime = true; c.m_WaitTime = Time.m_Unscaled + ((WaitForSecondsRealtime)y).waitTime; }
                 else if (y is Coroutine) c.m_WaitFor = (Coroutine)y;
                 else if (y is IEnumerator) { c.m_Stack.Push((IEnumerator)y); continue; }
                 return;
@@ -394,8 +387,7 @@ namespace UnityEngine
                 if (c.m_Owner.m_Destroyed || !c.m_Owner.m_GO.activeInHierarchy) { c.m_Done = true; continue; }
                 if (Time.frameCount < c.m_WaitFrame) continue;
                 if (c.m_WaitFor != null && !c.m_WaitFor.m_Done) continue;
-                double now = c.m_Realtime ? Time.m_Unscaled : Time.m_Time;
-                if (now + 1e-7 < c.m_WaitTime) continue;
+                if (Time.m_Time + 1e-7 < c.m_WaitTime) continue;
                 Step(c);
             }
         }
@@ -403,20 +395,14 @@ namespace UnityEngine
         // ---------------- Invoke ----------------
         // As in Unity, an Invoke is called on an inactive object or a disabled script too; only
         // CancelInvoke or destroying the component drops it.
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string name, float time)
         {
-            invokes.Add(new InvokeEntry { target = mb, name = name, due = Time.m_Time + Math.Max(0f, time), repeat = repeat });
+            invokes.Add(new InvokeEntry { target = mb, name = name, due = Time.m_Time + Math.Max(0f, time) });
         }
 
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
+        internal static void CancelInvoke(MonoBehaviour mb)
         {
-            foreach (InvokeEntry e in invokes) if (e.target == mb && (name == null || e.name == name)) e.dead = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            foreach (InvokeEntry e in invokes) if (!e.dead && e.target == mb && (name == null || e.name == name)) return true;
-            return false;
+            foreach (InvokeEntry e in invokes) if (e.target == mb) e.dead = true;
         }
 
         static void RunInvokes()
@@ -428,7 +414,7 @@ namespace UnityEngine
                 if (e.dead) continue;
                 if (e.target.m_Destroyed) { e.dead = true; continue; }
                 if (e.due > Time.m_Time + 1e-7) continue;
-                if (e.repeat > 0f) e.due += e.repeat; else e.dead = true;
+                e.dead = true;
                 MethodInfo m = Messages.Find0(e.target.GetType(), e.name);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.name + " couldn't be called."); continue; }
                 Call(e.target, m, "Invoke " + e.name);
@@ -436,10 +422,9 @@ namespace UnityEngine
         }
 
         // ---------------- Destroy ----------------
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.m_Destroyed) return;
-            if (t > 0f) { timedDestroys.Add(new KeyValuePair<Object, double>(obj, Time.m_Time + t)); return; }
             if (obj.m_DestroyPending) return;
             obj.m_DestroyPending = true;
             destroyQueue.Add(obj);
@@ -447,13 +432,6 @@ namespace UnityEngine
 
         static void ProcessDestroys()
         {
-            for (int i = timedDestroys.Count - 1; i >= 0; i--)
-            {
-                if (timedDestroys[i].Value > Time.m_Time + 1e-7) continue;
-                Object o = timedDestroys[i].Key;
-                timedDestroys.RemoveAt(i);
-                QueueDestroy(o, 0f);
-            }
             while (destroyQueue.Count > 0)
             {
                 Object[] batch = destroyQueue.ToArray();
@@ -504,8 +482,8 @@ namespace UnityEngine
             {
                 if (disable && mb.m_Live) Disable(mb);
                 mb.m_Live = false;
-                StopCoroutine(mb, null, null);
-                CancelInvoke(mb, null);
+                StopCoroutine(mb);
+                CancelInvoke(mb);
                 if (mb.m_Awoken) Call(mb, mb.m_Info.OnDestroy, "OnDestroy");
             }
             c.m_Destroyed = true;
@@ -521,8 +499,6 @@ namespace UnityEngine
                 if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_IsAsset && !go.m_DontDestroy) DestroyNow(go);
             ProcessDestroys();
             Compact();
-            activeScene = index;
-            Time.m_LevelLoad = Time.m_Time;
             try { StandIn.RaiseSceneLoading(index); }
             catch (Exception e) { Report(e, null, "SceneLoading"); }
         }
@@ -539,10 +515,8 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();
-            timedDestroys.Clear();
             cameras.Clear();
             pendingScene = -1;
-            activeScene = 0;
             Time.ResetTime();
             Input.ResetInput();
             Random.InitState(Random.DefaultSeed);
@@ -613,7 +587,7 @@ namespace UnityEngine
 
         /// <summary>SendMessage/BroadcastMessage: calls the named method on every MonoBehaviour of go (and, for
         /// a broadcast, of its active descendants). Exceptions are logged and kept, as for engine callbacks.</summary>
-        internal static int Send(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options, bool broadcast)
+        internal static int Send(GameObject go, string name, object arg, bool hasArg, bool broadcast)
         {
             var targets = new List<GameObject>();
             if (broadcast) Collect(go, targets); else targets.Add(go);
@@ -634,8 +608,6 @@ namespace UnityEngine
                     }
                     catch (Exception ex) { Engine.Report(ex, mb, name); }
                 }
-            if (count == 0 && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
             return count;
         }
 
@@ -653,18 +625,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal int m_WaitFrame;
         internal double m_WaitTime;
-        internal bool m_Realtime;
         internal Coroutine m_WaitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             m_Owner = owner;
-            m_Root = root;
             m_Stack.Push(root);
         }
     }
@@ -676,39 +645,23 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime
-    {
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-    }
-
-    /// <summary>Resumes in the next frame.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    /// <summary>Resumes in the next frame.</summary>
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     // ---------------- Time ----------------
     /// <summary>Simulated time: advances by StandIn.FrameTime per frame (not by the wall clock), so runs repeat.</summary>
     public class Time
     {
-        internal static double m_Time, m_Unscaled, m_FixedTime, m_LevelLoad;
+        internal static double m_Time, m_Unscaled, m_FixedTime;
         internal static float m_Delta, m_UnscaledDelta;
         internal static int m_Frame;
         internal static bool m_InFixed;
-        static float m_TimeScale = 1f, m_FixedDelta = 0.02f, m_MaxDelta = 1f / 3f;
+        static float m_TimeScale = 1f, m_FixedDelta = 0.02f;
 
         public static float time { get { return (float)(m_InFixed ? m_FixedTime : m_Time); } }
         public static float deltaTime { get { return m_InFixed ? m_FixedDelta : m_Delta; } }
-        public static float smoothDeltaTime { get { return m_Delta; } }
         public static float unscaledDeltaTime { get { return m_UnscaledDelta; } }
         public static float unscaledTime { get { return (float)m_Unscaled; } }
         public static float realtimeSinceStartup { get { return (float)m_Unscaled; } }
-        public static float fixedTime { get { return (float)m_FixedTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(m_Time - m_LevelLoad); } }
         public static int frameCount { get { return m_Frame; } }
-        public static float fixedDeltaTime { get { return m_FixedDelta; } set { m_FixedDelta = Math.Max(0.0001f, value); } }
-        public static float maximumDeltaTime { get { return m_MaxDelta; } set { m_MaxDelta = value; } }
+        public static float fixedDeltaTime { get { return m_FixedDelta; } }
         public static float timeScale { get { return m_TimeScale; } set { m_TimeScale = Math.Max(0f, value); } }
 
         internal static void BeginFrame()
@@ -716,19 +669,17 @@ namespace UnityEngine
             m_Frame++;
             m_UnscaledDelta = StandIn.FrameTime;
             m_Unscaled += StandIn.FrameTime;
-            m_Delta = Math.Min(StandIn.FrameTime, m_MaxDelta) * m_TimeScale;
+            m_Delta = StandIn.FrameTime * m_TimeScale;
             m_Time += m_Delta;
         }
 
         internal static void ResetTime()
         {
-            m_Time = m_Unscaled = m_FixedTime = m_LevelLoad = 0;
+            m_Time = m_Unscaled = m_FixedTime = 0;
             m_Delta = m_UnscaledDelta = 0f;
             m_Frame = 0;
             m_InFixed = false;
             m_TimeScale = 1f;
-            m_FixedDelta = 0.02f;
-            m_MaxDelta = 1f / 3f;
         }
     }
 
@@ -748,17 +699,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
-        public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
-        public static int touchCount { get { return 0; } }
-        public static bool touchSupported { get { return false; } }
-        public static bool mousePresent { get { return true; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
 
         // kind: 0 key down, 1 key up, 2 mouse down, 3 mouse move, 4 mouse up; applied at the start of the next frame
         internal static void Queue(int kind, KeyCode key, Vector3 pos)

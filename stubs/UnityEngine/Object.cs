@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): UnityEngine.Object (identity, "destroyed == null" semantics,
-// Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType) and ScriptableObject.
+// Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -30,8 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() { return m_Id; }
-
         // ---- "destroyed objects compare equal to null" ----
         static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.m_Destroyed; }
 
@@ -58,26 +55,16 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, true, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, true, true, position, rotation); }
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.m_Id = ++nextId; o.m_Destroyed = false; o.m_DestroyPending = false; o.AfterShallowCopy(); return o; }
         internal virtual void AfterShallowCopy() { }
 
         // ---- Destroy ----
         /// <summary>Destroys obj at the end of the current frame (of the next frame when called outside the loop).</summary>
-        public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
+        public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -90,20 +77,6 @@ namespace UnityEngine
 
         // ---- Find ----
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = Engine.FindObjects(typeof(T), false);
-            var r = new T[list.Count];
-            for (int i = 0; i < r.Length; i++) r[i] = (T)list[i];
-            return r;
-        }
-        public static Object FindObjectOfType(Type type) { var l = Engine.FindObjects(type, true); return l.Count > 0 ? l[0] : null; }
-        public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type, false).ToArray(); }
-    }
-
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+        public static Object FindObjectOfType(Type type) { var l = Engine.FindObjects(type); return l.Count > 0 ? l[0] : null; }
     }
 }
