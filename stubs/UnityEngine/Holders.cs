@@ -234,10 +234,12 @@ namespace UnityEngine
         [SerializeField] List<Keyframe> m_Keys = new List<Keyframe>();
 
         public AnimationCurve() { }
+        public AnimationCurve(params Keyframe[] keys) { foreach (Keyframe k in keys) AddKey(k); }
 
-        public int AddKey(float time, float value)
+        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
+
+        public int AddKey(Keyframe key)
         {
-            var key = new Keyframe(time, value);
             int i = 0;
             while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
             if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
@@ -257,6 +259,11 @@ namespace UnityEngine
                 if (time <= b.time) return a.value + (b.value - a.value) * ((time - a.time) / (b.time - a.time));
             }
             return m_Keys[n - 1].value;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
     }
 
@@ -332,7 +339,7 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         [SerializeField] float m_Radius = 0.5f;
-        public float radius { get { return m_Radius; } }
+        public float radius { get { return m_Radius; } set { m_Radius = value; } }
     }
 
     /// <summary>Contact information passed to OnCollisionEnter (see StandIn.NewCollision).</summary>
