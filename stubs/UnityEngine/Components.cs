@@ -77,7 +77,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { Engine.StopCoroutine(this, null, null); }
 
         /// <summary>Calls the named method after 'time' seconds of scaled time (in the frame's pass after
-        /// Update); the call is skipped if the object is inactive then.</summary>
+        /// Update), also when the object is inactive or the script disabled then (only coroutines stop).</summary>
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }

@@ -427,7 +427,6 @@ namespace UnityEngine
                 if (e.target.m_Destroyed) { e.dead = true; continue; }
                 if (e.due > Time.m_Time + 1e-7) continue;
                 if (e.repeat > 0f) e.due += e.repeat; else e.dead = true;
-                if (!e.target.m_GO.activeInHierarchy) continue;   // not called on an inactive object
                 MethodInfo m = Messages.Find0(e.target.GetType(), e.name);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.name + " couldn't be called."); continue; }
                 Call(e.target, m, "Invoke " + e.name);
