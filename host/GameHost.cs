@@ -51,9 +51,16 @@ public static class GameHost
         return go;
     }
 
-    // A menu or header keeps its content under the Main panel that its controller shows and hides.
+    // A menu or header keeps its content under the Main panel that its controller shows and hides; an
+    // actor has a body-sized collider and the bones that the ball rides on and the dunk camera follows.
     static void ShapePrefab(Component c)
     {
+        if (c is Actor)
+        {
+            c.GetComponent<SphereCollider>().radius = 8f;
+            new GameObject("Basketball").transform.SetParent(c.transform, false);
+            new GameObject("Bip001 Head").transform.SetParent(c.transform, false);
+        }
         ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
         if (main == null) return;
         for (int i = c.transform.childCount - 1; i >= 0; i--)
@@ -61,6 +68,16 @@ public static class GameHost
             Transform child = c.transform.GetChild(i);
             if (child != main.transform) child.SetParent(main.transform, false);
         }
+    }
+
+    static AnimationCurve[] Curves(int count)
+    {
+        AnimationCurve[] curves = new AnimationCurve[count];
+        for (int i = 0; i < count; i++)
+        {
+            curves[i] = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        }
+        return curves;
     }
 
     static void BuildScene(int index)
@@ -101,12 +118,29 @@ public static class GameHost
         BgManager bg = roots[3].GetComponent<BgManager>();
         Array.Resize(ref bg.bg, bg.basket.Length / 2);
         ShellManager shell = roots[roots.Length - 1].GetComponent<ShellManager>();
-        for (int i = 0; i < shell.shotItem.curve.Length; i++)
+        // The key prefab carries its trigger script.
+        ((GameObject)Resources.Load("Misc/keyObj")).AddComponent<Key>();
+        // Court spots: the players' five on their own half facing the opponents' five, and the key spots.
+        PointManager points = roots[5].GetComponent<PointManager>();
+        float[] spotX = { 0f, -60f, 60f, -120f, 120f };
+        for (int i = 0; i < 10; i++)
         {
-            shell.shotItem.curve[i] = new AnimationCurve();
-            shell.shotItem.curve[i].AddKey(0f, 0f);
-            shell.shotItem.curve[i].AddKey(1f, 1f);
+            points.point1.transform.Find("Point" + i).position = new Vector3(spotX[i % 5], 0f, i < 5 ? -100f : 100f);
         }
+        for (int i = 0; i < 16; i++)
+        {
+            points.keyRoot.transform.Find("Point" + i).position = new Vector3((i % 4 - 1.5f) * 80f, 0f, (i / 4 - 1.5f) * 200f);
+        }
+        // Move curves: one per shot distance band, per dunk id (in four groups) and per shot animation.
+        shell.shotItem.curve = Curves(3);
+        AnimationPos dunkPos = roots[6].GetComponent<AnimationPos>();
+        dunkPos.threeArry = Curves(6);
+        dunkPos.fiveArry = Curves(10);
+        dunkPos.threeGirlArry = Curves(2);
+        dunkPos.fiveGirlArry = Curves(6);
+        ShotAnimationPos shotPos = roots[7].GetComponent<ShotAnimationPos>();
+        shotPos.ArryX = Curves(12);
+        shotPos.ArryZ = Curves(12);
         // The panels that the code shows itself start hidden.
         foreach (Component panel in new Component[] { shell.tran, shell.shotItem, shell.unlock, shell.leagueMode })
         {
