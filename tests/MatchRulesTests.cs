@@ -1,0 +1,89 @@
+/*
+ * The rules the match jobs rest on: what the league clock's end pays, which band of the shot meter the
+ * thumb is in, and what a contact between a player and an opponent gives.
+ */
+using System;
+using _Scripts.CsvDataUtil;
+using UnityEngine;
+using Xunit;
+
+public class MatchRulesTests
+{
+    [Theory]
+    [InlineData(2, 1, 2, 1)]
+    [InlineData(0, 0, 1, 0)]
+    [InlineData(0, 1, 1, 0)]
+    public void TheClocksEndPaysOnlyAWin(int playerDunks, int enemyDunks, int taskLevel, int leagueExp)
+    {
+        MatchPlay.Start(true);
+        for (int i = 0; i < playerDunks + enemyDunks; i++)
+        {
+            MatchPlay.Dunk(MatchPlay.Actor(i < playerDunks ? 0 : 5));
+            MatchPlay.Continue();
+        }
+
+        MatchPlay.RunClock();
+
+        Assert.Empty(StandIn.Exceptions);
+        Assert.Equal(taskLevel, LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
+        Assert.Equal(leagueExp, LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0));
+        Assert.Equal(leagueExp * CsvUtils.GetLeagueConfigNew(1).winreward, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
+    }
+
+    [Theory]
+    [InlineData(2, new[] { 0 })]
+    [InlineData(10, new[] { 2, 3 })]
+    [InlineData(14, new[] { 1 })]
+    [InlineData(20, new[] { 2, 3 })]
+    [InlineData(32, new[] { 0 })]
+    public void ShotMeterAnswerFollowsTheBandTheThumbIsIn(int frames, int[] answers)
+    {
+        Environment.SetEnvironmentVariable("PLATFORM_VERSION32", "1");
+        try
+        {
+            MatchPlay.Start(true);
+            ShotItem meter = MatchPlay.Shoot();
+
+            StandIn.RunFrames(frames);
+
+            Assert.Contains(meter.GetAns(), answers);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PLATFORM_VERSION32", null);
+        }
+    }
+
+    [Theory]
+    [InlineData(true, true, E_MoveType.Hold)]
+    [InlineData(false, true, E_MoveType.Bump)]
+    [InlineData(true, false, E_MoveType.Sprinting)]
+    public void ARunningPlayerStealsFromTheFrontIsKnockedBackFromBehindAndSprintsOnPastAStandingOpponent(bool facing, bool enemyHasBall, E_MoveType outcome)
+    {
+        MatchPlay.Start(true);
+        Actor me = MatchPlay.Actor(0), enemy = MatchPlay.Actor(5);
+        if (enemyHasBall)
+        {
+            MatchPlay.Catch(enemy);
+        }
+        else
+        {
+            enemy.MoveType = E_MoveType.Idle;
+        }
+        // Away from the others: the opponent faces the player, who runs at 100 and is 9 from it.
+        me.transform.position = new Vector3(150, 0, 300);
+        me.transform.rotation = Quaternion.LookRotation(facing ? Vector3.forward : Vector3.back);
+        enemy.transform.position = new Vector3(150, 0, 309);
+        enemy.transform.rotation = Quaternion.LookRotation(Vector3.back);
+        me.MoveType = E_MoveType.Runing;
+        me.bumpController.speed = 100;
+
+        StandIn.RunFrames(1);
+
+        Assert.Empty(StandIn.Exceptions);
+        Assert.Equal(outcome, me.MoveType);
+        Assert.Equal(E_MoveType.Fly, enemy.MoveType);
+        Assert.Equal(outcome == E_MoveType.Hold, Ball.Instance.Catcher == me);
+        Assert.Equal(outcome == E_MoveType.Hold ? 1 : 0, LocalDataManager.GetLocalData(LocalDataType.Steal, 0));
+    }
+}
