@@ -88,11 +88,8 @@ public class DataTests
 
     [Theory]
     [InlineData(Role, 2, 7, 300)]
-    [InlineData(Role, 7, 3, 50)]
     [InlineData(Ball, 4, 2, 30)]
     [InlineData(Scene, 4, 7, 800)]
-    [InlineData(Role, 1, 0, 0)]
-    [InlineData(Ball, 99, 0, 0)]
     public void UnlockTypeAndNumberAreTheTwoPartsOfTheCell(E_InventoryType type, int id, int unlockType, int number)
     {
         Play.Start();

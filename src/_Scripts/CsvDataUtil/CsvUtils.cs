@@ -7,8 +7,7 @@
  *   0 means none of these (given at start, video, chest or the court loop).
  * - videoUnlock / levelUnlock hold the task level that offers the item (by video / as the level
  *   reward), chestUnlock the chest session (LocalDataType.CardShow) whose 9th card is the role.
- * - Dial and FinalPoint rows are chosen by their difficulty column, Shoot rows by id = difficulty;
- *   a difficulty outside the table is clamped to the nearest one present.
+ * - Dial and FinalPoint rows are chosen by their difficulty column, Shoot rows by id = difficulty.
  * - League scores and rewards come from LeagueNew: row = place (1..9), column = tier of the
  *   league level (1 bronze .. 7 challenger).
  * Rows are always scanned in ascending id order, so every rule but GetEnmeyNum is deterministic.
@@ -98,8 +97,7 @@ namespace _Scripts.CsvDataUtil
 		/// </summary>
 		public static string GetBallFxName(int ballId)
 		{
-			BasicBall ball = GetBall(ballId);
-			return "Fx/" + (ball != null ? ball.resource : "Ball01") + "Fx";
+			return "Fx/" + GetBall(ballId).resource + "Fx";
 		}
 
 		#endregion
@@ -123,21 +121,19 @@ namespace _Scripts.CsvDataUtil
 		}
 
 		/// <summary>
-		/// E_UnlockType of the item (first element of its unlockType cell); 0 when there is none.
+		/// E_UnlockType of the item (first element of its unlockType cell).
 		/// </summary>
 		public static int GetUnlockType(E_InventoryType type, int id)
 		{
-			int[] unlock = GetUnlock(type, id);
-			return unlock != null && unlock.Length > 0 ? unlock[0] : 0;
+			return GetUnlock(type, id)[0];
 		}
 
 		/// <summary>
-		/// Threshold or Money price of the item (second element of its unlockType cell); 0 when none.
+		/// Threshold or Money price of the item (second element of its unlockType cell).
 		/// </summary>
 		public static int GetUnlockNum(E_InventoryType type, int id)
 		{
-			int[] unlock = GetUnlock(type, id);
-			return unlock != null && unlock.Length > 1 ? unlock[1] : 0;
+			return GetUnlock(type, id)[1];
 		}
 
 		static int[] GetUnlock(E_InventoryType type, int id)
@@ -145,14 +141,11 @@ namespace _Scripts.CsvDataUtil
 			switch (type)
 			{
 				case E_InventoryType.Role:
-					BasicRole role = GetRole(id);
-					return role != null ? role.unlockType : null;
+					return GetRole(id).unlockType;
 				case E_InventoryType.Ball:
-					BasicBall ball = GetBall(id);
-					return ball != null ? ball.unlockType : null;
+					return GetBall(id).unlockType;
 				default:
-					BasicScene scene = csv.GetBasicScene(id);
-					return scene != null ? scene.unlockType : null;
+					return csv.GetBasicScene(id).unlockType;
 			}
 		}
 
@@ -190,15 +183,10 @@ namespace _Scripts.CsvDataUtil
 
 		/// <summary>
 		/// Price of the random ball unlock, as ShopItem.UnlockAction charges it:
-		/// Global.unlockBall[number of owned balls], the index clamped to the array.
+		/// Global.unlockBall[number of owned balls].
 		/// </summary>
 		public static int GetRandomNum()
 		{
-			int[] prices = GlobalCsv.Get().unlockBall;
-			if (prices.Length == 0)
-			{
-				return 0;
-			}
 			int owned = 0;
 			List<int> keys = GetInventoryKey(E_InventoryType.Ball);
 			for (int i = 0; i < keys.Count; i++)
@@ -208,25 +196,19 @@ namespace _Scripts.CsvDataUtil
 					owned++;
 				}
 			}
-			return prices[Math.Clamp(owned, 0, prices.Length - 1)];
+			return GlobalCsv.Get().unlockBall[owned];
 		}
 
 		/// <summary>
 		/// Role (skin) of the opponent for the player's role: a random entry of enemySkin of the
-		/// first RoleGroup row for that role (the first row if there is none), never lastEnemyId nor
-		/// the player's role; any other role when that leaves nothing.
+		/// RoleGroup row for that role, never lastEnemyId.
 		/// </summary>
 		public static int GetEnmeyNum(int playerRoleId, int lastEnemyId)
 		{
 			List<int> keys = Sorted(csv.KeysOfRoleGroup());
-			int index = Math.Max(0, keys.FindIndex(id => csv.GetRoleGroup(id).role == playerRoleId));
-			List<int> candidates = keys.Count == 0 ? new List<int>() : new List<int>(csv.GetRoleGroup(keys[index]).enemySkin);
-			candidates = candidates.FindAll(id => id != lastEnemyId && id != playerRoleId && GetRole(id) != null);
-			if (candidates.Count == 0)
-			{
-				candidates = GetInventoryKey(E_InventoryType.Role).FindAll(id => id != playerRoleId);
-			}
-			return candidates.Count == 0 ? playerRoleId : candidates[UnityEngine.Random.Range(0, candidates.Count)];
+			RoleGroup group = csv.GetRoleGroup(keys.Find(id => csv.GetRoleGroup(id).role == playerRoleId));
+			List<int> candidates = new List<int>(group.enemySkin).FindAll(id => id != lastEnemyId);
+			return candidates[UnityEngine.Random.Range(0, candidates.Count)];
 		}
 
 		#endregion
@@ -292,7 +274,7 @@ namespace _Scripts.CsvDataUtil
 		/// </summary>
 		public static bool IsHaveReward(bool passed, int level)
 		{
-			int scene = GameManager.Instance != null ? GameManager.Instance.GetSceneReward(level) : 0;
+			int scene = GameManager.Instance.GetSceneReward(level);
 			int role = GetLevelVideoRole(level);
 			int ball = GetLevelVideoBall(level);
 			if (passed)
@@ -331,7 +313,7 @@ namespace _Scripts.CsvDataUtil
 		/// <summary>
 		/// Levels needed for the court unlocked in loop <paramref name="sceneLoopNum"/>: the
 		/// unlockNumber of the loop-th court (ascending id, courts with unlockNumber &gt; 0), the last
-		/// one repeating past the end; never less than 1.
+		/// one repeating past the end.
 		/// </summary>
 		public static int GetProgressMax(int sceneLoopNum)
 		{
@@ -344,10 +326,6 @@ namespace _Scripts.CsvDataUtil
 				{
 					steps.Add(n);
 				}
-			}
-			if (steps.Count == 0)
-			{
-				return 1;
 			}
 			return steps[Math.Clamp(sceneLoopNum, 0, steps.Count - 1)];
 		}
@@ -446,23 +424,18 @@ namespace _Scripts.CsvDataUtil
 		public static Dial GetDial(int level)
 		{
 			List<int> keys = Sorted(csv.KeysOfDial());
-			int target = ClampDifficulty(level, keys, id => csv.GetDial(id).difficulty);
-			int index = keys.FindIndex(id => csv.GetDial(id).difficulty == target);
-			return index < 0 ? null : csv.GetDial(keys[index]);
+			return csv.GetDial(keys.Find(id => csv.GetDial(id).difficulty == level));
 		}
 
 		public static FinalPoint GetFinalPoint(int level)
 		{
 			List<int> keys = Sorted(csv.KeysOfFinalPoint());
-			int target = ClampDifficulty(level, keys, id => csv.GetFinalPoint(id).difficulty);
-			int index = keys.FindIndex(id => csv.GetFinalPoint(id).difficulty == target);
-			return index < 0 ? null : csv.GetFinalPoint(keys[index]);
+			return csv.GetFinalPoint(keys.Find(id => csv.GetFinalPoint(id).difficulty == level));
 		}
 
 		public static Shoot GetShoot(int level)
 		{
-			List<int> keys = Sorted(csv.KeysOfShoot());
-			return csv.GetShoot(ClampDifficulty(level, keys, id => id));
+			return csv.GetShoot(level);
 		}
 
 		/// <summary>
@@ -501,26 +474,6 @@ namespace _Scripts.CsvDataUtil
 			List<int> list = new List<int>(keys);
 			list.Sort();
 			return list;
-		}
-
-		/// <summary>
-		/// <paramref name="level"/> clamped to the smallest and largest difficulty of the rows.
-		/// </summary>
-		static int ClampDifficulty(int level, List<int> keys, Func<int, int> difficultyOf)
-		{
-			if (keys.Count == 0)
-			{
-				return level;
-			}
-			int min = int.MaxValue;
-			int max = int.MinValue;
-			for (int i = 0; i < keys.Count; i++)
-			{
-				int d = difficultyOf(keys[i]);
-				min = Math.Min(min, d);
-				max = Math.Max(max, d);
-			}
-			return Math.Clamp(level, min, max);
 		}
 	}
 }

@@ -61,25 +61,6 @@ namespace _Scripts.FSM
     {
         protected readonly Actor actor;
 
-        /// <summary>
-        /// Used when aiGroup is missing or holds fewer than four valid ids (Actor.SetTeam leaves it
-        /// null when the Team row is missing): loose ball, holding it, a team-mate holds it, an
-        /// opponent holds it.
-        /// </summary>
-        private static readonly StateID[] defaultGroup =
-            { StateID.ToBall, StateID.GoAndDodge, StateID.AttackOrbit, StateID.DefendHolder };
-
-        /// <summary>
-        /// Used when Actor.roleActionAttri is null (no Team row). Times in seconds, lengths in court
-        /// units.
-        /// </summary>
-        private static readonly RoleActionAttri defaultAttri = new RoleActionAttri
-        {
-            m_TurnBackRetime = 2f, m_BallOffMin = 0f, m_BallOffMax = 10f, m_ToBallRetime = 1f,
-            m_TouchDownOffMin = 0f, m_TouchDownOffMax = 10f, m_ToNearRetime = 2f,
-            m_RushStopDistance = 30f, m_DodgeRetime = 0.5f, m_CheckDistance = 60f,
-        };
-
         protected FSMState(Actor actor)
         {
             this.actor = actor;
@@ -120,16 +101,7 @@ namespace _Scripts.FSM
                 situation = 3;
             }
 
-            if (aiGroup != null && aiGroup.Length > situation)
-            {
-                int id = aiGroup[situation];
-                if (id >= (int)StateID.Idle && id <= (int)StateID.AttackPatrol)
-                {
-                    return (StateID)id;
-                }
-            }
-
-            return defaultGroup[situation];
+            return (StateID)aiGroup[situation];
         }
 
         public abstract Vector2 GetDirection();
@@ -147,7 +119,7 @@ namespace _Scripts.FSM
 
         protected RoleActionAttri Attri
         {
-            get { return actor.roleActionAttri != null ? actor.roleActionAttri : defaultAttri; }
+            get { return actor.roleActionAttri; }
         }
 
         /// <summary>
