@@ -41,15 +41,9 @@ namespace _Scripts.FSM
     public class ToBallState : FSMState
     {
         private Vector3 offset;
-        private float nextPick;
 
         public ToBallState(Actor actor) : base(actor)
         {
-        }
-
-        protected internal override void Enter()
-        {
-            nextPick = float.NegativeInfinity;
         }
 
         public override Vector2 GetDirection()
@@ -179,15 +173,9 @@ namespace _Scripts.FSM
     public class AttackDodgeState : FSMState
     {
         private Vector2 dir;
-        private float nextPick;
 
         public AttackDodgeState(Actor actor) : base(actor)
         {
-        }
-
-        protected internal override void Enter()
-        {
-            nextPick = float.NegativeInfinity;
         }
 
         public override Vector2 GetDirection()
@@ -214,7 +202,6 @@ namespace _Scripts.FSM
     {
         private Actor target;
         private Vector2 rushDir;
-        private float nextPick;
 
         public AttackBumpNearestState(Actor actor) : base(actor)
         {
@@ -222,9 +209,9 @@ namespace _Scripts.FSM
 
         protected internal override void Enter()
         {
+            base.Enter();
             target = null;
             rushDir = Vector2.zero;
-            nextPick = float.NegativeInfinity;
         }
 
         public override Vector2 GetDirection()
@@ -257,7 +244,6 @@ namespace _Scripts.FSM
     {
         private float radius;
         private float sense;
-        private float nextPick;
 
         public AttackOrbitState(Actor actor) : base(actor)
         {
@@ -265,8 +251,8 @@ namespace _Scripts.FSM
 
         protected internal override void Enter()
         {
+            base.Enter();
             sense = Random.Range(0, 2) == 0 ? -1f : 1f;
-            nextPick = float.NegativeInfinity;
         }
 
         public override Vector2 GetDirection()

@@ -67,10 +67,16 @@ namespace _Scripts.FSM
         }
 
         /// <summary>
-        /// Called when the state becomes the current one.
+        /// Time of the next re-decision of the states that re-pick their target (see Retime).
+        /// </summary>
+        protected float nextPick;
+
+        /// <summary>
+        /// Called when the state becomes the current one: the first re-decision is due at once.
         /// </summary>
         protected internal virtual void Enter()
         {
+            nextPick = float.NegativeInfinity;
         }
 
         /// <summary>
