@@ -75,6 +75,13 @@ public static class GameHost
         // the league ranking's tiers are 950 high.
         if (c is DialogRankLeagueNewNew) ((DialogRankLeagueNewNew)c).wrapContent.itemSize = 950;
         if (c is DialogOpenCard) ((DialogOpenCard)c).labelCardMoney.transform.SetParent(c.transform.Find("cardMoney"), false);
+        // An actor has a body-sized collider and the bones that the ball rides on and the dunk camera follows.
+        if (c is Actor)
+        {
+            c.GetComponent<SphereCollider>().radius = 8f;
+            new GameObject("Basketball").transform.SetParent(c.transform, false);
+            new GameObject("Bip001 Head").transform.SetParent(c.transform, false);
+        }
         // A menu or header keeps its content under the Main panel that its controller shows and hides.
         ControlStateController main = c is ShellMenu ? ((ShellMenu)c).mainController : c is ShellHeader ? ((ShellHeader)c).mainController : null;
         if (main == null) return;
@@ -83,6 +90,16 @@ public static class GameHost
             Transform child = c.transform.GetChild(i);
             if (child != main.transform) child.SetParent(main.transform, false);
         }
+    }
+
+    static AnimationCurve[] Curves(int count)
+    {
+        AnimationCurve[] curves = new AnimationCurve[count];
+        for (int i = 0; i < count; i++)
+        {
+            curves[i] = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        }
+        return curves;
     }
 
     static void BuildScene(int index)
@@ -123,12 +140,29 @@ public static class GameHost
         BgManager bg = roots[3].GetComponent<BgManager>();
         Array.Resize(ref bg.bg, bg.basket.Length / 2);
         ShellManager shell = roots[roots.Length - 1].GetComponent<ShellManager>();
-        for (int i = 0; i < shell.shotItem.curve.Length; i++)
+        // The key prefab carries its trigger script.
+        ((GameObject)Resources.Load("Misc/keyObj")).AddComponent<Key>();
+        // Court spots: the players' five on their own half facing the opponents' five, and the key spots.
+        PointManager points = roots[5].GetComponent<PointManager>();
+        float[] spotX = { 0f, -60f, 60f, -120f, 120f };
+        for (int i = 0; i < 10; i++)
         {
-            shell.shotItem.curve[i] = new AnimationCurve();
-            shell.shotItem.curve[i].AddKey(0f, 0f);
-            shell.shotItem.curve[i].AddKey(1f, 1f);
+            points.point1.transform.Find("Point" + i).position = new Vector3(spotX[i % 5], 0f, i < 5 ? -100f : 100f);
         }
+        for (int i = 0; i < 16; i++)
+        {
+            points.keyRoot.transform.Find("Point" + i).position = new Vector3((i % 4 - 1.5f) * 80f, 0f, (i / 4 - 1.5f) * 200f);
+        }
+        // Move curves: one per shot distance band, per dunk id (in four groups) and per shot animation.
+        shell.shotItem.curve = Curves(3);
+        AnimationPos dunkPos = roots[6].GetComponent<AnimationPos>();
+        dunkPos.threeArry = Curves(6);
+        dunkPos.fiveArry = Curves(10);
+        dunkPos.threeGirlArry = Curves(2);
+        dunkPos.fiveGirlArry = Curves(6);
+        ShotAnimationPos shotPos = roots[7].GetComponent<ShotAnimationPos>();
+        shotPos.ArryX = Curves(12);
+        shotPos.ArryZ = Curves(12);
         // The panels that the code shows itself start hidden.
         foreach (Component panel in new Component[] { shell.tran, shell.shotItem, shell.unlock, shell.leagueMode })
         {
