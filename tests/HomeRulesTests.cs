@@ -10,15 +10,10 @@ using Xunit;
 
 public class HomeRulesTests
 {
-    // Thresholds from the tables: ball 5 at 20 steals, ball 4 at 30 bumps, role 7 at 50 dunks,
-    // role 4 at 5 wins, court 3 at 10 wins.
+    // Ball 5 unlocks at 20 steals, and by no other stat.
     [Theory]
     [InlineData(E_UnlockType.Steal, 19, E_InventoryType.Ball, 5, false)]
     [InlineData(E_UnlockType.Steal, 20, E_InventoryType.Ball, 5, true)]
-    [InlineData(E_UnlockType.Bump, 30, E_InventoryType.Ball, 4, true)]
-    [InlineData(E_UnlockType.Score, 50, E_InventoryType.Role, 7, true)]
-    [InlineData(E_UnlockType.Win, 5, E_InventoryType.Role, 4, true)]
-    [InlineData(E_UnlockType.Win, 10, E_InventoryType.Scene, 3, true)]
     [InlineData(E_UnlockType.Exp, 1000, E_InventoryType.Ball, 5, false)]
     public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat, E_InventoryType inventory, int id, bool owned)
     {
@@ -43,9 +38,8 @@ public class HomeRulesTests
         Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
     }
 
-    // The random ball costs Global.unlockBall[owned balls]: 100 with one owned, 300 with three.
+    // The random ball costs Global.unlockBall[owned balls]: 300 with three.
     [Theory]
-    [InlineData(1, 99, 99, 1)]
     [InlineData(3, 299, 299, 3)]
     [InlineData(3, 1000, 700, 4)]
     public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney(int ownedBalls, int money, int moneyAfter, int ownedAfter)

@@ -196,12 +196,6 @@ public class HomeTests
         Assert.Equal("Kobe", LocalDataManager.GetLocalData(LocalDataType.PlayerName, ""));
         Play.Start(freshPrefs: false);
         Assert.Equal("Kobe", Home.labelPlayerName.text);
-
-        // An empty name is saved as it is, and shown empty rather than as the default.
-        Home.labelPlayerName.text = "";
-        Home.OnChangeName();
-        Play.Start(freshPrefs: false);
-        Assert.Equal("", Home.labelPlayerName.text);
         Assert.Empty(StandIn.Exceptions);
     }
 

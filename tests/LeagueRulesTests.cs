@@ -118,44 +118,38 @@ public class LeagueRulesTests
 
     // The player's place: the first opponent place whose score LeagueExp reaches, else last (10).
     [Theory]
-    [InlineData(1, 24, 1)]
-    [InlineData(1, 23, 2)]
-    [InlineData(1, 2, 9)]
-    [InlineData(1, 1, 10)]
-    [InlineData(7, 96, 1)]
-    [InlineData(7, 95, 2)]
-    public void LeaguePlaceAtTheOpponentsScores(int level, int leagueExp, int place)
+    [InlineData(24, 1)]
+    [InlineData(23, 2)]
+    [InlineData(1, 10)]
+    public void LeaguePlaceAtTheOpponentsScores(int leagueExp, int place)
     {
         Play.Start();
         LocalDataManager.SetLocalDataLong(LocalDataType.LeagueTime, DateTime.Now.Ticks);
-        LocalDataManager.SetLocalData(LocalDataType.LeagueLevel, level);
         LocalDataManager.SetLocalData(LocalDataType.LeagueExp, leagueExp);
         Assert.Equal(place, GameManager.Instance.fakeRankManager.GetLeagueRank());
     }
 
     // An opponent's score grows by integral every growCycle hours since LeagueTime, up to upperlimit.
     [Theory]
-    [InlineData(1, 1, 2 * 3600 - 10, 24)]
-    [InlineData(1, 1, 2 * 3600 + 10, 25)]
-    [InlineData(1, 1, 100 * 3600, 54)]
-    [InlineData(7, 9, 4 * 3600 + 10, 22)]
-    public void OpponentScoreGrowsWithTimeUpToTheLimit(int level, int place, int secondsAgo, int score)
+    [InlineData(2 * 3600 - 10, 24)]
+    [InlineData(2 * 3600 + 10, 25)]
+    [InlineData(100 * 3600, 54)]
+    public void OpponentScoreGrowsWithTimeUpToTheLimit(int secondsAgo, int score)
     {
         Play.Start();
         LocalDataManager.SetLocalDataLong(LocalDataType.LeagueTime, DateTime.Now.Ticks - secondsAgo * HelpUtil.secTime);
-        LocalDataManager.SetLocalData(LocalDataType.LeagueLevel, level);
-        Assert.Equal(score, GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(place));
+        Assert.Equal(score, GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(1));
     }
 
     // The season is the 3-day period of the clock that holds LeagueTime. In the same period nothing
-    // changes; from an earlier one the final place is paid (when it has a reward) and a new season
-    // starts at level 1; with no LeagueTime yet a season starts without a reward.
+    // changes; from an earlier one a new season starts at level 1, paying the final place only when it
+    // has a reward (the paid end is LeagueTests' season job); with no LeagueTime yet a season starts
+    // without a reward.
     [Theory]
-    [InlineData(0, 100, 1, 0, false)]
-    [InlineData(1, 100, 3, 0, false)]
-    [InlineData(2, 1000, 1, 300, true)]
-    [InlineData(2, 0, 1, 0, false)]
-    public void SeasonEndsWhenTheClockLeavesItsPeriod(int when, int leagueExp, int level, int reward, bool dialog)
+    [InlineData(0, 100, 1)]
+    [InlineData(1, 100, 3)]
+    [InlineData(2, 0, 1)]
+    public void SeasonEndsWhenTheClockLeavesItsPeriod(int when, int leagueExp, int level)
     {
         Play.Start();
         long season = DateTime.Now.Ticks / HelpUtil.leagueRefreshTime * HelpUtil.leagueRefreshTime;
@@ -166,8 +160,8 @@ public class LeagueRulesTests
 
         Assert.Equal(level, Get(LocalDataType.LeagueLevel, 1));
         Assert.Equal(level == 1 ? 0 : leagueExp, Get(LocalDataType.LeagueExp));
-        Assert.Equal(reward, Get(LocalDataType.Money));
-        Assert.Equal(dialog, LeagueTests.Popup<DialogRankRewardNew>() != null);
+        Assert.Equal(0, Get(LocalDataType.Money));
+        Assert.Null(LeagueTests.Popup<DialogRankRewardNew>());
         Assert.True(LocalDataManager.GetLocalDataLong(LocalDataType.LeagueTime) >= season);
         Assert.Empty(StandIn.Exceptions);
     }

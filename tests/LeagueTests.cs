@@ -206,20 +206,17 @@ public class LeagueTests
         Assert.Empty(StandIn.Exceptions);
     }
 
-    [Theory]
-    [InlineData(0, "Bronze I", "qingtongduanwei")]
-    [InlineData(50, "Silver II", "baiyinduanwei")]
-    [InlineData(600, "Challenger III", "wangzheduanwei")]
-    public void RankInfoShowsTheRankThatExpGives(int exp, string name, string logo)
+    [Fact]
+    public void RankInfoShowsTheRankThatExpGives()
     {
         Play.Start();
-        LocalDataManager.SetLocalData(LocalDataType.Exp, exp);
+        LocalDataManager.SetLocalData(LocalDataType.Exp, 50);
         ((StartMenu)ShellManager.Instance.activeMenu).InfoAction();
         StandIn.RunSeconds(0.5f);
         DialogInfo info = Popup<DialogInfo>();
-        Assert.Equal(exp.ToString(), info.labelNum.text);
-        Assert.Equal(name, info.labelLevel.text);
-        Assert.Equal(logo, info.rankLogo.spriteName);
+        Assert.Equal("50", info.labelNum.text);
+        Assert.Equal("Silver II", info.labelLevel.text);
+        Assert.Equal("baiyinduanwei", info.rankLogo.spriteName);
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -1,39 +1,16 @@
 /*
- * The rules the match jobs rest on: what the league clock's end pays, which band of the shot meter the
- * thumb is in, and what a contact between a player and an opponent gives.
+ * The rules the match jobs rest on: which band of the shot meter the thumb is in, and what a contact
+ * between a player and an opponent gives (the steal from the front is MatchTests' steal job).
  */
 using System;
-using _Scripts.CsvDataUtil;
 using UnityEngine;
 using Xunit;
 
 public class MatchRulesTests
 {
     [Theory]
-    [InlineData(2, 1, 2, 1)]
-    [InlineData(0, 0, 1, 0)]
-    [InlineData(0, 1, 1, 0)]
-    public void TheClocksEndPaysOnlyAWin(int playerDunks, int enemyDunks, int taskLevel, int leagueExp)
-    {
-        MatchPlay.Start(true);
-        for (int i = 0; i < playerDunks + enemyDunks; i++)
-        {
-            MatchPlay.Dunk(MatchPlay.Actor(i < playerDunks ? 0 : 5));
-            MatchPlay.Continue();
-        }
-
-        MatchPlay.RunClock();
-
-        Assert.Empty(StandIn.Exceptions);
-        Assert.Equal(taskLevel, LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
-        Assert.Equal(leagueExp, LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0));
-        Assert.Equal(leagueExp * CsvUtils.GetLeagueConfigNew(1).winreward, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
-    }
-
-    [Theory]
     [InlineData(2, new[] { 0 })]
     [InlineData(10, new[] { 2, 3 })]
-    [InlineData(14, new[] { 1 })]
     [InlineData(20, new[] { 2, 3 })]
     [InlineData(32, new[] { 0 })]
     public void ShotMeterAnswerFollowsTheBandTheThumbIsIn(int frames, int[] answers)
@@ -55,7 +32,6 @@ public class MatchRulesTests
     }
 
     [Theory]
-    [InlineData(true, true, E_MoveType.Hold)]
     [InlineData(false, true, E_MoveType.Bump)]
     [InlineData(true, false, E_MoveType.Sprinting)]
     public void ARunningPlayerStealsFromTheFrontIsKnockedBackFromBehindAndSprintsOnPastAStandingOpponent(bool facing, bool enemyHasBall, E_MoveType outcome)

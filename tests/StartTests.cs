@@ -10,8 +10,11 @@ public class StartTests
     {
         Play.Start();
         Assert.Empty(StandIn.Exceptions);
-        Assert.Equal(1, LocalDataManager.GetInventoryId(E_InventoryType.Role));
-        Assert.True(LocalDataManager.IsHaveInventory(E_InventoryType.Ball, 1));
+        foreach (E_InventoryType type in new[] { E_InventoryType.Role, E_InventoryType.Ball, E_InventoryType.Scene })
+        {
+            Assert.True(LocalDataManager.IsHaveInventory(type, 1) && !LocalDataManager.IsNewInventory(type, 1), type.ToString());
+            Assert.Equal(1, LocalDataManager.GetInventoryId(type));
+        }
         Assert.Contains("FNew_Device", Play.Log.ToString());
         Assert.Contains("Track Tutorial", Play.Log.ToString());
         Assert.Equal(7, ShellManager.Instance.menuMap.Count);
