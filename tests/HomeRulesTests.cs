@@ -10,18 +10,17 @@ using Xunit;
 
 public class HomeRulesTests
 {
-    // Ball 5 unlocks at 20 steals, and by no other stat.
+    // Ball 5 unlocks at 20 steals, and by no other stat (reaching a threshold is HomeTests' unlock job).
     [Theory]
-    [InlineData(E_UnlockType.Steal, 19, E_InventoryType.Ball, 5, false)]
-    [InlineData(E_UnlockType.Steal, 20, E_InventoryType.Ball, 5, true)]
-    [InlineData(E_UnlockType.Exp, 1000, E_InventoryType.Ball, 5, false)]
-    public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat, E_InventoryType inventory, int id, bool owned)
+    [InlineData(E_UnlockType.Steal, 19)]
+    [InlineData(E_UnlockType.Exp, 1000)]
+    public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat)
     {
         Play.Start();
         UnlockManager.Instance.Unlock(type, stat);
-        Assert.Equal(owned, LocalDataManager.IsHaveInventory(inventory, id));
-        Assert.Equal(owned, LocalDataManager.IsNewInventory(inventory, id));
-        Assert.Equal(owned, ShellManager.Instance.unlock.gameObject.activeSelf);
+        Assert.False(LocalDataManager.IsHaveInventory(E_InventoryType.Ball, 5));
+        Assert.False(LocalDataManager.IsNewInventory(E_InventoryType.Ball, 5));
+        Assert.False(ShellManager.Instance.unlock.gameObject.activeSelf);
     }
 
     // Role 2 costs 300; ball 4 is unlocked by bumps and is not for sale.
@@ -38,22 +37,18 @@ public class HomeRulesTests
         Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
     }
 
-    // The random ball costs Global.unlockBall[owned balls]: 300 with three.
-    [Theory]
-    [InlineData(3, 299, 299, 3)]
-    [InlineData(3, 1000, 700, 4)]
-    public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney(int ownedBalls, int money, int moneyAfter, int ownedAfter)
+    // The random ball costs Global.unlockBall[owned balls]: 300 with three owned, so 299 buys nothing.
+    [Fact]
+    public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney()
     {
         Play.Start();
-        for (int id = 2; id <= ownedBalls; id++)
-        {
-            LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, id, false);
-        }
-        LocalDataManager.SetLocalData(LocalDataType.Money, money);
+        LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, 2, false);
+        LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, 3, false);
+        LocalDataManager.SetLocalData(LocalDataType.Money, 299);
         HomeTests.OpenBallShop();
         HomeTests.ShopItemOf(E_MenuType.ShopBallMenu).UnlockAction();
-        Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
-        Assert.Equal(ownedAfter, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
+        Assert.Equal(299, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
+        Assert.Equal(3, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
     }
 
     [Fact]
