@@ -9,8 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using _Scripts.FSM;
-using _Scripts.UI;
-using _Scripts.UI._UIBase;
 using UnityEngine;
 using Xunit;
 
@@ -18,13 +16,7 @@ public class AiTests
 {
     static List<Actor> StartMatch()
     {
-        Play.Start();
-        LocalDataManager.SetLocalData(LocalDataType.Tutor, true);
-        ((StartMenu)ShellManager.Instance.menuMap[E_MenuType.StartMenu]).StartAction();
-        for (int i = 0; i < 200 && !(ShellManager.Instance.activeMenu is GameMenu && GameManager.Instance.actorList.Count == 10); i++)
-        {
-            StandIn.RunFrames(1);
-        }
+        MatchPlay.Start(true);
         List<Actor> actors = GameManager.Instance.actorList;
         Assert.Equal(10, actors.Count);
         for (int i = 0; i < actors.Count; i++)

@@ -60,14 +60,14 @@ public class HomeRulesTests
         ((StartMenu)ShellManager.Instance.activeMenu).CountryAction();
         StandIn.RunFrames(5);
 
-        HomeTests.Escape();
-        Assert.Empty(HomeTests.Dialogs<DialogCountry>());
-        Assert.Single(HomeTests.Dialogs<DialogSetting>());
-        HomeTests.Escape();
-        Assert.Empty(HomeTests.Dialogs<DialogSetting>());
-        Assert.Empty(HomeTests.Dialogs<DialogQuery>());
-        HomeTests.Escape();
-        Assert.Single(HomeTests.Dialogs<DialogQuery>());
+        Play.PressBack(15);
+        Assert.Empty(Play.Dialogs<DialogCountry>());
+        Assert.Single(Play.Dialogs<DialogSetting>());
+        Play.PressBack(15);
+        Assert.Empty(Play.Dialogs<DialogSetting>());
+        Assert.Empty(Play.Dialogs<DialogQuery>());
+        Play.PressBack(15);
+        Assert.Single(Play.Dialogs<DialogQuery>());
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -11,12 +11,6 @@ using Xunit;
 
 public class HomeTests
 {
-    /// <summary>The dialogs of type T open under ShellManager's popup (found without making one).</summary>
-    public static T[] Dialogs<T>() where T : UIDialog
-    {
-        return ShellManager.Instance.transform.Find("popup").GetComponentsInChildren<T>();
-    }
-
     /// <summary>The carousel the shop menu made under its Main panel.</summary>
     public static ShopItem ShopItemOf(E_MenuType menu)
     {
@@ -28,14 +22,6 @@ public class HomeTests
     {
         Transform root = GameManager.Instance.shopRoot;
         return Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-    }
-
-    public static void Escape()
-    {
-        StandIn.KeyDown(KeyCode.Escape);
-        StandIn.RunFrames(1);
-        StandIn.KeyUp(KeyCode.Escape);
-        StandIn.RunFrames(15);
     }
 
     public static void OpenBallShop()
@@ -125,8 +111,7 @@ public class HomeTests
     [Fact]
     public void NewLevelRoadNumbersLevelsSpringsBackAndPlaysTheLevelUp()
     {
-        Environment.SetEnvironmentVariable("PLATFORM_VERSION30", "1");
-        try
+        Play.WithSwitch(30, 1, () =>
         {
             Play.Start();
             LocalDataManager.SetLocalData(LocalDataType.TaskLevel, 3);
@@ -162,11 +147,7 @@ public class HomeTests
             Assert.Same(road.roadObj[3].transform, road.fxObj.transform.parent);
             Assert.Equal("7:3", road.roadItem[2].labelScore.text);
             Assert.Empty(StandIn.Exceptions);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PLATFORM_VERSION30", null);
-        }
+        });
     }
 
     [Fact]
@@ -175,7 +156,7 @@ public class HomeTests
         Play.Start();
         Home.CountryAction();
         StandIn.RunFrames(10);
-        DialogCountry dialog = Dialogs<DialogCountry>().Single();
+        DialogCountry dialog = Play.Dialogs<DialogCountry>().Single();
         Assert.Equal(20, dialog.root.GetComponentsInChildren<CountryItem>().Length);
 
         dialog.root.GetChild(5).GetComponent<CountryItem>().SelectAction();
@@ -183,7 +164,7 @@ public class HomeTests
         StandIn.RunFrames(15);
         Assert.Equal(5, LocalDataManager.GetLocalData(LocalDataType.PlayerFlag, 0));
         Assert.Equal("UI_main_country_5", Home.spriteFlag.spriteName);
-        Assert.Empty(Dialogs<DialogCountry>());
+        Assert.Empty(Play.Dialogs<DialogCountry>());
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -279,11 +260,7 @@ public class HomeTests
         int won = LocalDataManager.GetInventoryId(E_InventoryType.Ball);
         Assert.NotEqual(1, won);
         Assert.Equal(2, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
-        int frames = 0;
-        while (!ShellManager.Instance.unlock.gameObject.activeSelf && frames++ < 200)
-        {
-            StandIn.RunFrames(1);
-        }
+        Play.RunUntil(() => ShellManager.Instance.unlock.gameObject.activeSelf, 200);
         Assert.Equal("新篮球", ShellManager.Instance.unlock.labelName.text);
         Assert.Equal(won, balls.GetCurrentIndex());
         Assert.Empty(StandIn.Exceptions);
@@ -298,9 +275,9 @@ public class HomeTests
         ShopItemOf(E_MenuType.ShopBallMenu).AddMoneyAction();
         StandIn.RunFrames(3);
         Assert.Equal(50, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
-        Assert.Equal("+50", Dialogs<DialogGetMoney>().Single().labelInfo.text);
+        Assert.Equal("+50", Play.Dialogs<DialogGetMoney>().Single().labelInfo.text);
         StandIn.RunFrames(70);
-        Assert.Empty(Dialogs<DialogGetMoney>());
+        Assert.Empty(Play.Dialogs<DialogGetMoney>());
         Assert.Equal("50", Top.label.text);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -331,7 +308,7 @@ public class HomeTests
         Assert.True(music.isPlaying);
         Top.SettingAction();
         StandIn.RunFrames(10);
-        DialogSetting setting = Dialogs<DialogSetting>().Single();
+        DialogSetting setting = Play.Dialogs<DialogSetting>().Single();
         try
         {
             setting.UnSoundAction();
@@ -363,19 +340,19 @@ public class HomeTests
     public void BackKeyOpensTheExitDialogAtHomeAndReturnsHomeFromTheShop()
     {
         Play.Start();
-        Escape();
-        DialogQuery exit = Dialogs<DialogQuery>().Single();
+        Play.PressBack(15);
+        DialogQuery exit = Play.Dialogs<DialogQuery>().Single();
         Assert.Equal("DialogExit(Clone)", exit.name);
         exit.YesAction();
         Assert.True(StandIn.QuitRequested);
         StandIn.RunFrames(15);
-        Assert.Empty(Dialogs<DialogQuery>());
+        Assert.Empty(Play.Dialogs<DialogQuery>());
 
         Home.ShopAction();
         StandIn.RunFrames(10);
-        Escape();
+        Play.PressBack(15);
         Assert.Same(Home, ShellManager.Instance.activeMenu);
-        Assert.Empty(Dialogs<DialogQuery>());
+        Assert.Empty(Play.Dialogs<DialogQuery>());
         Assert.Empty(StandIn.Exceptions);
     }
 }

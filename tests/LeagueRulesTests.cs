@@ -35,7 +35,7 @@ public class LeagueRulesTests
         int owned = OwnedRoles();
         ShellManager.Instance.ShowDialogOpenCard(true);
         StandIn.RunSeconds(3.5f);
-        DialogOpenCard dialog = LeagueTests.Popup<DialogOpenCard>();
+        DialogOpenCard dialog = Play.Dialog<DialogOpenCard>();
         CardItem[] cards = dialog.cardRoot.GetComponentsInChildren<CardItem>();
         for (int i = 0; i < 9; i++)
         {
@@ -66,7 +66,7 @@ public class LeagueRulesTests
     public void CourtBoxWrapsToTheNextCourt(int[] owned, int sceneNum, int loop, int progress, int taskLevel,
         int court, int gems, int nextSceneNum, int nextLoop, int nextProgress)
     {
-        LeagueTests.WithSwitch(29, 1, () =>
+        Play.WithSwitch(29, 1, () =>
         {
             Play.Start();
             foreach (int id in owned)
@@ -81,7 +81,7 @@ public class LeagueRulesTests
 
             ShellManager.Instance.ShowProgress();
             StandIn.RunSeconds(4f);
-            DialogOpenBoxNew box = LeagueTests.Popup<DialogOpenBoxNew>();
+            DialogOpenBoxNew box = Play.Dialog<DialogOpenBoxNew>();
             if (progress >= _Scripts.CsvDataUtil.CsvUtils.GetProgressMax(loop))   // the ad button shows
             {
                 box.AdAction();
@@ -107,7 +107,7 @@ public class LeagueRulesTests
         }
         ShellManager.Instance.ShowProgress();
         StandIn.RunSeconds(2.5f);
-        LeagueTests.Popup<DialogOpenBox>().CloseAction();
+        Play.Dialog<DialogOpenBox>().CloseAction();
 
         Assert.False(LocalDataManager.IsHaveInventory(E_InventoryType.Scene, 2));
         Assert.Equal(3, Get(LocalDataType.sceneNum));
@@ -161,7 +161,7 @@ public class LeagueRulesTests
         Assert.Equal(level, Get(LocalDataType.LeagueLevel, 1));
         Assert.Equal(level == 1 ? 0 : leagueExp, Get(LocalDataType.LeagueExp));
         Assert.Equal(0, Get(LocalDataType.Money));
-        Assert.Null(LeagueTests.Popup<DialogRankRewardNew>());
+        Assert.Null(Play.Dialog<DialogRankRewardNew>());
         Assert.True(LocalDataManager.GetLocalDataLong(LocalDataType.LeagueTime) >= season);
         Assert.Empty(StandIn.Exceptions);
     }

@@ -13,12 +13,6 @@ using Xunit;
 
 public class LeagueTests
 {
-    /// <summary>The last dialog of type T under ShellManager's popup root (null when none is open).</summary>
-    public static T Popup<T>() where T : Component
-    {
-        return ShellManager.Instance.transform.Find("popup").GetComponentsInChildren<T>(true).LastOrDefault();
-    }
-
     /// <summary>What a won league match leaves (LeagueMode.Init, then EndGame's win branch).</summary>
     public static void WonMatch(int score0, int score1)
     {
@@ -38,21 +32,6 @@ public class LeagueTests
         return LocalDataManager.GetLocalData(key, def);
     }
 
-    /// <summary>Runs code with a platform A/B switch set, restoring it after.</summary>
-    public static void WithSwitch(int version, int value, Action run)
-    {
-        string name = "PLATFORM_VERSION" + version;
-        Environment.SetEnvironmentVariable(name, value.ToString());
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable(name, null);
-        }
-    }
-
     [Fact]
     public void KeyChestsOpenThreeCardsAndThreeMoreByAdThenGoOnToTheResult()
     {
@@ -62,7 +41,7 @@ public class LeagueTests
         int money = Get(LocalDataType.Money);
         ShellManager.Instance.ShowDialogOpenCard(true);
         StandIn.RunSeconds(3.5f);
-        DialogOpenCard dialog = Popup<DialogOpenCard>();
+        DialogOpenCard dialog = Play.Dialog<DialogOpenCard>();
         CardItem[] cards = dialog.cardRoot.GetComponentsInChildren<CardItem>();
         Assert.Equal(9, cards.Length);
 
@@ -89,8 +68,8 @@ public class LeagueTests
 
         dialog.CloseAction();
         StandIn.RunSeconds(1f);
-        Assert.Null(Popup<DialogOpenCard>());
-        Assert.NotNull(Popup<DialogResultProgress>());
+        Assert.Null(Play.Dialog<DialogOpenCard>());
+        Assert.NotNull(Play.Dialog<DialogResultProgress>());
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -105,7 +84,7 @@ public class LeagueTests
         }
         ShellManager.Instance.ShowProgress();
         StandIn.RunSeconds(2.5f);
-        DialogOpenBox box = Popup<DialogOpenBox>();
+        DialogOpenBox box = Play.Dialog<DialogOpenBox>();
         Assert.True(box.downRoot.activeSelf);                                     // shown once the bar is full
 
         box.AdAction();
@@ -117,8 +96,8 @@ public class LeagueTests
 
         box.CloseAction();
         StandIn.RunSeconds(1f);
-        Assert.Null(Popup<DialogOpenBox>());
-        Assert.NotNull(Popup<DialogResultProgress>());
+        Assert.Null(Play.Dialog<DialogOpenBox>());
+        Assert.NotNull(Play.Dialog<DialogResultProgress>());
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -133,7 +112,7 @@ public class LeagueTests
         int[] roster = LocalDataManager.GetIntArray(LocalDataType.LeagueName);
         ShellManager.Instance.ShowProgress();
         StandIn.RunSeconds(2.5f);
-        DialogResultProgress result = Popup<DialogResultProgress>();
+        DialogResultProgress result = Play.Dialog<DialogResultProgress>();
         Assert.True(result.downRoot.activeSelf);                                  // the buttons, after the bar
 
         result.AdAction();
@@ -147,7 +126,7 @@ public class LeagueTests
 
         result.CloseAction();
         StandIn.RunSeconds(4f);
-        Assert.Null(Popup<DialogResultProgress>());
+        Assert.Null(Play.Dialog<DialogResultProgress>());
         Assert.IsType<StartMenu>(ShellManager.Instance.activeMenu);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -163,7 +142,7 @@ public class LeagueTests
         int[] roster = LocalDataManager.GetIntArray(LocalDataType.LeagueName);
 
         Play.Start(freshPrefs: false);                                             // back on the home screen
-        DialogRankRewardNew reward = Popup<DialogRankRewardNew>();
+        DialogRankRewardNew reward = Play.Dialog<DialogRankRewardNew>();
         Assert.Equal("+210", reward.labelNum.text);
         Assert.Equal(210, Get(LocalDataType.Money));
         Assert.Equal(1, Get(LocalDataType.LeagueLevel));
@@ -173,9 +152,9 @@ public class LeagueTests
 
         reward.CloseAction();
         StandIn.RunSeconds(0.5f);
-        Assert.Equal("+210", Popup<DialogGetMoney>().labelInfo.text);
+        Assert.Equal("+210", Play.Dialog<DialogGetMoney>().labelInfo.text);
         StandIn.RunSeconds(2f);
-        Assert.Null(Popup<DialogGetMoney>());
+        Assert.Null(Play.Dialog<DialogGetMoney>());
         Assert.Equal(210, Get(LocalDataType.Money));
         Assert.Empty(StandIn.Exceptions);
     }
@@ -188,7 +167,7 @@ public class LeagueTests
         LocalDataManager.SetLocalData(LocalDataType.LeagueExp, 15);
         ((StartMenu)ShellManager.Instance.activeMenu).RankAction();
         StandIn.RunSeconds(2f);
-        DialogRankLeagueNewNew dialog = Popup<DialogRankLeagueNewNew>();
+        DialogRankLeagueNewNew dialog = Play.Dialog<DialogRankLeagueNewNew>();
         RankGroupItem[] tiers = dialog.wrapContent.GetComponentsInChildren<RankGroupItem>();
 
         RankGroupItem bronze = tiers.Single(t => t.labelName.text == "Bronze");
@@ -213,7 +192,7 @@ public class LeagueTests
         LocalDataManager.SetLocalData(LocalDataType.Exp, 50);
         ((StartMenu)ShellManager.Instance.activeMenu).InfoAction();
         StandIn.RunSeconds(0.5f);
-        DialogInfo info = Popup<DialogInfo>();
+        DialogInfo info = Play.Dialog<DialogInfo>();
         Assert.Equal("50", info.labelNum.text);
         Assert.Equal("Silver II", info.labelLevel.text);
         Assert.Equal("baiyinduanwei", info.rankLogo.spriteName);

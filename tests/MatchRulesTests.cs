@@ -2,7 +2,6 @@
  * The rules the match jobs rest on: which band of the shot meter the thumb is in, and what a contact
  * between a player and an opponent gives (the steal from the front is MatchTests' steal job).
  */
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +14,7 @@ public class MatchRulesTests
     [InlineData(32, new[] { 0 })]
     public void ShotMeterAnswerFollowsTheBandTheThumbIsIn(int frames, int[] answers)
     {
-        Environment.SetEnvironmentVariable("PLATFORM_VERSION32", "1");
-        try
+        Play.WithSwitch(32, 1, () =>
         {
             MatchPlay.Start(true);
             ShotItem meter = MatchPlay.Shoot();
@@ -24,11 +22,7 @@ public class MatchRulesTests
             StandIn.RunFrames(frames);
 
             Assert.Contains(meter.GetAns(), answers);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PLATFORM_VERSION32", null);
-        }
+        });
     }
 
     [Theory]

@@ -4,7 +4,6 @@
  * the message Unity would (the ball touching an actor, an actor entering the key's trigger).
  */
 using System;
-using System.Linq;
 using _Scripts.CsvData;
 using _Scripts.CsvDataUtil;
 using _Scripts.UI;
@@ -34,23 +33,8 @@ public static class MatchPlay
             LocalDataManager.SetLocalData(LocalDataType.Tutor, true);
         }
         ((StartMenu)ShellManager.Instance.menuMap[E_MenuType.StartMenu]).StartAction();
-        RunUntil(() => ShellManager.Instance.activeMenu is GameMenu);
+        Play.RunUntil(() => ShellManager.Instance.activeMenu is GameMenu);
         StandIn.RunFrames(10);
-    }
-
-    public static void RunUntil(Func<bool> done, int maxFrames = 2400)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++)
-        {
-            StandIn.RunFrames(1);
-        }
-        Assert.True(done());
-    }
-
-    /// <summary>The newest dialog of that class under ShellManager's popup, or null.</summary>
-    public static T Dialog<T>() where T : Component
-    {
-        return ShellManager.Instance.transform.Find("popup").GetComponentsInChildren<T>().LastOrDefault();
     }
 
     /// <summary>Physics stand-in: the ball touches the actor.</summary>
@@ -90,20 +74,20 @@ public static class MatchPlay
     {
         Catch(actor);
         actor.transform.position = new Vector3(0, 0, actor.teamType == E_TeamType.Player ? 410 : -410);
-        RunUntil(() => GameManager.Instance.State == GameManager.E_State.Half);
+        Play.RunUntil(() => GameManager.Instance.State == GameManager.E_State.Half);
     }
 
     /// <summary>Continue on the in-game score dialog: the next kick-off.</summary>
     public static void Continue()
     {
-        Dialog<DialogScoreInGame>().CloseAction();
-        RunUntil(() => Dialog<DialogScoreInGame>() == null && GameManager.Instance.State == GameManager.E_State.GAME);
+        Play.Dialog<DialogScoreInGame>().CloseAction();
+        Play.RunUntil(() => Play.Dialog<DialogScoreInGame>() == null && GameManager.Instance.State == GameManager.E_State.GAME);
     }
 
     /// <summary>Runs the league clock out: the result dialog shows.</summary>
     public static void RunClock()
     {
-        RunUntil(() => Dialog<DialogScore1>() != null);
+        Play.RunUntil(() => Play.Dialog<DialogScore1>() != null);
     }
 
     /// <summary>The player has the ball in shooting range and taps the stick: the shot meter opens.</summary>
@@ -128,7 +112,7 @@ public static class MatchPlay
         StepStart();
         Catch(Actor(0));
         Drag(() => Vector3.forward, () => Ball.Instance.isDunk);
-        RunUntil(() => Mode.tutorNum == step + 1);
+        Play.RunUntil(() => Mode.tutorNum == step + 1);
     }
 
     public static void ShotStep()
@@ -138,9 +122,9 @@ public static class MatchPlay
         Catch(me);
         Drag(() => Vector3.forward, () => me.transform.position.z > 200);
         ShotItem meter = ShellManager.Instance.shotItem;
-        RunUntil(() => meter.isStop);
+        Play.RunUntil(() => meter.isStop);
         meter.ClickAction();
-        RunUntil(() => Mode.tutorNum == 2);
+        Play.RunUntil(() => Mode.tutorNum == 2);
     }
 
     public static void StealStep()
@@ -152,7 +136,7 @@ public static class MatchPlay
         StandIn.RunFrames(2);
         Drag(() => enemy.transform.position - me.transform.position, () => Ball.Instance.Catcher == me);
         Drag(() => Vector3.forward, () => Ball.Instance.isDunk);
-        RunUntil(() => Mode.tutorNum == step + 1);
+        Play.RunUntil(() => Mode.tutorNum == step + 1);
     }
 }
 
@@ -179,8 +163,7 @@ public class MatchTests
     [InlineData(1, 3)]
     public void TutorialStepsEndInAScoreAndTheLastLeadsIntoTheFirstLeagueMatch(int version32, int steps)
     {
-        Environment.SetEnvironmentVariable("PLATFORM_VERSION32", version32.ToString());
-        try
+        Play.WithSwitch(32, version32, () =>
         {
             MatchPlay.Start(false);
             MatchPlay.DunkStep();
@@ -189,17 +172,13 @@ public class MatchTests
                 MatchPlay.ShotStep();
             }
             MatchPlay.StealStep();
-            MatchPlay.RunUntil(() => MatchPlay.Mode.type == E_ModeStateType.League && MatchPlay.Menu.stepBox.activeSelf);
+            Play.RunUntil(() => MatchPlay.Mode.type == E_ModeStateType.League && MatchPlay.Menu.stepBox.activeSelf);
 
             Assert.Empty(StandIn.Exceptions);
             Assert.Equal(steps, MatchPlay.Mode.tutorNum);
             Assert.Equal(10, GameManager.Instance.actorList.Count);
             Assert.False(LocalDataManager.GetLocalData(LocalDataType.Tutor, false));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PLATFORM_VERSION32", null);
-        }
+        });
     }
 
     [Fact]
@@ -234,7 +213,7 @@ public class MatchTests
         MatchPlay.Drag(() => Vector3.forward, () => Ball.Instance.isDunk);
         Assert.Equal(E_MoveType.Dunk, me.MoveType);
         Assert.True(Ball.Instance.transform.position.z > HelpUtil.AimY);
-        MatchPlay.RunUntil(() => MatchPlay.Mode.tutorNum == 1);
+        Play.RunUntil(() => MatchPlay.Mode.tutorNum == 1);
 
         Assert.Empty(StandIn.Exceptions);
         Assert.Equal(1, LocalDataManager.GetLocalData(LocalDataType.Score, 0));
@@ -244,8 +223,7 @@ public class MatchTests
     [Fact]
     public void ShotMeterShowsTheLevelBandsAndAPerfectClickScores()
     {
-        Environment.SetEnvironmentVariable("PLATFORM_VERSION32", "1");
-        try
+        Play.WithSwitch(32, 1, () =>
         {
             MatchPlay.Start(true);
             ShotItem meter = MatchPlay.Shoot();
@@ -253,19 +231,15 @@ public class MatchTests
             Assert.Equal(dial.perfect_begin * 5.54f - 277f, meter.green.transform.localPosition.x, 1);
             Assert.Equal(dial.good_begin * 5.54f - 277f, meter.blue.transform.localPosition.x, 1);
 
-            MatchPlay.RunUntil(() => meter.thumb.transform.localPosition.x > -20f);
+            Play.RunUntil(() => meter.thumb.transform.localPosition.x > -20f);
             Assert.Equal(1, meter.GetAns());
             meter.ClickAction();
-            MatchPlay.RunUntil(() => MatchPlay.Dialog<DialogScoreInGame>() != null);
+            Play.RunUntil(() => Play.Dialog<DialogScoreInGame>() != null);
 
             Assert.Empty(StandIn.Exceptions);
             Assert.Equal("1", MatchPlay.Menu.leagueLabelScore[0].text);
             Assert.Equal("0", MatchPlay.Menu.leagueLabelScore[1].text);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PLATFORM_VERSION32", null);
-        }
+        });
     }
 
     [Theory]
@@ -293,12 +267,12 @@ public class MatchTests
     {
         MatchPlay.Start(true);
         MatchPlay.RunClock();
-        MatchPlay.RunUntil(() => MatchPlay.Dialog<DialogScore1>() == null && GameManager.Instance.State == GameManager.E_State.GAME);
+        Play.RunUntil(() => Play.Dialog<DialogScore1>() == null && GameManager.Instance.State == GameManager.E_State.GAME);
         StandIn.RunFrames(60);
         Assert.StartsWith("+", MatchPlay.Menu.leagueLabelTime.text);
 
         MatchPlay.Dunk(MatchPlay.Actor(0));
-        MatchPlay.RunUntil(() => MatchPlay.Dialog<DialogScore1>() != null);
+        Play.RunUntil(() => Play.Dialog<DialogScore1>() != null);
 
         Assert.Empty(StandIn.Exceptions);
         LeagueConfigNew config = CsvUtils.GetLeagueConfigNew(1);
@@ -315,16 +289,16 @@ public class MatchTests
         MatchPlay.Start(true);
         MatchPlay.Dunk(MatchPlay.Actor(5));
 
-        MatchPlay.Dialog<DialogScoreInGame>().BackAction();
+        Play.Dialog<DialogScoreInGame>().BackAction();
         StandIn.RunFrames(30);
-        DialogQuery quit = MatchPlay.Dialog<DialogQuery>();
+        DialogQuery quit = Play.Dialog<DialogQuery>();
         Assert.Equal("DialogQuitGame(Clone)", quit.name);
         quit.YesAction();
-        MatchPlay.RunUntil(() => ShellManager.Instance.activeMenu is StartMenu);
+        Play.RunUntil(() => ShellManager.Instance.activeMenu is StartMenu);
         StandIn.RunFrames(30);
 
         Assert.Empty(StandIn.Exceptions);
-        Assert.Null(MatchPlay.Dialog<UIDialog>());
+        Assert.Null(Play.Dialog<UIDialog>());
         Assert.False(MatchPlay.Actor(0).gameObject.activeSelf);
         Assert.Equal(1, LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
         Assert.Equal(0, LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0));
@@ -338,15 +312,15 @@ public class MatchTests
         MatchPlay.Dunk(MatchPlay.Actor(5));
         MatchPlay.Continue();
         MatchPlay.RunClock();
-        MatchPlay.RunUntil(() => MatchPlay.Dialog<DialogResultEasy>() != null);
-        DialogResultEasy result = MatchPlay.Dialog<DialogResultEasy>();
+        Play.RunUntil(() => Play.Dialog<DialogResultEasy>() != null);
+        DialogResultEasy result = Play.Dialog<DialogResultEasy>();
         Assert.True(result.buttonAd.activeSelf);
 
         result.AdAction();
         StandIn.RunFrames(30);
 
         Assert.Empty(StandIn.Exceptions);
-        Assert.Null(MatchPlay.Dialog<DialogResultEasy>());
+        Assert.Null(Play.Dialog<DialogResultEasy>());
         Assert.Equal(GameManager.E_State.GAME, GameManager.Instance.State);
         Assert.InRange(GameManager.Instance.gameTime, 40f, 41.5f);
         Assert.Equal("0", MatchPlay.Menu.leagueLabelScore[0].text);
@@ -363,13 +337,13 @@ public class MatchTests
         MatchPlay.Dunk(MatchPlay.Actor(0));
         MatchPlay.Continue();
         MatchPlay.RunClock();
-        MatchPlay.RunUntil(() => MatchPlay.Dialog<DialogResultEasy>() != null);
-        MatchPlay.Dialog<DialogResultEasy>().CloseAction();
+        Play.RunUntil(() => Play.Dialog<DialogResultEasy>() != null);
+        Play.Dialog<DialogResultEasy>().CloseAction();
         StandIn.RunFrames(10);
         int role = CsvUtils.GetLevelVideoRole(3);
         Assert.False(LocalDataManager.IsHaveInventory(E_InventoryType.Role, role));
 
-        MatchPlay.Dialog<DialogAdRewardNew>().WatchAD();
+        Play.Dialog<DialogAdRewardNew>().WatchAD();
         StandIn.RunFrames(10);
 
         Assert.Empty(StandIn.Exceptions);

@@ -38,7 +38,7 @@ public class UiFlowTests
         StandIn.RunFrames(15);
         Assert.Equal(ControlStateController.ControlState.Active, dialog.controller.State);
 
-        PressBack();
+        Play.PressBack();
         StandIn.RunFrames(5);
         Assert.True(dialog != null && BackKeyManager.Instance.isHasDialog());
         Assert.NotEqual(Vector3.one, dialog.transform.localScale);
@@ -46,16 +46,8 @@ public class UiFlowTests
         StandIn.RunFrames(15);
         Assert.True(dialog == null);
         Assert.False(BackKeyManager.Instance.isHasDialog());
-        PressBack();
+        Play.PressBack();
         Assert.Equal("DialogExit(Clone)", Object.FindObjectOfType<DialogQuery>().name);
         Assert.Empty(StandIn.Exceptions);
-    }
-
-    static void PressBack()
-    {
-        StandIn.KeyDown(KeyCode.Escape);
-        StandIn.RunFrames(1);
-        StandIn.KeyUp(KeyCode.Escape);
-        StandIn.RunFrames(1);
     }
 }
