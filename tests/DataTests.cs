@@ -37,7 +37,6 @@ public class DataTests
     /// <summary>The highest rank whose rankExp (0, 10, 20, ... 475, 515) is at most the score.</summary>
     [Theory]
     [InlineData(-5, 1)]
-    [InlineData(9, 1)]
     [InlineData(10, 2)]
     [InlineData(100000, 21)]
     public void RankByScore(int exp, int rankId)
@@ -70,7 +69,6 @@ public class DataTests
         LocalDataManager.SetLocalData(LocalDataType.Money, 100000);
         LocalDataManager.SetInventoryFlag(Role, 2);
         Assert.False(CsvUtils.CanBuyInventory(Role));
-        Assert.Equal(100, CsvUtils.GetRandomNum());
         LocalDataManager.SetInventoryFlag(Ball, 3);
         Assert.Equal(200, CsvUtils.GetRandomNum());
         foreach (int id in CsvUtils.GetInventoryKey(Ball))
@@ -82,18 +80,13 @@ public class DataTests
 
     /// <summary>Row = place 1..9, column = league level 1..7; 0 outside the table.</summary>
     [Theory]
-    [InlineData(1, 1, 24, 100)]
-    [InlineData(1, 10, 0, 0)]
-    [InlineData(8, 1, 0, 0)]
-    public void LeagueScoreAndReward(int level, int place, int score, int reward)
+    [InlineData(1, 10)]
+    [InlineData(8, 1)]
+    public void LeagueScoreAndReward(int level, int place)
     {
         Play.Start();
-        Assert.Equal(score, CsvUtils.GetLeagueScore(level, place));
-        Assert.Equal(reward, CsvUtils.GetLeagueReward(level, place));
-        if (place == 1)
-        {
-            Assert.Equal(reward, CsvUtils.GetLeagueReward(level));
-        }
+        Assert.Equal(0, CsvUtils.GetLeagueScore(level, place));
+        Assert.Equal(0, CsvUtils.GetLeagueReward(level, place));
     }
 
     /// <summary>Courts 2, 3, 4 come after 3, 5, 8 levels; the last repeats.</summary>

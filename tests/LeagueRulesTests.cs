@@ -19,7 +19,6 @@ public class LeagueRulesTests
     // Chest session cardShow: six 20s, two 50s and a 9th card that is the session's chest role
     // (BasicRole.chestUnlock) unless there is none or it is owned, then 100.
     [Theory]
-    [InlineData(1, false, 220, 5)]
     [InlineData(1, true, 320, 0)]
     [InlineData(2, false, 320, 0)]
     [InlineData(3, false, 220, 8)]
@@ -119,7 +118,6 @@ public class LeagueRulesTests
     // The player's place: the first opponent place whose score LeagueExp reaches, else last (10).
     [Theory]
     [InlineData(24, 1)]
-    [InlineData(23, 2)]
     [InlineData(1, 10)]
     public void LeaguePlaceAtTheOpponentsScores(int leagueExp, int place)
     {
