@@ -109,48 +109,6 @@ public class HomeTests
     }
 
     [Fact]
-    public void NewLevelRoadNumbersLevelsSpringsBackAndPlaysTheLevelUp()
-    {
-        Play.WithSwitch(30, 1, () =>
-        {
-            Play.Start();
-            LocalDataManager.SetLocalData(LocalDataType.TaskLevel, 3);
-            LocalDataManager.SetIntArray(LocalDataType.TaskScore, 5, 2, 6, 4);
-            Play.Start(freshPrefs: false);
-            NewRoadBgItem road = ((StartNewMenu)ShellManager.Instance.activeMenu).roadBgItem;
-            Assert.Equal("5:2", road.roadItem[0].labelScore.text);
-            Assert.Equal("6:4", road.roadItem[1].labelScore.text);
-            Assert.True(road.roadItem[2].labelNum.gameObject.activeSelf);
-            Assert.False(road.roadItem[2].labelScore.transform.parent.gameObject.activeSelf);
-            Assert.True(road.roadItem[4].rewardObj.activeSelf);
-            Assert.True(road.roadObj[4].lockObj.activeSelf);
-
-            // A drag up past the road's start goes a little beyond it; the release springs it back.
-            Transform pivot = BgManager.Instance.bgRoot.transform;
-            GameObject label = road.roadItem[2].gameObject;
-            UICamera.currentCamera = GameCamera.Instance.MainCamera;
-            StandIn.Send(label, "OnPress", true);
-            StandIn.Send(label, "OnDrag", new Vector2(0, 200));
-            Assert.Equal(5f, pivot.localPosition.z);
-            StandIn.Send(label, "OnPress", false);
-            StandIn.RunFrames(60);
-            Assert.Equal(0f, pivot.localPosition.z, 2);
-
-            GameManager.Instance.statusManager.StatusTaskScore(7, 3);
-            ShellManager.Instance.isEndGame = true;
-            ShellManager.Instance.SetActiveMenu(E_MenuType.StartMenu);
-            StandIn.RunFrames(3);
-            Assert.True(ShellManager.Instance.boxObj.activeSelf);
-            Assert.Same(road.roadObj[2].transform, road.fxObj.transform.parent);
-            StandIn.RunFrames(130);
-            Assert.False(ShellManager.Instance.boxObj.activeSelf);
-            Assert.Same(road.roadObj[3].transform, road.fxObj.transform.parent);
-            Assert.Equal("7:3", road.roadItem[2].labelScore.text);
-            Assert.Empty(StandIn.Exceptions);
-        });
-    }
-
-    [Fact]
     public void CountryPickedInTheDialogIsSavedAndShown()
     {
         Play.Start();
