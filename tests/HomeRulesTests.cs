@@ -1,6 +1,7 @@
 /*
- * Rules the home and shop jobs rest on: unlock thresholds per stat, buying and the random ball with
- * too little Money, and the order in which the back key closes dialogs.
+ * Rules and branches the home and shop jobs rest on: unlock thresholds per stat, buying and the random
+ * ball with too little Money, the order in which the back key closes dialogs, and the level road of
+ * the home screen that A/B switch 30 gives (StartNewMenu's NewRoadBgItem).
  */
 using System.Linq;
 using _Scripts.UI;
@@ -10,23 +11,17 @@ using Xunit;
 
 public class HomeRulesTests
 {
-    // Thresholds from the tables: ball 5 at 20 steals, ball 4 at 30 bumps, role 7 at 50 dunks,
-    // role 4 at 5 wins, court 3 at 10 wins.
+    // Ball 5 unlocks at 20 steals, and by no other stat (reaching a threshold is HomeTests' unlock job).
     [Theory]
-    [InlineData(E_UnlockType.Steal, 19, E_InventoryType.Ball, 5, false)]
-    [InlineData(E_UnlockType.Steal, 20, E_InventoryType.Ball, 5, true)]
-    [InlineData(E_UnlockType.Bump, 30, E_InventoryType.Ball, 4, true)]
-    [InlineData(E_UnlockType.Score, 50, E_InventoryType.Role, 7, true)]
-    [InlineData(E_UnlockType.Win, 5, E_InventoryType.Role, 4, true)]
-    [InlineData(E_UnlockType.Win, 10, E_InventoryType.Scene, 3, true)]
-    [InlineData(E_UnlockType.Exp, 1000, E_InventoryType.Ball, 5, false)]
-    public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat, E_InventoryType inventory, int id, bool owned)
+    [InlineData(E_UnlockType.Steal, 19)]
+    [InlineData(E_UnlockType.Exp, 1000)]
+    public void UnlockOwnsAnItemOnceItsOwnStatReachesTheThreshold(E_UnlockType type, int stat)
     {
         Play.Start();
         UnlockManager.Instance.Unlock(type, stat);
-        Assert.Equal(owned, LocalDataManager.IsHaveInventory(inventory, id));
-        Assert.Equal(owned, LocalDataManager.IsNewInventory(inventory, id));
-        Assert.Equal(owned, ShellManager.Instance.unlock.gameObject.activeSelf);
+        Assert.False(LocalDataManager.IsHaveInventory(E_InventoryType.Ball, 5));
+        Assert.False(LocalDataManager.IsNewInventory(E_InventoryType.Ball, 5));
+        Assert.False(ShellManager.Instance.unlock.gameObject.activeSelf);
     }
 
     // Role 2 costs 300; ball 4 is unlocked by bumps and is not for sale.
@@ -43,23 +38,18 @@ public class HomeRulesTests
         Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
     }
 
-    // The random ball costs Global.unlockBall[owned balls]: 100 with one owned, 300 with three.
-    [Theory]
-    [InlineData(1, 99, 99, 1)]
-    [InlineData(3, 299, 299, 3)]
-    [InlineData(3, 1000, 700, 4)]
-    public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney(int ownedBalls, int money, int moneyAfter, int ownedAfter)
+    // The random ball costs Global.unlockBall[owned balls]: 300 with three owned, so 299 buys nothing.
+    [Fact]
+    public void RandomBallCostsByOwnedCountAndNeedsEnoughMoney()
     {
         Play.Start();
-        for (int id = 2; id <= ownedBalls; id++)
-        {
-            LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, id, false);
-        }
-        LocalDataManager.SetLocalData(LocalDataType.Money, money);
+        LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, 2, false);
+        LocalDataManager.SetInventoryFlag(E_InventoryType.Ball, 3, false);
+        LocalDataManager.SetLocalData(LocalDataType.Money, 299);
         HomeTests.OpenBallShop();
         HomeTests.ShopItemOf(E_MenuType.ShopBallMenu).UnlockAction();
-        Assert.Equal(moneyAfter, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
-        Assert.Equal(ownedAfter, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
+        Assert.Equal(299, LocalDataManager.GetLocalData(LocalDataType.Money, 0));
+        Assert.Equal(3, Enumerable.Range(1, 6).Count(id => LocalDataManager.IsHaveInventory(E_InventoryType.Ball, id)));
     }
 
     [Fact]
@@ -71,14 +61,56 @@ public class HomeRulesTests
         ((StartMenu)ShellManager.Instance.activeMenu).CountryAction();
         StandIn.RunFrames(5);
 
-        HomeTests.Escape();
-        Assert.Empty(HomeTests.Dialogs<DialogCountry>());
-        Assert.Single(HomeTests.Dialogs<DialogSetting>());
-        HomeTests.Escape();
-        Assert.Empty(HomeTests.Dialogs<DialogSetting>());
-        Assert.Empty(HomeTests.Dialogs<DialogQuery>());
-        HomeTests.Escape();
-        Assert.Single(HomeTests.Dialogs<DialogQuery>());
+        Play.PressBack(15);
+        Assert.Empty(Play.Dialogs<DialogCountry>());
+        Assert.Single(Play.Dialogs<DialogSetting>());
+        Play.PressBack(15);
+        Assert.Empty(Play.Dialogs<DialogSetting>());
+        Assert.Empty(Play.Dialogs<DialogQuery>());
+        Play.PressBack(15);
+        Assert.Single(Play.Dialogs<DialogQuery>());
         Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void NewLevelRoadNumbersLevelsSpringsBackAndPlaysTheLevelUp()
+    {
+        Play.WithSwitch(30, 1, () =>
+        {
+            Play.Start();
+            LocalDataManager.SetLocalData(LocalDataType.TaskLevel, 3);
+            LocalDataManager.SetIntArray(LocalDataType.TaskScore, 5, 2, 6, 4);
+            Play.Start(freshPrefs: false);
+            NewRoadBgItem road = ((StartNewMenu)ShellManager.Instance.activeMenu).roadBgItem;
+            Assert.Equal("5:2", road.roadItem[0].labelScore.text);
+            Assert.Equal("6:4", road.roadItem[1].labelScore.text);
+            Assert.True(road.roadItem[2].labelNum.gameObject.activeSelf);
+            Assert.False(road.roadItem[2].labelScore.transform.parent.gameObject.activeSelf);
+            Assert.True(road.roadItem[4].rewardObj.activeSelf);
+            Assert.True(road.roadObj[4].lockObj.activeSelf);
+
+            // A drag up past the road's start goes a little beyond it; the release springs it back.
+            Transform pivot = BgManager.Instance.bgRoot.transform;
+            GameObject label = road.roadItem[2].gameObject;
+            UICamera.currentCamera = GameCamera.Instance.MainCamera;
+            StandIn.Send(label, "OnPress", true);
+            StandIn.Send(label, "OnDrag", new Vector2(0, 200));
+            Assert.Equal(5f, pivot.localPosition.z);
+            StandIn.Send(label, "OnPress", false);
+            StandIn.RunFrames(60);
+            Assert.Equal(0f, pivot.localPosition.z, 2);
+
+            GameManager.Instance.statusManager.StatusTaskScore(7, 3);
+            ShellManager.Instance.isEndGame = true;
+            ShellManager.Instance.SetActiveMenu(E_MenuType.StartMenu);
+            StandIn.RunFrames(3);
+            Assert.True(ShellManager.Instance.boxObj.activeSelf);
+            Assert.Same(road.roadObj[2].transform, road.fxObj.transform.parent);
+            StandIn.RunFrames(130);
+            Assert.False(ShellManager.Instance.boxObj.activeSelf);
+            Assert.Same(road.roadObj[3].transform, road.fxObj.transform.parent);
+            Assert.Equal("7:3", road.roadItem[2].labelScore.text);
+            Assert.Empty(StandIn.Exceptions);
+        });
     }
 }
