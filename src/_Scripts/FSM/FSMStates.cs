@@ -185,8 +185,7 @@ namespace _Scripts.FSM
                 dir = AwayFromOpponents();
                 if (dir.sqrMagnitude < 0.01f)
                 {
-                    Actor nearest = NearestOpponent();
-                    dir = nearest != null ? FSMUtils.ActorAvoidTarget(actor, nearest.transform) : Vector2.zero;
+                    dir = FSMUtils.ActorAvoidTarget(actor, NearestOpponent().transform);
                 }
             }
 
@@ -210,20 +209,14 @@ namespace _Scripts.FSM
         protected internal override void Enter()
         {
             base.Enter();
-            target = null;
             rushDir = Vector2.zero;
         }
 
         public override Vector2 GetDirection()
         {
-            if (Retime(ref nextPick, Attri.m_ToNearRetime) || target == null)
+            if (Retime(ref nextPick, Attri.m_ToNearRetime))
             {
                 target = NearestOpponent();
-            }
-
-            if (target == null)
-            {
-                return Facing();
             }
 
             float stop = Attri.m_RushStopDistance;

@@ -26,10 +26,7 @@ namespace _Scripts.FSM
                 if (state != value)
                 {
                     state = value;
-                    if (state != null)
-                    {
-                        state.Enter();
-                    }
+                    state.Enter();
                 }
             }
         }
@@ -47,7 +44,6 @@ namespace _Scripts.FSM
             States[StateID.AttackBumpNearest] = new AttackBumpNearestState(actor);
             States[StateID.GoAndDodge] = new GoAndDodgeState(actor);
             States[StateID.AttackPatrol] = new AttackPatrolState(actor);
-            state = null;
             State = States[StateID.Idle];
         }
 
@@ -167,8 +163,7 @@ namespace _Scripts.FSM
 
         protected Actor NearestOpponent()
         {
-            List<Actor> opponents = GameManager.Instance.GetActor(false, actor.teamType);
-            return opponents.Count > 0 ? FSMUtils.GetNearestActor(opponents, actor.transform) : null;
+            return FSMUtils.GetNearestActor(GameManager.Instance.GetActor(false, actor.teamType), actor.transform);
         }
 
         /// <summary>
