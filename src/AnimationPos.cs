@@ -204,7 +204,7 @@ public class AnimationPos : MonoBehaviour {
         else
         {
             //在控制点之间插值的量
-            pos.x = fakeX + offsetLen * speedDir.x + offsetPos.x * 3.0f * speedDir.x;
+            pos.x = fakeX + offsetLen * speedDir.x + offsetPos.z * 3.0f * speedDir.x;
             pos.y = offsetPos.y * 3.0f;
             pos.z = fakeZ + offsetLen * speedDir.z + offsetPos.z * 3.0f * speedDir.z;
         }

@@ -113,7 +113,7 @@ public class ArrowItem : MonoBehaviour
     }
     public void ShowBunder(Vector3 pos, int index)
     {
-        if (!tutorArrow.activeSelf)
+        if (!tutorBoundArrow.activeSelf)
         {
             tutorBoundArrow.transform.localPosition = pos;
             tutorBoundArrow.SetActive(true);
@@ -436,13 +436,11 @@ public class ArrowItem : MonoBehaviour
             labelNew.gameObject.SetActive(true);
         }
 
-        labelNew.text = GetInfo(index);
-
         if (preIndex != index)
         {
             if (preIndex != -1)
             {
-                labelOld.text = "[s]" + GetInfo(preIndex) + "[-]";
+                labelOld.text = "[s]" + labelNew.text + "[-]";
                 if (preIndex == 0 && index == 1)
                 {
                     PlayLabelOldAnim(true);
@@ -465,6 +463,7 @@ public class ArrowItem : MonoBehaviour
                 }
             }
 
+            labelNew.text = GetInfo(index);
             labelNew.gameObject.GetComponent<TweenAlpha>().ResetToBeginning();
             labelNew.gameObject.GetComponent<TweenAlpha>().PlayForward();
 

@@ -112,7 +112,9 @@ public class CameraBehaviour : MonoBehaviour
     public void Switch3RDSlow()
     {
         SwitchState(E_State.ThirdPerson, GameManager.Instance.actorList[0], true);
-        // After one second, SetSlow clears the slow flag if the camera is still in third person.
+        // After one second, SetSlow clears the slow flag if the camera is still in third person; an
+        // earlier slow switch's pending SetSlow is dropped so that it cannot cut this one short.
+        CancelInvoke();
         Invoke("SetSlow", 1f);
     }
 

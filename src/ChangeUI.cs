@@ -124,6 +124,8 @@ public class ChangeUI : MonoBehaviour
     {
         int idEnemy = GameManager.Instance.skinIdEnemy;
         int idPlayer = GameManager.Instance.skinIdPlayer;
+        spriteIcon[0].gameObject.SetActive(true);
+        spriteIcon[1].gameObject.SetActive(true);
         labelName[0].text = GameManager.Instance.fakeRankManager.GetRandomName();
         Vector3 vec = fitScale.GetScale();
         spriteIcon[1].spriteName = GameManager.Instance.fakeRankManager.GetRoleIcon(idPlayer);
@@ -162,6 +164,8 @@ public class ChangeUI : MonoBehaviour
     {
         modeTex[0].gameObject.SetActive(false);
         modeTex[1].gameObject.SetActive(false);
+        spriteIcon[0].gameObject.SetActive(true);
+        spriteIcon[1].gameObject.SetActive(true);
         int idPlayer = GameManager.Instance.skinIdPlayer;
         int idEnemy = GameManager.Instance.modeManager.GetTimeModeRole();
         labelName[0].text = GameManager.Instance.modeManager.GetTimeModeName();
@@ -206,6 +210,8 @@ public class ChangeUI : MonoBehaviour
     {
         spriteIcon[0].gameObject.SetActive(false);
         spriteIcon[1].gameObject.SetActive(false);
+        modeTex[0].gameObject.SetActive(true);
+        modeTex[1].gameObject.SetActive(true);
         int idPlayer = GameManager.Instance.skinIdPlayer;
         int idEnemy = GameManager.Instance.modeManager.GetTimeModeRole();
         Vector3 vec = fitScale.GetScale();

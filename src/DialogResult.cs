@@ -434,7 +434,12 @@ public class DialogResult : UIDialog
                 if (i < 2)
                 {
                     int index1 = nowFakeRank - 3 + i;
-                    fakeRankItem[i].GetComponent<RankItem>().Set(index1, nodeList[index1], true);
+                    // First or second place has fewer than two ranks above it to show.
+                    fakeRankItem[i].SetActive(index1 >= 0);
+                    if (index1 >= 0)
+                    {
+                        fakeRankItem[i].GetComponent<RankItem>().Set(index1, nodeList[index1], true);
+                    }
                 }
                 else if (i < 5)
                 {

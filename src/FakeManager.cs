@@ -84,14 +84,16 @@ public class FakeManager : MonoBehaviour
 
     protected void OnDestroy()
     {
-        // Skips cleanup when InitTexture never ran; otherwise it releases only the two menu
-        // textures that are actually created.
+        // Skips cleanup when InitTexture never ran; otherwise it releases the two menu textures
+        // and the reward texture.
         if (ModelArry == null) return;
         for (int i = 0; i < 2; i++)
         {
             if (ModelArry[i] != null && ModelArry[i].IsCreated())
                 ModelArry[i].Release();
         }
+        if (ModelTex != null && ModelTex.IsCreated())
+            ModelTex.Release();
     }
 
     private void InitTexture()
@@ -184,7 +186,7 @@ public class FakeManager : MonoBehaviour
         // Does not change nowRoleId, so a later RewardPlay still uses the last role from
         // CreateReward.
         rewardObj = Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole(id).resource)) as GameObject;
-        tsRoot[0].transform.localPosition = GetRolePos(id - 1);
+        tsRoot[2].transform.localPosition = GetRolePos(id - 1);
         rewardObj.transform.parent = tsRoot[2];
         rewardObj.transform.localPosition = Vector3.zero;
         rewardObj.transform.localRotation = Quaternion.identity;

@@ -86,7 +86,11 @@ public class GameCamera : MonoBehaviour
     public void OnHighest(Actor actor)
     {
         // Invoke counts scaled time, so at 0.2 the 0.1 s delay lasts about 0.5 s of real time.
-        preTimeScale = Time.timeScale;
+        // A second call within the slow-down keeps the scale saved by the first.
+        if (Time.timeScale != 0.2f)
+        {
+            preTimeScale = Time.timeScale;
+        }
         Time.timeScale = 0.2f;
         StartShakeDunk();
         Invoke("RecoverTime",0.1f);
@@ -102,6 +106,7 @@ public class GameCamera : MonoBehaviour
     {
         // Stops a running shake but starts none, so this method only vibrates.
         StopAllCoroutines();
+        shakePos = Vector3.zero;
         // 调整震动方式
         if (Application.platform != RuntimePlatform.WindowsEditor)
         {

@@ -82,10 +82,6 @@ public static class HelpUtil
     //遍历隐藏物体
     static public Transform FindHideChildGameObject(Transform parent,string childName)
     {
-        if (!parent.gameObject.activeSelf)
-        {
-            return null;
-        }
         if (parent.name == childName)
         {
             return parent;

@@ -13,6 +13,7 @@ public class LogoShining : MonoBehaviour {
 	void Awake()
 	{
 		mat=GetComponent<UITexture>().material;
+		GetComponent<UITexture>().onRender=Show;
 	}
 
 	void Show(Material mat)

@@ -82,6 +82,8 @@ public class MoveController : MonoBehaviour
                         ball.DropBall(actor);
                         SetRagdoll(actor);
                         actor.ResetPos(true);
+                        // A Reset still pending from a bump would end the fly early.
+                        CancelInvoke();
                         // Invoke finds Reset by name, so renaming it stops recovery.
                         Invoke("Reset", actor.roleAttri.m_HitFlyTime);
                     }

@@ -531,11 +531,10 @@ public class NewRoadBgItem : MonoBehaviour
             }
             else if (bgHight > itemH + 20)
             {
-                // The lap is lowered first; the strip moves and repaints only while the lap stays
-                // 0 or more.
-                initArry[i]--;
-                if (initArry[i] >= 0)
+                // The strip moves back a lap and repaints only while its lap is above 0.
+                if (initArry[i] > 0)
                 {
+                    initArry[i]--;
                     bgArry[i].transform.localPosition = new Vector3(0, 0, bgArry[i].transform.localPosition.z - bgNum * itemH);
                     ItemChange(i);
                 }

@@ -17,7 +17,10 @@ public class RagdollManager : MonoBehaviour
             ragdollCache.Clear();
         }
         ragdollCache.Add(id0, new ResourceCache(id0, "ActorRogdoll/" + CsvUtils.GetRole(id0).resource, 3));
-        ragdollCache.Add(id1, new ResourceCache(id1, "ActorRogdoll/" + CsvUtils.GetRole(id1).resource, 3));
+        if (id1 != id0)
+        {
+            ragdollCache.Add(id1, new ResourceCache(id1, "ActorRogdoll/" + CsvUtils.GetRole(id1).resource, 3));
+        }
     }
 
     public GameObject Get(int id)

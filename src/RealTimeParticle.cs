@@ -10,6 +10,7 @@ public class RealTimeParticle : MonoBehaviour
     void Awake()
     {
         _particle = GetComponent<ParticleSystem>();
+        _timeAtLastFrame = Time.realtimeSinceStartup;
     }
 
     // Update is called once per frame

@@ -83,6 +83,9 @@ public class SDK : MonoBehaviour
                 catch (System.Exception e)
                 {
                     Debug.Log(e);
+                    // No callback comes for a failed call, so a video's actions are dropped here.
+                    GetInstence().GetReward.RemoveAllListeners();
+                    GetInstence().NoReward.RemoveAllListeners();
                 }
                 break;
         }

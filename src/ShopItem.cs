@@ -563,7 +563,7 @@ public class ShopItem : MonoBehaviour
 		case E_UnlockType.Steal:
 			return "steal " + num.ToString() + " times";
 		case E_UnlockType.Bump:
-			return "bump " + num.ToString() + "times";
+			return "bump " + num.ToString() + " times";
 		case E_UnlockType.Score:
 			return "slam dunk " + num + " times";
 		case E_UnlockType.Win:

@@ -14,9 +14,9 @@ public class DataTests
     const E_InventoryType Ball = E_InventoryType.Ball;
     const E_InventoryType Scene = E_InventoryType.Scene;
 
-    /// <summary>List cells: '|' between items, ';' between lists, floats read the same in any culture.</summary>
+    /// <summary>List cells: '|' between items, ';' between lists; floats, in lists or alone, read the same in any culture.</summary>
     [Fact]
-    public void ListCellsParseAsTheTablesWriteThemInAnyCulture()
+    public void CellsParseAsTheTablesWriteThemInAnyCulture()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
         try
@@ -27,6 +27,7 @@ public class DataTests
             Assert.Equal(new[] { new[] { 54, 120 }, new[] { 44, 100 } }, csv.GetDunk(4).offsetNum);
             Assert.Equal(new[] { 1f, 0.3f, 1f }, csv.GetDunk(4).dunkLensSpeed);
             Assert.Equal(new[] { new[] { 15f, -10f, 0f }, new[] { 10f, -5f, 0f } }, csv.GetDunkLens(2).lensRotation);
+            Assert.Equal(0.6f, csv.GetRoleAttri(1).m_HitTime);
         }
         finally
         {

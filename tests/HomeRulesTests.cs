@@ -113,4 +113,31 @@ public class HomeRulesTests
             Assert.Empty(StandIn.Exceptions);
         });
     }
+
+    [Fact]
+    public void NewLevelRoadScrolledBackToItsStartAndForwardAgainShowsTheLevelsOfEachLap()
+    {
+        Play.WithSwitch(30, 1, () =>
+        {
+            Play.Start();
+            LocalDataManager.SetLocalData(LocalDataType.TaskLevel, 90);
+            Play.Start(freshPrefs: false);
+            NewRoadBgItem road = ((StartNewMenu)ShellManager.Instance.activeMenu).roadBgItem;
+            GameObject label = road.roadItem[0].gameObject;
+            UICamera.currentCamera = GameCamera.Instance.MainCamera;
+            Assert.Equal("73", road.roadItem[24].labelNum.text);
+
+            // Back to the first lap's start, held there, then forward to level 90's part of the road.
+            StandIn.Send(label, "OnPress", true);
+            StandIn.Send(label, "OnDrag", new Vector2(0, 10000));
+            StandIn.RunFrames(30);
+            Assert.Equal("25", road.roadItem[24].labelNum.text);
+            StandIn.Send(label, "OnDrag", new Vector2(0, -20000));
+            StandIn.RunFrames(5);
+
+            Assert.Equal("73", road.roadItem[24].labelNum.text);
+            Assert.Equal("85", road.roadItem[36].labelNum.text);
+            Assert.Empty(StandIn.Exceptions);
+        });
+    }
 }

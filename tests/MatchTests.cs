@@ -4,6 +4,7 @@
  * the message Unity would (the ball touching an actor, an actor entering the key's trigger).
  */
 using System;
+using System.Linq;
 using _Scripts.CsvData;
 using _Scripts.CsvDataUtil;
 using _Scripts.UI;
@@ -178,6 +179,11 @@ public class MatchTests
             Assert.Equal(steps, MatchPlay.Mode.tutorNum);
             Assert.Equal(10, GameManager.Instance.actorList.Count);
             Assert.False(LocalDataManager.GetLocalData(LocalDataType.Tutor, false));
+            // A hint's analytics event goes once when the hint shows: the free ball's once a step,
+            // the steal's once.
+            string[] events = Play.Log.ToString().Split('\n');
+            Assert.Equal(steps, events.Count(e => e.Contains("Track Tutorial {tutorial_step=4}")));
+            Assert.Single(events, e => e.Contains("Track Tutorial {tutorial_step=10}"));
         });
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using _Scripts.CsvDataUtil;
 using UnityEngine;
 
@@ -217,8 +218,8 @@ namespace _Scripts.CsvData
 				var cols = line.Split(',');
 				data.id = int.Parse(cols[0]);
 				data.areaPosition = ParseUtil.ParseFloat2(cols[1]);
-				data.areaLength = float.Parse(cols[2]);
-				data.areaWidth = float.Parse(cols[3]);
+				data.areaLength = float.Parse(cols[2], CultureInfo.InvariantCulture);
+				data.areaWidth = float.Parse(cols[3], CultureInfo.InvariantCulture);
 				data.lensPosition = ParseUtil.ParseFloat3(cols[4]);
 				data.lensRotation = ParseUtil.ParseFloat3(cols[5]);
 				data.field = int.Parse(cols[6]);
@@ -273,7 +274,7 @@ namespace _Scripts.CsvData
 				var data = new Global();
 				var line = lines[i];
 				var cols = line.Split(',');
-				data.role_fireSpeed = float.Parse(cols[0]);
+				data.role_fireSpeed = float.Parse(cols[0], CultureInfo.InvariantCulture);
 				data.role_attriID = int.Parse(cols[1]);
 				data.baseRoleID = int.Parse(cols[2]);
 				data.baseBallID = int.Parse(cols[3]);
@@ -503,16 +504,16 @@ namespace _Scripts.CsvData
 				var line = lines[i];
 				var cols = line.Split(',');
 				data.id = int.Parse(cols[0]);
-				data.m_TurnBackRetime = float.Parse(cols[1]);
-				data.m_BallOffMin = float.Parse(cols[2]);
-				data.m_BallOffMax = float.Parse(cols[3]);
-				data.m_ToBallRetime = float.Parse(cols[4]);
-				data.m_TouchDownOffMin = float.Parse(cols[5]);
-				data.m_TouchDownOffMax = float.Parse(cols[6]);
-				data.m_ToNearRetime = float.Parse(cols[7]);
-				data.m_RushStopDistance = float.Parse(cols[8]);
-				data.m_DodgeRetime = float.Parse(cols[9]);
-				data.m_CheckDistance = float.Parse(cols[10]);
+				data.m_TurnBackRetime = float.Parse(cols[1], CultureInfo.InvariantCulture);
+				data.m_BallOffMin = float.Parse(cols[2], CultureInfo.InvariantCulture);
+				data.m_BallOffMax = float.Parse(cols[3], CultureInfo.InvariantCulture);
+				data.m_ToBallRetime = float.Parse(cols[4], CultureInfo.InvariantCulture);
+				data.m_TouchDownOffMin = float.Parse(cols[5], CultureInfo.InvariantCulture);
+				data.m_TouchDownOffMax = float.Parse(cols[6], CultureInfo.InvariantCulture);
+				data.m_ToNearRetime = float.Parse(cols[7], CultureInfo.InvariantCulture);
+				data.m_RushStopDistance = float.Parse(cols[8], CultureInfo.InvariantCulture);
+				data.m_DodgeRetime = float.Parse(cols[9], CultureInfo.InvariantCulture);
+				data.m_CheckDistance = float.Parse(cols[10], CultureInfo.InvariantCulture);
 				_RoleActionAttri.Add(data.id , data);
 			}
 		}
@@ -536,21 +537,21 @@ namespace _Scripts.CsvData
 				var line = lines[i];
 				var cols = line.Split(',');
 				data.id = int.Parse(cols[0]);
-				data.m_LightHitStr = float.Parse(cols[1]);
-				data.m_HeavyHitStr = float.Parse(cols[2]);
-				data.m_MaxSpeed = float.Parse(cols[3]);
-				data.m_MaxSpeedWithBall = float.Parse(cols[4]);
-				data.m_TurnSpeedMin = float.Parse(cols[5]);
-				data.m_TurnSpeedMax = float.Parse(cols[6]);
-				data.m_TurnSpeedWithBall = float.Parse(cols[7]);
-				data.m_Decel = float.Parse(cols[8]);
-				data.m_Accel = float.Parse(cols[9]);
-				data.m_AccelWithBall = float.Parse(cols[10]);
-				data.m_HitTime = float.Parse(cols[11]);
-				data.m_HitFlyTime = float.Parse(cols[12]);
-				data.m_DodgeTime = float.Parse(cols[13]);
-				data.m_IdleSpeed = float.Parse(cols[14]);
-				data.m_SprintSpeed = float.Parse(cols[15]);
+				data.m_LightHitStr = float.Parse(cols[1], CultureInfo.InvariantCulture);
+				data.m_HeavyHitStr = float.Parse(cols[2], CultureInfo.InvariantCulture);
+				data.m_MaxSpeed = float.Parse(cols[3], CultureInfo.InvariantCulture);
+				data.m_MaxSpeedWithBall = float.Parse(cols[4], CultureInfo.InvariantCulture);
+				data.m_TurnSpeedMin = float.Parse(cols[5], CultureInfo.InvariantCulture);
+				data.m_TurnSpeedMax = float.Parse(cols[6], CultureInfo.InvariantCulture);
+				data.m_TurnSpeedWithBall = float.Parse(cols[7], CultureInfo.InvariantCulture);
+				data.m_Decel = float.Parse(cols[8], CultureInfo.InvariantCulture);
+				data.m_Accel = float.Parse(cols[9], CultureInfo.InvariantCulture);
+				data.m_AccelWithBall = float.Parse(cols[10], CultureInfo.InvariantCulture);
+				data.m_HitTime = float.Parse(cols[11], CultureInfo.InvariantCulture);
+				data.m_HitFlyTime = float.Parse(cols[12], CultureInfo.InvariantCulture);
+				data.m_DodgeTime = float.Parse(cols[13], CultureInfo.InvariantCulture);
+				data.m_IdleSpeed = float.Parse(cols[14], CultureInfo.InvariantCulture);
+				data.m_SprintSpeed = float.Parse(cols[15], CultureInfo.InvariantCulture);
 				_RoleAttri.Add(data.id , data);
 			}
 		}

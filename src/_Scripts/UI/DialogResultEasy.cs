@@ -31,7 +31,7 @@ namespace _Scripts.UI
             FiveWinNum = FiveWinNum + 1;
             LocalDataManager.SetLocalData(LocalDataType.FiveWin, FiveWinNum);
             
-            if (PlayerPrefs.GetInt("isFirstResult", 1) == 0)
+            if (PlayerPrefs.GetInt("isFirstResult", 1) == 1)
             {
                 PlayerPrefs.SetInt("isFirstResult", 0);
                 Dictionary<string, object> TrackT = new Dictionary<string, object>
@@ -189,7 +189,7 @@ namespace _Scripts.UI
             GameManager.Instance.isFive = false;
             Close();
             _UIBase.ShellManager.Instance.isEndGame = true;
-            if (PlayerPrefs.GetInt("isFirstBack", 1) == 0)
+            if (PlayerPrefs.GetInt("isFirstBack", 1) == 1)
             {
                 PlayerPrefs.SetInt("isFirstBack", 0);
                 Dictionary<string, object> TrackT = new Dictionary<string, object>

@@ -169,7 +169,7 @@ namespace _Scripts.UI
             }
             
             #region First Result
-            if (PlayerPrefs.GetInt("isFirstResult", 1) == 0)
+            if (PlayerPrefs.GetInt("isFirstResult", 1) == 1)
             {
                 PlayerPrefs.SetInt("isFirstResult", 0);
                 Dictionary<string, object> properties = new Dictionary<string, object>
@@ -576,7 +576,7 @@ namespace _Scripts.UI
 
             if (isStart)
             {
-                if (PlayerPrefs.GetInt("isFirstBack", 1) == 0)
+                if (PlayerPrefs.GetInt("isFirstBack", 1) == 1)
                 {
                     PlayerPrefs.SetInt("isFirstBack", 0);
                     Dictionary<string, object> properties = new Dictionary<string, object>

@@ -76,7 +76,10 @@ namespace _Scripts.UI
             _action = action;
 
             ShellManager.Instance.HideGameMenu();
-            Ball.Instance.ResetResult();
+            if (Ball.Instance != null)
+            {
+                Ball.Instance.ResetResult();
+            }
             if (isWin || isDraw)
             {
                 retryObj.SetActive(false);

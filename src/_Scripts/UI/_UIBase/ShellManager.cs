@@ -62,7 +62,7 @@ namespace _Scripts.UI._UIBase
 				BackKeyManager.Instance.CheckBackKey();
 			}
 			this.labelLevel.text = "Lv." + GameManager.Instance.modeManager.GetLevel();
-			if (Input.GetKeyDown(KeyCode.A))
+			if (Application.platform == RuntimePlatform.WindowsEditor && Input.GetKeyDown(KeyCode.A))
 			{
 				this.ShowDialogOpenCard(true);
 			}

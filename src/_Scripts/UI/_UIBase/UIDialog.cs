@@ -36,6 +36,7 @@ namespace _Scripts.UI._UIBase
             }
             else
             {
+                BackKeyManager.Instance.RemoveFromStack(gameObject);
                 if (OnClose != null)
                     OnClose();
                 Destroy(gameObject);
@@ -44,6 +45,7 @@ namespace _Scripts.UI._UIBase
 
         public void CloseImmediate()
         {
+            BackKeyManager.Instance.RemoveFromStack(gameObject);
             if (OnClose != null)
                 OnClose();
             Destroy(gameObject);

@@ -87,6 +87,15 @@ namespace _Scripts.UI._UIBase
                 isInit = true;
                 InitVar();
             }
+            if (loopItemArry != null)
+            {
+                // A repeated Init replaces the items of the one before.
+                for (int i = 0; i < ITEMNUM; ++i)
+                {
+                    DestroyImmediate(loopItemArry[i]);
+                    DestroyImmediate(singleItemArry[i]);
+                }
+            }
             ITEMNUM = num;
             _prefab = prefab;
             wrapContent.onInitializeItem = OnUpdateItem;

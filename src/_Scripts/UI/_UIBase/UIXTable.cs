@@ -497,7 +497,9 @@ namespace _Scripts.UI._UIBase
                 Destroy(currentColumn.rows[row].entryTransform.gameObject);
                 // erase the list entry
                 currentColumn.rows.RemoveAt(row);
-                if (currentColumn.rows.Count <= row)
+                if (currentColumn.selection > row)
+                    currentColumn.selection--;
+                if (currentColumn.selection >= currentColumn.rows.Count)
                 {
                     currentColumn.selection = currentColumn.rows.Count - 1;
                     if (currentColumn.selection < 0)
@@ -567,6 +569,8 @@ namespace _Scripts.UI._UIBase
             pivotPos.y = -spacingY * column.selection;
             if (animate)
                 SpringPosition.Begin(column.pivot, pivotPos, 13f);
+            else
+                column.pivot.transform.localPosition = pivotPos;
         }
 
 
