@@ -46,7 +46,7 @@ public class ArrowItem : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float scaleF = (float)(Screen.width / (0.5625f * Screen.height));
+        float scaleF = Screen.width / (0.5625f * Screen.height);
         float ratio = 1f / scaleF;
         if (Screen.height * 1f / Screen.width > 16f/9f)
         {
@@ -104,14 +104,14 @@ public class ArrowItem : MonoBehaviour
     }
 
     //提示边界点
-    void HideBunder()
+    void HideBoundArrow()
     {
         if (tutorBoundArrow.activeSelf)
         {
             tutorBoundArrow.SetActive(false);
         }
     }
-    public void ShowBunder(Vector3 pos, int index)
+    public void ShowBoundArrow(Vector3 pos, int index)
     {
         if (!tutorBoundArrow.activeSelf)
         {
@@ -137,7 +137,7 @@ public class ArrowItem : MonoBehaviour
 		        break;
         }
     }
-    private void SetArrowBounder(Vector3 pos, string str)
+    private void SetBoundArrow(Vector3 pos, string str)
     {
         tutorBoundArrow.transform.localPosition = Vector3.Lerp(tutorBoundArrow.transform.localPosition, pos, Time.deltaTime * 10);
         bundLabel0.gameObject.SetActive(false);
@@ -194,7 +194,7 @@ public class ArrowItem : MonoBehaviour
         {
 
             ShowTutor(pos, 0);
-            HideBunder();
+            HideBoundArrow();
 
             float tutorArrowDistance = Vector3.Distance(Ball.Instance.transform.position,
                 GameManager.Instance.actorList[0].transform.position);
@@ -203,9 +203,9 @@ public class ArrowItem : MonoBehaviour
         else
         {
             
-            ShowBunder(pos, 0);
+            ShowBoundArrow(pos, 0);
             HideTutor();
-            SetArrowBounder(pos, "捡起");
+            SetBoundArrow(pos, "捡起");
 
             
         }
@@ -227,7 +227,7 @@ public class ArrowItem : MonoBehaviour
         this.pos = ConvertObjToViewPos(pos);
         if (isInScreen)
         {
-            HideBunder();
+            HideBoundArrow();
             ShowTutor(this.pos, 4);
 
            
@@ -239,8 +239,8 @@ public class ArrowItem : MonoBehaviour
         else
         {
             HideTutor();
-            ShowBunder(this.pos, 4);
-            SetArrowBounder(this.pos, "投篮");
+            ShowBoundArrow(this.pos, 4);
+            SetBoundArrow(this.pos, "投篮");
         }
 
     }
@@ -259,7 +259,7 @@ public class ArrowItem : MonoBehaviour
         this.pos = ConvertObjToViewPos(pos);
         if (isInScreen)
         {
-            HideBunder();
+            HideBoundArrow();
             ShowTutor(this.pos, 3);
 
             
@@ -271,8 +271,8 @@ public class ArrowItem : MonoBehaviour
         else
         {
             HideTutor();
-            ShowBunder(this.pos, 1);
-            SetArrowBounder(this.pos, "扣篮");
+            ShowBoundArrow(this.pos, 1);
+            SetBoundArrow(this.pos, "扣篮");
         }
 
     }
@@ -289,7 +289,7 @@ public class ArrowItem : MonoBehaviour
         if (isInScreen)
         {
             ShowTutor(pos, 1);
-            HideBunder();
+            HideBoundArrow();
 
             float tutorArrowDistance = Vector3.Distance(Ball.Instance.Catcher.transform.position,
                 GameManager.Instance.actorList[0].transform.position);
@@ -297,9 +297,9 @@ public class ArrowItem : MonoBehaviour
         }
         else
         {
-            ShowBunder(pos, 2);
+            ShowBoundArrow(pos, 2);
             HideTutor();
-            SetArrowBounder(pos, "冲撞");
+            SetBoundArrow(pos, "冲撞");
            
 
         }
@@ -317,7 +317,7 @@ public class ArrowItem : MonoBehaviour
         if (isInScreen)
         {
             ShowTutor(pos, 2);
-            HideBunder();
+            HideBoundArrow();
 
             float tutorArrowDistance = Vector3.Distance(Ball.Instance.Catcher.transform.position,
                 GameManager.Instance.actorList[0].transform.position);
@@ -325,9 +325,9 @@ public class ArrowItem : MonoBehaviour
         }
         else
         {
-            ShowBunder(pos,3);
+            ShowBoundArrow(pos,3);
             HideTutor();
-            SetArrowBounder(pos, "保护");
+            SetBoundArrow(pos, "保护");
            
 
         }
@@ -426,7 +426,7 @@ public class ArrowItem : MonoBehaviour
 
     void ShowInfo(int index)
     {
-        if (GameManager.Instance.modeManager.type != E_ModeStateType.Tutorial && ((int)GameManager.Instance.modeManager.type != 0 || LocalDataManager.GetLocalData(LocalDataType.Exp,0) != 0))
+        if (GameManager.Instance.modeManager.type != E_ModeStateType.Tutorial && (GameManager.Instance.modeManager.type != E_ModeStateType.Game || LocalDataManager.GetLocalData(LocalDataType.Exp,0) != 0))
         {
             return;
         }
@@ -510,7 +510,7 @@ public class ArrowItem : MonoBehaviour
             labelNew.gameObject.SetActive(false);
         }
 
-        HideBunder();
+        HideBoundArrow();
         HideTutor();
         preIndex = -1;
     }
@@ -530,14 +530,14 @@ public class ArrowItem : MonoBehaviour
                 HideArrow();
                 ShowInfo(5);
                 TutorMananger.Instance.HideStep();
-                HideBunder();
+                HideBoundArrow();
                 HideTutor();
                 
             }
             else
             {
                 if ((LocalDataManager.GetLocalData(LocalDataType.Exp, 0) == 0 &&
-                     (int)GameManager.Instance.modeManager.type == 0) ||
+                     GameManager.Instance.modeManager.type == E_ModeStateType.Game) ||
                     GameManager.Instance.modeManager.type == E_ModeStateType.Tutorial)
                 {
                     if (!isDunk)
@@ -761,20 +761,20 @@ public class ArrowItem : MonoBehaviour
         float width = uiWidth;
 		isInScreen = true;
 
-		Vector3 tmpStPos = GameCamera.Instance.MainCamera.WorldToViewportPoint(obj);
+		Vector3 viewportPos = GameCamera.Instance.MainCamera.WorldToViewportPoint(obj);
 
 		int size = 52;
 		int frame = 52;
 
-		if (tmpStPos.z > 0)
+		if (viewportPos.z > 0)
 		{
-			if (tmpStPos.x * width < size)
+			if (viewportPos.x * width < size)
 			{
 				xPos = size;
 				screenIndex = 0;
 				isInScreen = false;
 			}
-			else if ((width - tmpStPos.x * width) < size)
+			else if ((width - viewportPos.x * width) < size)
 			{
 				xPos = width - size;
 				screenIndex = 1;
@@ -782,16 +782,16 @@ public class ArrowItem : MonoBehaviour
 			}
 			else
 			{
-				xPos = tmpStPos.x * width;
+				xPos = viewportPos.x * width;
 			}
 
-			if (tmpStPos.y * height < 0)
+			if (viewportPos.y * height < 0)
 			{
 				yPos = frame;
 				screenIndex = 2;
 				isInScreen = false;
 			}
-			else if (height * (1 - tmpStPos.y) < 0)
+			else if (height * (1 - viewportPos.y) < 0)
 			{
 				yPos = height - frame;
 				screenIndex = 3;
@@ -799,7 +799,7 @@ public class ArrowItem : MonoBehaviour
 			}
 			else
 			{
-				yPos = tmpStPos.y * height;
+				yPos = viewportPos.y * height;
 			}
 
 			if (yPos <= 0)
@@ -820,17 +820,17 @@ public class ArrowItem : MonoBehaviour
 		{
 			screenIndex = 5;
 			isInScreen = false;
-			if ((-tmpStPos.x) * width < 0)
+			if ((-viewportPos.x) * width < 0)
 			{
 				xPos = size;
 			}
-			else if (width+tmpStPos.x * width < 0)
+			else if (width+viewportPos.x * width < 0)
 			{
 				xPos = width - size;
 			}
 			else
 			{
-				xPos = (-tmpStPos.x) * width;
+				xPos = (-viewportPos.x) * width;
 			}
 
 			
