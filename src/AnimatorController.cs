@@ -30,7 +30,7 @@ public class AnimatorController : MonoBehaviour
 
     private int dunkId;
 
-    private bool isHightest = false;
+    private bool isHighest = false;
     private bool isBasketStart = false;
     private Vector3 nowPos;
     private float highPointTime;
@@ -69,7 +69,7 @@ public class AnimatorController : MonoBehaviour
             this.actor.MoveType = E_MoveType.Dunk;
             actor.HideAllFx();
             dunkTime = 0f;
-            isHightest = false;
+            isHighest = false;
             isBasketStart = false;
 
             // ==================
@@ -115,14 +115,13 @@ public class AnimatorController : MonoBehaviour
         if(actor.MoveType == E_MoveType.Shot){
             return;
         }else if(actor.MoveType == E_MoveType.Dunk){
-            int skinId = GetSkinId();
             PlayAnimation(getDunkName(dunkId));
             nowPos = AnimationPos.Instance.GetDunkPos(dunkId - 1, dunkTime);
             transform.position = nowPos;
             nowPos.y = 0f;
             dunkTime += Time.deltaTime;
-            if(!isHightest && dunkTime > highPointTime){
-                isHightest = true;
+            if(!isHighest && dunkTime > highPointTime){
+                isHighest = true;
                 GameManager.Instance.OnHighestAction(actor);
             }
             if(!isBasketStart && dunkTime > basketPointTime){
@@ -262,17 +261,17 @@ public class AnimatorController : MonoBehaviour
             isPlayLose = false;
         }else if(GameManager.Instance.State == GameManager.E_State.Half){
             idleDuration = 0f;
-            E_MoveType stateId = actor.MoveType;
-            switch(stateId){
+            E_MoveType moveType = actor.MoveType;
+            switch(moveType){
                 case E_MoveType.Fly:
                 case E_MoveType.Dunk:
                     break;
                 default:
                     if(actor.teamType == GameManager.Instance.lastWinTeamType){
-                        stateId = E_MoveType.Win;
+                        moveType = E_MoveType.Win;
                         PlayAnimation(getShowName());
                     }else{
-                        stateId = E_MoveType.Lose;
+                        moveType = E_MoveType.Lose;
                         if(!isPlayLose){
                             isPlayLose = true;
                             PlayAnimation(MyAnimationName.Lose);
@@ -281,7 +280,7 @@ public class AnimatorController : MonoBehaviour
                     actor.HideAllFx();
                     break;
             }
-            actor.MoveType = stateId;
+            actor.MoveType = moveType;
         }
     }
 
@@ -322,7 +321,7 @@ public class AnimatorController : MonoBehaviour
         }
     }
 
-    private readonly int[] shotArry = { 
+    private readonly int[] shotArray = { 
         0, 3, 2, 3,
         2, 0, 1, 3,
         3, 3, 3, 1,
@@ -358,16 +357,16 @@ public class AnimatorController : MonoBehaviour
             isCanMove = false;
         }else if(angle < 140f){
             if(!HelpUtil.isRight(actor.transform.forward, aimDir)){
-                shotNum = shotArry[skinId] * 3 + 1;
+                shotNum = shotArray[skinId] * 3 + 1;
                 PlayAnimation(MyAnimationName.ShotLeft);
                 ShotAnimationPos.Instance.Init(stPos, aimDir, Quaternion.Euler(0f, 90f, 0f) * aimDir);
             }else{
-                shotNum = shotArry[skinId] * 3;
+                shotNum = shotArray[skinId] * 3;
                 PlayAnimation(MyAnimationName.ShotRight);
                 ShotAnimationPos.Instance.Init(stPos, aimDir, Quaternion.Euler(0f, 90f, 0f) * aimDir);
             }
         }else{
-            shotNum = shotArry[skinId] * 3 + 2;
+            shotNum = shotArray[skinId] * 3 + 2;
             PlayAnimation(MyAnimationName.ShotDown);
             ShotAnimationPos.Instance.Init(stPos, aimDir, Quaternion.Euler(0f, 90f, 0f) * aimDir);
         }
