@@ -37,7 +37,7 @@ public class AnimationPos : MonoBehaviour {
 
     private Vector3 pos;
     public static AnimationPos Instance;
-    private int num;
+    private int curveIndex;
     private Vector3 offsetPos;
     
     private float preTime;
@@ -102,23 +102,23 @@ public class AnimationPos : MonoBehaviour {
     {
         // Needs InitDunk first for touchPoint. It places the first actor on the z axis, the
         // curve's first-contact distance short of defPlayerPos.z minus 6.
-        GetType(tnum);
+        SelectCurve(tnum);
         float movL = HelpUtil.defPlayerPos.z - 6f;
         if (type == 1)
         {
-            movL -= threeArry[num].Evaluate(touchPoint[0] / 30f);
+            movL -= threeArry[curveIndex].Evaluate(touchPoint[0] / 30f);
         }
         else if (type == 2)
         {
-            movL -= fiveArry[num].Evaluate(touchPoint[0] / 30f);
+            movL -= fiveArry[curveIndex].Evaluate(touchPoint[0] / 30f);
         }
         else if (type == 3)
         {
-            movL -= threeGirlArry[num].Evaluate(touchPoint[0] / 30f);
+            movL -= threeGirlArry[curveIndex].Evaluate(touchPoint[0] / 30f);
         }
         else
         {
-            movL -= fiveGirlArry[num].Evaluate(touchPoint[0] / 30f);
+            movL -= fiveGirlArry[curveIndex].Evaluate(touchPoint[0] / 30f);
         }
         GameManager.Instance.actorList[0].transform.position = new Vector3(0, 0, movL);
     }
@@ -130,29 +130,29 @@ public class AnimationPos : MonoBehaviour {
     {
         // Example of the progress: a curve value of 1.5 at currentTime with 3 at the end gives
         // ratio 0.5.
-        GetType(tnum);
+        SelectCurve(tnum);
         //先计算出当前的进度
         float ratio = 0;
         float offsetLen = 0;
         if (type == 1)
         {
-            offsetLen = threeArry[num].Evaluate(currentTime);
-            ratio = offsetLen / threeDis[num];
+            offsetLen = threeArry[curveIndex].Evaluate(currentTime);
+            ratio = offsetLen / threeDis[curveIndex];
         }
         else if (type == 2)
         {
-            offsetLen = fiveArry[num].Evaluate(currentTime);
-            ratio = offsetLen / fiveDis[num];
+            offsetLen = fiveArry[curveIndex].Evaluate(currentTime);
+            ratio = offsetLen / fiveDis[curveIndex];
         }
         else if (type == 3)
         {
-            offsetLen = threeGirlArry[num].Evaluate(currentTime);
-            ratio = offsetLen / threeGirlDis[num];
+            offsetLen = threeGirlArry[curveIndex].Evaluate(currentTime);
+            ratio = offsetLen / threeGirlDis[curveIndex];
         }
         else
         {
-            offsetLen = fiveGirlArry[num].Evaluate(currentTime);
-            ratio = offsetLen / fiveGirlDis[num];
+            offsetLen = fiveGirlArry[curveIndex].Evaluate(currentTime);
+            ratio = offsetLen / fiveGirlDis[curveIndex];
         }
         //计算出当前的偏差量
         offsetPos = touchOffset[touchOffset.Length - 1];
@@ -216,8 +216,9 @@ public class AnimationPos : MonoBehaviour {
     /// </summary>
     public void SetScaleAndDir(int num, float progress, Vector3 stPos, Vector3 aimPos)
     {
-        // The num parameter shadows the field, which GetType overwrites. Example: ratio 0.5 and an
-        // x gap of 2 give lenX 4, so GetDunkPos reaches aim.x when its own ratio hits 0.5.
+        // The num parameter is the move number, which SelectCurve turns into type and curveIndex.
+        // Example: ratio 0.5 and an x gap of 2 give lenX 4, so GetDunkPos reaches aim.x when its
+        // own ratio hits 0.5.
         ratio = GetRatio(num, progress);
         //得到新的x和z轴上的比值
         lenX = (aimPos.x - stPos.x) / ratio;
@@ -227,39 +228,39 @@ public class AnimationPos : MonoBehaviour {
         //两个点构成的方向
         speedDir = (aimPos - stPos).normalized;
         //求得假起点
-        GetAimPos(num);
+        SetFakeStart(num);
     }
 
     /// <summary>
     /// 根据动作的种类去设置假起点
     /// </summary>
-    private void GetAimPos(int tnum)
+    private void SetFakeStart(int tnum)
     {
-        // Despite its name, this sets fakeX and fakeZ, not aimPos, and it needs speedDir and
-        // aimPos to be set first.
-        GetType(tnum);
+        // This sets fakeX and fakeZ, not aimPos, and it needs speedDir and aimPos to be set
+        // first.
+        SelectCurve(tnum);
         if (type == 1)
         {
             //用第一个控制点计算出假起点
-            float offR = threeArry[num].Evaluate(touchPoint[0] / 30f);
+            float offR = threeArry[curveIndex].Evaluate(touchPoint[0] / 30f);
             fakeX = aimPos.x - offR * speedDir.x;
             fakeZ = aimPos.z - offR * speedDir.z;
         }
         else if (type == 2)
         {
-            float offR = fiveArry[num].Evaluate(touchPoint[0] / 30f);
+            float offR = fiveArry[curveIndex].Evaluate(touchPoint[0] / 30f);
             fakeX = aimPos.x - offR * speedDir.x;
             fakeZ = aimPos.z - offR * speedDir.z;
         }
         else if (type == 3)
         {
-            float offR = threeGirlArry[num].Evaluate(touchPoint[0] / 30f);
+            float offR = threeGirlArry[curveIndex].Evaluate(touchPoint[0] / 30f);
             fakeX = aimPos.x - offR * speedDir.x;
             fakeZ = aimPos.z - offR * speedDir.z;
         }
         else
         {
-            float offR = fiveGirlArry[num].Evaluate(touchPoint[0] / 30f);
+            float offR = fiveGirlArry[curveIndex].Evaluate(touchPoint[0] / 30f);
             fakeX = aimPos.x - offR * speedDir.x;
             fakeZ = aimPos.z - offR * speedDir.z;
         }
@@ -272,22 +273,22 @@ public class AnimationPos : MonoBehaviour {
     {
         // Divides the curve's value at progress by its full-length value, giving the fraction of
         // the move's distance covered.
-        GetType(tnum);
+        SelectCurve(tnum);
         if (type == 1)
         {
-            return threeArry[num].Evaluate(progress) / threeDis[num];
+            return threeArry[curveIndex].Evaluate(progress) / threeDis[curveIndex];
         }
         else if (type == 2)
         {
-            return fiveArry[num].Evaluate(progress) / fiveDis[num];
+            return fiveArry[curveIndex].Evaluate(progress) / fiveDis[curveIndex];
         }
         else if (type == 3)
         {
-            return threeGirlArry[num].Evaluate(progress) / threeGirlDis[num];
+            return threeGirlArry[curveIndex].Evaluate(progress) / threeGirlDis[curveIndex];
         }
         else
         {
-            return fiveGirlArry[num].Evaluate(progress) / fiveGirlDis[num];
+            return fiveGirlArry[curveIndex].Evaluate(progress) / fiveGirlDis[curveIndex];
         }
     }
 
@@ -311,27 +312,27 @@ public class AnimationPos : MonoBehaviour {
     /// <summary>
     /// 根据曲线的编号获得对应的ID
     /// </summary>
-    private void GetType(int tnum)
+    private void SelectCurve(int tnum)
     {
         // Maps a move number to its group and index: 0 to 5 give type 1, 6 to 15 type 2, 16 to 17
         // type 3, and 18 or more type 4. For example, 7 gives type 2, index 1, and 19 gives type
         // 4, index 1.
         type = 1;
-        num = tnum;
-        if (num >= 18)
+        curveIndex = tnum;
+        if (curveIndex >= 18)
         {
             type = 4;
-            num = num - 18;
+            curveIndex = curveIndex - 18;
         }
-        else if(num >= 16)
+        else if(curveIndex >= 16)
         {
             type = 3;
-            num = num - 16; 
+            curveIndex = curveIndex - 16; 
         }
-        else if (num >= 6)
+        else if (curveIndex >= 6)
         {
             type = 2;
-            num = num - 6;
+            curveIndex = curveIndex - 6;
         }
     }
 }
