@@ -67,7 +67,7 @@ public class BumpController : MonoBehaviour
     /// <summary>
     /// Becomes true once InitBump has cached radius, opList and the jittered maxSpeed.
     /// </summary>
-    bool bumpFlag = false;//初始化标记
+    bool isBumpInited = false;//初始化标记
     List<Actor> opList;//对面角色列表
     float radius;//碰撞半径
     int bumpFly = 0;
@@ -128,9 +128,9 @@ public class BumpController : MonoBehaviour
     {
         // Runs only once, on the first BumpTest with canBump set. Later changes to the team list
         // or to the collider radius are not picked up.
-        if (!bumpFlag)
+        if (!isBumpInited)
         {
-            bumpFlag = true;
+            isBumpInited = true;
             radius = spCollider.radius;
             opList = GameManager.Instance.GetActor(false, actor.teamType);
             // The float overload of Random.Range is used, so the cap lands somewhere in [-5, 5]
@@ -487,7 +487,7 @@ public class BumpController : MonoBehaviour
     /// </summary>
     BumpData GenBumpData(BumpController caster, BumpController target, Vector3 hitPoint, Vector3 vel)
     {
-        BumpData data = new BumpData
+        return new BumpData
         {
             caster = GenBumpBuffer(caster, hitPoint),
             target = GenBumpBuffer(target, hitPoint),
@@ -495,7 +495,6 @@ public class BumpController : MonoBehaviour
             hitPoint = hitPoint,
             velocity = vel,
         };
-        return data;
     }
 
     /// <summary>
@@ -504,7 +503,7 @@ public class BumpController : MonoBehaviour
     /// </summary>
     BumpBuffer GenBumpBuffer(BumpController controller, Vector3 pos)
     {
-        BumpBuffer data = new BumpBuffer
+        return new BumpBuffer
         {
             pos = controller.transform.position,
             state = controller.actor.MoveType,
@@ -512,7 +511,6 @@ public class BumpController : MonoBehaviour
             isAttack = isForward(pos, controller.transform),
             isHaveBall = controller.IsBallCatcher,
         };
-        return data;
     }
 
     /// <summary>
