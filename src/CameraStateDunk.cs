@@ -22,9 +22,9 @@ public class CameraStateDunk : CameraState
 
 	private GameObject OffsetLookat;
 
-	private Vector3 pos0;
+	private Vector3 camOffset;
 
-	private Vector3 pos1;
+	private Vector3 camEuler;
 
 	private Vector3[] framePos;
 
@@ -40,9 +40,9 @@ public class CameraStateDunk : CameraState
 
 	private float ratio;
 
-	private bool flag1;
+	private bool isLensSpeed1Set;
 
-	private bool flag2;
+	private bool isLensSpeed2Set;
 
 	private bool isFirst;
 
@@ -84,11 +84,11 @@ public class CameraStateDunk : CameraState
 		if (isFirst)
 		{
 			isFirst = false;
-			pos0 = framePos[0];
-			pos0 = pos0.x * actorTs.right + pos0.y * actorTs.up + pos0.z * actorTs.forward;
-			pos1 = frameRot[0];
-			posTs.transform.position = pos0 + headTs.transform.position;
-			posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(pos1);
+			camOffset = framePos[0];
+			camOffset = camOffset.x * actorTs.right + camOffset.y * actorTs.up + camOffset.z * actorTs.forward;
+			camEuler = frameRot[0];
+			posTs.transform.position = camOffset + headTs.transform.position;
+			posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(camEuler);
 			lookAtTs.transform.position = posTs.transform.position + posTs.transform.forward;
 		}
 		else
@@ -102,22 +102,22 @@ public class CameraStateDunk : CameraState
 				if (currentTime > preTime && currentTime < frameTime[i])
 				{
 					isStep = true;
-					if (i == 2 && !flag1)
+					if (i == 2 && !isLensSpeed1Set)
 					{
-						flag1 = true;
+						isLensSpeed1Set = true;
 						Time.timeScale = CsvUtils.GetDunk(dunkId).dunkLensSpeed[1];
 					}
-					if (i == 3 && !flag2)
+					if (i == 3 && !isLensSpeed2Set)
 					{
-						flag2 = true;
+						isLensSpeed2Set = true;
 						Time.timeScale = CsvUtils.GetDunk(dunkId).dunkLensSpeed[2];
 					}
 					ratio = (currentTime - preTime) / (frameTime[i] - preTime);
-					pos0 = prePos + ratio * (framePos[i] - prePos);
-					pos0 = pos0.x * actorTs.right + pos0.y * actorTs.up + pos0.z * actorTs.forward;
-					pos1 = preRot + ratio * (frameRot[i] - preRot);
-					posTs.transform.position = pos0 + headTs.transform.position;
-					posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(pos1);
+					camOffset = prePos + ratio * (framePos[i] - prePos);
+					camOffset = camOffset.x * actorTs.right + camOffset.y * actorTs.up + camOffset.z * actorTs.forward;
+					camEuler = preRot + ratio * (frameRot[i] - preRot);
+					posTs.transform.position = camOffset + headTs.transform.position;
+					posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(camEuler);
 					lookAtTs.transform.position = posTs.transform.position + posTs.transform.forward;
 					break;
 				}
@@ -128,11 +128,11 @@ public class CameraStateDunk : CameraState
 			if (currentTime > preTime && !isEnd && !isStep)
 			{
 				isEnd = true;
-				pos0 = framePos[3];
-				pos0 = pos0.x * actorTs.right + pos0.y * actorTs.up + pos0.z * actorTs.forward;
-				pos1 = frameRot[3];
-				posTs.transform.position = pos0 + headTs.transform.position;
-				posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(pos1);
+				camOffset = framePos[3];
+				camOffset = camOffset.x * actorTs.right + camOffset.y * actorTs.up + camOffset.z * actorTs.forward;
+				camEuler = frameRot[3];
+				posTs.transform.position = camOffset + headTs.transform.position;
+				posTs.transform.rotation = actorTs.transform.rotation * Quaternion.Euler(camEuler);
 				lookAtTs.transform.position = posTs.transform.position + posTs.transform.forward;
 			}
 		}
@@ -153,15 +153,15 @@ public class CameraStateDunk : CameraState
 		Vector3 position = Ball.Instance.transform.position;
 		if (teamType == E_TeamType.Enmey)
 		{
-			position.z = 0f - position.z;
-			position.x = 0f - position.x;
+			position.z = -position.z;
+			position.x = -position.x;
 		}
 		DunkLens dunkCamera = CsvUtils.GetDunkCamera(position);
-		GameCamera.Instance.MainCamera.fieldOfView = (float)dunkCamera.field;
+		GameCamera.Instance.MainCamera.fieldOfView = dunkCamera.field;
 		isFirst = true;
 		isEnd = false;
-		flag1 = false;
-		flag2 = false;
+		isLensSpeed1Set = false;
+		isLensSpeed2Set = false;
 		currentTime = 0f;
 		for (int i = 0; i < 4; i++)
 		{
@@ -174,7 +174,7 @@ public class CameraStateDunk : CameraState
 			}
 			else
 			{
-				frameTime[i] = (float)CsvUtils.GetDunk(dunkId).dunkLensFrameGroup[i] / 30f;
+				frameTime[i] = CsvUtils.GetDunk(dunkId).dunkLensFrameGroup[i] / 30f;
 				if (i == 1)
 				{
 					value = new Vector3(dunkCamera.frame2Num[0], dunkCamera.frame2Num[1], dunkCamera.frame2Num[2]);
