@@ -66,9 +66,9 @@ public class CameraStateShopScene : CameraState
 			{
 				rot.x = limitX;
 			}
-			if (rot.x < 0f - limitX)
+			if (rot.x < -limitX)
 			{
-				rot.x = 0f - limitX;
+				rot.x = -limitX;
 			}
 			DefaultPos.eulerAngles = rot;
 			DefaultLookat.position = DefaultPos.position + DefaultPos.forward;
