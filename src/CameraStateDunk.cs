@@ -16,7 +16,7 @@ public class CameraStateDunk : CameraState
 
 	private Transform actorTs;
 
-	private GameObject Offset3RD;
+	private GameObject OffsetDunk;
 
 	private GameObject OffsetPos;
 
@@ -62,10 +62,10 @@ public class CameraStateDunk : CameraState
 	{
 		posTs = ts.Find("Pos0");
 		lookAtTs = ts.Find("Dir0");
-		Offset3RD = new GameObject("CameraOffsetDunk");
+		OffsetDunk = new GameObject("CameraOffsetDunk");
 		OffsetPos = new GameObject("CameraPosDunk");
 		OffsetLookat = new GameObject("CameraDirDunk");
-		OffsetTransform = Offset3RD.transform;
+		OffsetTransform = OffsetDunk.transform;
 		OffsetTransform.parent = ts.transform;
 		DefaultPos = OffsetPos.transform;
 		DefaultLookat = OffsetLookat.transform;

@@ -8,7 +8,7 @@ public class CameraStateEnd : CameraState
 
 	private Transform OffsetTransform;
 
-	private GameObject OffsetShop;
+	private GameObject OffsetEnd;
 
 	private GameObject OffsetPos;
 
@@ -16,11 +16,11 @@ public class CameraStateEnd : CameraState
 
 	public CameraStateEnd(Transform ts)
 	{
-		OffsetShop = new GameObject("CameraOffsetEnd");
-		OffsetShop.transform.parent = ts;
+		OffsetEnd = new GameObject("CameraOffsetEnd");
+		OffsetEnd.transform.parent = ts;
 		OffsetPos = ts.Find("EndPos").gameObject;
 		OffsetLookat = ts.Find("EndDir").gameObject;
-		OffsetTransform = OffsetShop.transform;
+		OffsetTransform = OffsetEnd.transform;
 		DefaultPos = OffsetPos.transform;
 		DefaultLookat = OffsetLookat.transform;
 		OffsetTransform.position = DefaultPos.position;

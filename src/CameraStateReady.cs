@@ -14,7 +14,7 @@ public class CameraStateReady : CameraState
 
 	private Transform actorTs;
 
-	private GameObject Offset3RD;
+	private GameObject OffsetReady;
 
 	private GameObject OffsetPos;
 
@@ -24,10 +24,10 @@ public class CameraStateReady : CameraState
 	{
 		posTs = ts.Find("ReadyPos");
 		lookAtTs = ts.Find("ReadyDir");
-		Offset3RD = new GameObject("CameraOffsetReady");
+		OffsetReady = new GameObject("CameraOffsetReady");
 		OffsetPos = new GameObject("CameraPosReady");
 		OffsetLookat = new GameObject("CameraDirReady");
-		OffsetTransform = Offset3RD.transform;
+		OffsetTransform = OffsetReady.transform;
 		OffsetTransform.parent = ts.transform;
 		DefaultPos = OffsetPos.transform;
 		DefaultLookat = OffsetLookat.transform;

@@ -8,7 +8,7 @@ public class CameraStateResult : CameraState
 
 	private Transform OffsetTransform;
 
-	private GameObject OffsetShop;
+	private GameObject OffsetResult;
 
 	private GameObject OffsetPos;
 
@@ -16,11 +16,11 @@ public class CameraStateResult : CameraState
 
 	public CameraStateResult(Transform ts)
 	{
-		OffsetShop = new GameObject("CameraOffsetResult");
-		OffsetShop.transform.parent = ts;
+		OffsetResult = new GameObject("CameraOffsetResult");
+		OffsetResult.transform.parent = ts;
 		OffsetPos = ts.Find("ResultPos").gameObject;
 		OffsetLookat = ts.Find("ResultDir").gameObject;
-		OffsetTransform = OffsetShop.transform;
+		OffsetTransform = OffsetResult.transform;
 		DefaultPos = OffsetPos.transform;
 		DefaultLookat = OffsetLookat.transform;
 		OffsetTransform.position = DefaultPos.position;

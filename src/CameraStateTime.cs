@@ -8,7 +8,7 @@ public class CameraStateTime : CameraState
 
 	private Transform OffsetTransform;
 
-	private GameObject OffsetShop;
+	private GameObject OffsetTime;
 
 	private GameObject OffsetPos;
 
@@ -16,11 +16,11 @@ public class CameraStateTime : CameraState
 
 	public CameraStateTime(Transform ts)
 	{
-		OffsetShop = new GameObject("CameraOffsetTime");
-		OffsetShop.transform.parent = ts;
+		OffsetTime = new GameObject("CameraOffsetTime");
+		OffsetTime.transform.parent = ts;
 		OffsetPos = ts.Find("TimePos").gameObject;
 		OffsetLookat = ts.Find("TimeDir").gameObject;
-		OffsetTransform = OffsetShop.transform;
+		OffsetTransform = OffsetTime.transform;
 		DefaultPos = OffsetPos.transform;
 		DefaultLookat = OffsetLookat.transform;
 		OffsetTransform.position = DefaultPos.position;
