@@ -37,12 +37,12 @@ public class Ball : MonoBehaviour
 	private Renderer rd;
 
 	/// <summary>
-	/// Flash value counts down from 1 to 0 at lSpeed per second and then wraps to 1; initLight
+	/// Flash value counts down from 1 to 0 at blinkSpeed per second and then wraps to 1; initLight
 	/// keeps the material's value so StopBlink can restore it.
 	/// </summary>
-	private float bLight;
+	private float blinkLight;
 
-	private float lSpeed = 2f;
+	private float blinkSpeed = 2f;
 	private float initLight;
 
 	/// <summary>
@@ -106,15 +106,15 @@ public class Ball : MonoBehaviour
 	{
 		if (isBlink)
 		{
-			// With lSpeed 2 at 60 fps, each frame subtracts about 0.033, so one full 1-to-0 cycle
+			// With blinkSpeed 2 at 60 fps, each frame subtracts about 0.033, so one full 1-to-0 cycle
 			// lasts half a second.
-			bLight -= Time.deltaTime * lSpeed;
-			if (bLight < 0)
+			blinkLight -= Time.deltaTime * blinkSpeed;
+			if (blinkLight < 0)
 			{
-				bLight = 1;
+				blinkLight = 1;
 			}
 
-			rd.material.SetFloat("_LightFlash", bLight);
+			rd.material.SetFloat("_LightFlash", blinkLight);
 		}
 	}
 
@@ -138,7 +138,7 @@ public class Ball : MonoBehaviour
 			{
 				isBlink = true;
 				rd = GetComponentInChildren<MeshRenderer>();
-				bLight = 1;
+				blinkLight = 1;
 				initLight = rd.material.GetFloat("_LightFlash");
 			}
 		}
@@ -215,7 +215,7 @@ public class Ball : MonoBehaviour
 		}
 	}
 
-	void UpdateSize()
+	void UpdateBounds()
 	{
 		// sizeX bounds x, sizeY bounds z, and y below -10 counts as fallen out. A held ball
 		// outside the bounds is taken from its carrier, who goes Idle. A loose ball is moved 20
@@ -343,7 +343,7 @@ public class Ball : MonoBehaviour
 			return;
 		}
 
-		UpdateSize();
+		UpdateBounds();
 
 
 		if (Catcher != null)
