@@ -27,7 +27,7 @@ public class BgManager : MonoBehaviour
 		Instance = this;
 
 		// Quality levels 0 and 1 turn shadows off.
-		if ((int) QualityManager.CurrentQuality <= 1)
+		if (QualityManager.CurrentQuality <= Quality.Low)
 		{
 			QualitySettings.shadowDistance = 0;
 		}
