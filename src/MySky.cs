@@ -13,7 +13,7 @@ public class MySky : MonoBehaviour
 
 	public float ySpeed;
 
-	private Material materail;
+	private Material material;
 
     private float preRealTime;
 
@@ -21,8 +21,8 @@ public class MySky : MonoBehaviour
     {
         // Reading Renderer.material gives this renderer its own material copy, so the offset
         // change affects only this object; the offset starts from zero.
-        this.materail = base.GetComponent<Renderer>().material;
-        this.materail.mainTextureOffset = Vector2.zero;
+        this.material = base.GetComponent<Renderer>().material;
+        this.material.mainTextureOffset = Vector2.zero;
     }
 
     private void OnEnable()
@@ -40,58 +40,58 @@ public class MySky : MonoBehaviour
         {
             case UVDirection.X:
                 {
-                    float num = this.materail.mainTextureOffset.x + this.xSpeed * deltaTime;
+                    float offsetX = this.material.mainTextureOffset.x + this.xSpeed * deltaTime;
                     // Wrapping by one unit keeps the offset near -1..1, and with a repeating
                     // texture this shows no jump: for example 1.02 becomes 0.02. Only one unit is
                     // removed per frame, so a step above one per frame can leave that range.
-                    if (num > 1f)
+                    if (offsetX > 1f)
                     {
-                        num -= 1f;
+                        offsetX -= 1f;
                     }
-                    else if (num < -1f)
+                    else if (offsetX < -1f)
                     {
-                        num += 1f;
+                        offsetX += 1f;
                     }
-                    this.materail.mainTextureOffset = new Vector2(num, this.materail.mainTextureOffset.y);
+                    this.material.mainTextureOffset = new Vector2(offsetX, this.material.mainTextureOffset.y);
                     break;
                 }
             case UVDirection.Y:
                 {
-                    float num2 = this.materail.mainTextureOffset.y + this.ySpeed * deltaTime;
-                    if (num2 > 1f)
+                    float offsetY = this.material.mainTextureOffset.y + this.ySpeed * deltaTime;
+                    if (offsetY > 1f)
                     {
-                        num2 -= 1f;
+                        offsetY -= 1f;
                     }
-                    else if (num2 < -1f)
+                    else if (offsetY < -1f)
                     {
-                        num2 += 1f;
+                        offsetY += 1f;
                     }
-                    this.materail.mainTextureOffset = new Vector2(this.materail.mainTextureOffset.x, num2);
+                    this.material.mainTextureOffset = new Vector2(this.material.mainTextureOffset.x, offsetY);
                     break;
                 }
             case UVDirection.XY:
                 {
                     // The same one-unit wrap as the single-axis cases, applied to each axis on its
                     // own.
-                    float num3 = this.materail.mainTextureOffset.x + this.xSpeed * deltaTime;
-                    if (num3 > 1f)
+                    float offsetX = this.material.mainTextureOffset.x + this.xSpeed * deltaTime;
+                    if (offsetX > 1f)
                     {
-                        num3 -= 1f;
+                        offsetX -= 1f;
                     }
-                    else if (num3 < -1f)
+                    else if (offsetX < -1f)
                     {
-                        num3 += 1f;
+                        offsetX += 1f;
                     }
-                    float num4 = this.materail.mainTextureOffset.y + this.ySpeed * deltaTime;
-                    if (num4 > 1f)
+                    float offsetY = this.material.mainTextureOffset.y + this.ySpeed * deltaTime;
+                    if (offsetY > 1f)
                     {
-                        num4 -= 1f;
+                        offsetY -= 1f;
                     }
-                    else if (num4 < -1f)
+                    else if (offsetY < -1f)
                     {
-                        num4 += 1f;
+                        offsetY += 1f;
                     }
-                    this.materail.mainTextureOffset = new Vector2(num3, num4);
+                    this.material.mainTextureOffset = new Vector2(offsetX, offsetY);
                     break;
                 }
         }
