@@ -5,7 +5,7 @@ public class RagdollController : MonoBehaviour {
 
     float time;
     bool isInit;
-    Rigidbody[] rigidboys;
+    Rigidbody[] rigidbodies;
     Vector3[] pos;
     Quaternion[] rot;
     public void Show()
@@ -17,13 +17,13 @@ public class RagdollController : MonoBehaviour {
             isInit = true;
             GameManager.Instance.SetActorSkin(gameObject, true);
 
-            rigidboys = GetComponentsInChildren<Rigidbody>();
-            pos = new Vector3[rigidboys.Length];
-            rot = new Quaternion[rigidboys.Length];
-            for (int i = 0; i < rigidboys.Length; i++)
+            rigidbodies = GetComponentsInChildren<Rigidbody>();
+            pos = new Vector3[rigidbodies.Length];
+            rot = new Quaternion[rigidbodies.Length];
+            for (int i = 0; i < rigidbodies.Length; i++)
             {
-                pos[i] = rigidboys[i].transform.localPosition;
-                rot[i] = rigidboys[i].transform.localRotation;
+                pos[i] = rigidbodies[i].transform.localPosition;
+                rot[i] = rigidbodies[i].transform.localRotation;
             }
         }
 
@@ -34,12 +34,12 @@ public class RagdollController : MonoBehaviour {
         if (time < Time.realtimeSinceStartup)
         {
             gameObject.SetActive(false);
-            for (int i = 0; i < rigidboys.Length; i++)
+            for (int i = 0; i < rigidbodies.Length; i++)
             {
-                rigidboys[i].transform.localPosition = pos[i];
-                rigidboys[i].transform.localRotation = rot[i];
-                rigidboys[i].velocity = Vector3.zero;
-                rigidboys[i].angularVelocity = Vector3.zero;
+                rigidbodies[i].transform.localPosition = pos[i];
+                rigidbodies[i].transform.localRotation = rot[i];
+                rigidbodies[i].velocity = Vector3.zero;
+                rigidbodies[i].angularVelocity = Vector3.zero;
             }
             GameManager.Instance.ragdollManager.Return(Id, gameObject);
         }
