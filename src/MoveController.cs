@@ -19,9 +19,9 @@ public class MoveController : MonoBehaviour
 
     public void Init()
     {
-        var tmp = GetComponent<DirectionController>();
-        tmp.OnDirectionReceived += OnDirectionReceived;
-        tmp.OnInputUp += this.OnInputUp;
+        var directionController = GetComponent<DirectionController>();
+        directionController.OnDirectionReceived += OnDirectionReceived;
+        directionController.OnInputUp += this.OnInputUp;
 
         actor.OnStateChange += OnStateChanged;
     }
