@@ -12,15 +12,15 @@ public class Key : MonoBehaviour
             GameManager.Instance.isGetKey = true;
             LocalDataManager.SetLocalData(LocalDataType.GetKey, true);
 
-            var num = LocalDataManager.GetLocalData(LocalDataType.CardNum, 0);
-            num++;
-            if (num > 3)
+            var cardNum = LocalDataManager.GetLocalData(LocalDataType.CardNum, 0);
+            cardNum++;
+            if (cardNum > 3)
             {
-                num = 3;
+                cardNum = 3;
             }
-            LocalDataManager.SetLocalData(LocalDataType.CardNum, num);
+            LocalDataManager.SetLocalData(LocalDataType.CardNum, cardNum);
 
-            (ShellManager.Instance.activeMenu as GameMenu).ShowKey(transform.position, num);
+            (ShellManager.Instance.activeMenu as GameMenu).ShowKey(transform.position, cardNum);
             gameObject.SetActive(false);
         }
     }
