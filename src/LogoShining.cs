@@ -8,7 +8,7 @@ public class LogoShining : MonoBehaviour {
 	private Material mat;
 	float showTime=1;
 	float fTime=0;
-	bool flag=false;
+	bool isPaused=false;
 	
 	void Awake()
 	{
@@ -29,25 +29,25 @@ public class LogoShining : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(!flag)
+		if(!isPaused)
 		{
 			fTime+=Time.deltaTime;
 			if(fTime>showTime)
 			{
 				fTime=0;
-				flag=true;
+				isPaused=true;
 				GetComponent<UITexture>().onRender=Hide;
 				return;
 			}
 		}
 
-		if(flag)
+		if(isPaused)
 		{
 			fTime+=Time.deltaTime;
 			if(fTime>2)
 			{
 				fTime=0;
-				flag=false;
+				isPaused=false;
 				GetComponent<UITexture>().onRender=Show;
 				return;
 			}
