@@ -28,15 +28,15 @@ public class RankGroupItem : MonoBehaviour
 
     public void Set(int index)
     {
-        int m = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
-        int n = GameManager.Instance.fakeRankManager.GetLeagueRank();
+        int leagueLevel = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
+        int playerRank = GameManager.Instance.fakeRankManager.GetLeagueRank();
 
         index = 7 - index;
         labelName.text = CsvUtils.GetLeagueConfigNew(index).stepName;
         spriteIcon.spriteName = HelpUtil.GetRankLogoNameInDialog(index - 1);
         spriteIcon.MakePixelPerfect();
 
-        if (index == m)
+        if (index == leagueLevel)
         {
             int[] arryName = LocalDataManager.GetIntArray(LocalDataType.LeagueName);
             int[] arryFlag = LocalDataManager.GetIntArray(LocalDataType.LeagueFlag);
@@ -46,25 +46,25 @@ public class RankGroupItem : MonoBehaviour
             {
                 string _name = string.Empty;
                 int _exp = 0;
-                if (i + 1 == n)
+                if (i + 1 == playerRank)
                 {
                     _name = "玩家";
                     int _iconId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
                     int _score = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
-                    arry[i].Set(n, "玩家", 0, 6 + _iconId, _score, CsvUtils.GetLeagueReward(m, n));
+                    arry[i].Set(playerRank, "玩家", 0, 6 + _iconId, _score, CsvUtils.GetLeagueReward(leagueLevel, playerRank));
                 }
                 else
                 {
                     int j = i + 1;
                     int k = j;
-                    if(i + 1 > n)
+                    if(i + 1 > playerRank)
                     {
                         k -= 1;
                     }
                     k -= 1;
                     _name = GameManager.Instance.fakeRankManager.GetNameById(arryName[k]);
                     _exp = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(k + 1);
-                    arry[i].Set(j, _name, arryFlag[k], arryIcon[k], _exp, CsvUtils.GetLeagueReward(m, j));
+                    arry[i].Set(j, _name, arryFlag[k], arryIcon[k], _exp, CsvUtils.GetLeagueReward(leagueLevel, j));
                 }
             }
         }
@@ -74,11 +74,11 @@ public class RankGroupItem : MonoBehaviour
             {
                 int rank = i + 1;
                 int exp = GameManager.Instance.fakeRankManager.GetOtherLeagueScore(index, rank);
-                string _nameTest = GameManager.Instance.fakeRankManager.GetFakeName(index, i);
+                string fakeName = GameManager.Instance.fakeRankManager.GetFakeName(index, i);
                 int flag = GameManager.Instance.fakeRankManager.GetFakeFlag(index, i);
                 int icon = GameManager.Instance.fakeRankManager.GetFakeIcon(index, i);
 
-                arry[i].Set(rank, _nameTest, flag, icon, exp, CsvUtils.GetLeagueReward(index, rank));
+                arry[i].Set(rank, fakeName, flag, icon, exp, CsvUtils.GetLeagueReward(index, rank));
             }
         }
         
