@@ -70,8 +70,8 @@ public class RankLeague : MonoBehaviour
         if (_isShowNew)
         {
             labelStar.text = "0";
-            int m = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
-            labelMoney.text = CsvUtils.GetLeagueReward(m, newRank).ToString();
+            int leagueLevel = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
+            labelMoney.text = CsvUtils.GetLeagueReward(leagueLevel, newRank).ToString();
         }
     }
 
