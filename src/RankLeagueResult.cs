@@ -51,10 +51,10 @@ public class RankLeagueResult : MonoBehaviour
 
     public void AddDepth()
     {
-        UIWidget[] ws = this.GetComponentsInChildren<UIWidget>();
-        for(int i=0;i<ws.Length;i++)
+        UIWidget[] widgets = this.GetComponentsInChildren<UIWidget>();
+        for(int i=0;i<widgets.Length;i++)
         {
-            ws[i].depth += 100;
+            widgets[i].depth += 100;
         }
     }
 }
