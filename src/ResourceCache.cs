@@ -32,9 +32,9 @@ class ResourceCache
         }
         for (int i = inNumberOfItems; i > 0; i--)
         {
-            GameObject obj = Object.Instantiate(m_Prefab) as GameObject;
-            RagdollController r = obj.AddComponent<RagdollController>();
-            r.Id = m_id;
+            GameObject obj = Object.Instantiate(m_Prefab);
+            RagdollController ragdoll = obj.AddComponent<RagdollController>();
+            ragdoll.Id = m_id;
             obj.SetActive(false);
             obj.name += _Cache.Count.ToString();
             obj.transform.parent = GameManager.Instance.actorRoot;
@@ -50,7 +50,7 @@ class ResourceCache
         }
         if (_Cache.Count > 0)
         {
-            GameObject go = _Cache[0] as GameObject;
+            GameObject go = _Cache[0];
             _Cache.RemoveAt(0);
             _ItemInScene.Add(go);
             return go;
