@@ -57,7 +57,7 @@ public class NewRoadBgItem : MonoBehaviour
     /// Per strip, how many 48-level laps it has been advanced; strip i slot n shows level i*12 + n
     /// + lap*48 + 1, and a negative lap leaves the strip unpainted.
     /// </summary>
-    private int[] initArry;
+    private int[] stripLaps;
     /// <summary>
     /// Lap containing the saved level; it sets the upper scroll bound.
     /// </summary>
@@ -68,11 +68,11 @@ public class NewRoadBgItem : MonoBehaviour
     private int nowPart;
 
     /// <summary>
-    /// nowHight is the pivot height that brings the current level into view; isInitHight makes only
+    /// nowHeight is the pivot height that brings the current level into view; isInitHeight makes only
     /// the first matching slot set it.
     /// </summary>
-    private bool isInitHight;
-    private float nowHight;
+    private bool isInitHeight;
+    private float nowHeight;
 
     private bool isInit = false;
     private List<int> scoreList;
@@ -84,7 +84,7 @@ public class NewRoadBgItem : MonoBehaviour
     private float speedCoeffDrag = 0.035f;
     private float speedCoeffPress = 0.06f;
 
-    private float[] initHight;
+    private float[] initHeight;
 
     /// <summary>
     /// Z length of one strip; strips start at 0, 57, 114 and 171 and jump by 4 * 57 = 228 when
@@ -102,7 +102,7 @@ public class NewRoadBgItem : MonoBehaviour
     private int flagY;
 
     private float nowItemH;
-    private float bgHight;
+    private float bgHeight;
 
     /// <summary>
     /// Column of the twelve slots whose tween is replayed next.
@@ -116,7 +116,7 @@ public class NewRoadBgItem : MonoBehaviour
         // part; otherwise it stays 0 and only a log is written.
         if (itemNum % nowItemNum == 0)
         {
-            nowItemH = (float)nowItemNum * itemH / (float)itemNum;
+            nowItemH = nowItemNum * itemH / itemNum;
         }
         else
         {
@@ -125,15 +125,15 @@ public class NewRoadBgItem : MonoBehaviour
 
         fxObj = BgManager.Instance.fxObj;
 
-        initHight = new float[bgNum];
+        initHeight = new float[bgNum];
         for (int i = 0; i < bgNum; i++)
         {
-            initHight[i] = i * itemH;
+            initHeight[i] = i * itemH;
         }
 
         pivot = BgManager.Instance.bgRoot.transform;
 
-        initArry = new int[bgNum];
+        stripLaps = new int[bgNum];
 
         bgArry = new GameObject[bgNum];
         markPointArry = new RoadMarkPoint[bgNum];
@@ -174,13 +174,13 @@ public class NewRoadBgItem : MonoBehaviour
         {
             for (int n = 0; n < itemNum; n++)
             {
-                GameObject obj = GameObject.Instantiate(roadObjPrefab) as GameObject;
+                GameObject obj = GameObject.Instantiate(roadObjPrefab);
                 obj.transform.parent = markPointArry[i].markPoint[n].transform;
                 obj.transform.localScale = Vector3.one;
                 obj.transform.localPosition = Vector3.zero;
                 roadObj[i * itemNum + n] = obj.GetComponent<NewRoadObj>();
 
-                GameObject nowObj = GameObject.Instantiate(itemPrefab) as GameObject;
+                GameObject nowObj = GameObject.Instantiate(itemPrefab);
                 nowObj.transform.parent = infoRoot;
                 nowObj.transform.localScale = Vector3.one;
                 roadItem[i * itemNum + n] = nowObj.GetComponent<NewRoadItem>();
@@ -205,9 +205,9 @@ public class NewRoadBgItem : MonoBehaviour
         OnDrag(delta);
     }
 
-    void onPressItem(GameObject go, bool flag)
+    void onPressItem(GameObject go, bool pressed)
     {
-        OnPress(flag);
+        OnPress(pressed);
     }
 
 
@@ -226,7 +226,7 @@ public class NewRoadBgItem : MonoBehaviour
         }
         for (int i = 0; i < bgNum; i++)
         {
-            bgArry[i].transform.localPosition = new Vector3(0, 0, initHight[i]);
+            bgArry[i].transform.localPosition = new Vector3(0, 0, initHeight[i]);
         }
         // Scores are stored in pairs, so level L's two scores sit at (L-1)*2 and (L-1)*2+1.
         scoreList = new List<int>(LocalDataManager.GetIntArray(LocalDataType.TaskScore));
@@ -236,13 +236,13 @@ public class NewRoadBgItem : MonoBehaviour
         // starts on levels 49 to 96.
         nowPart = level % (bgNum * itemNum) / nowItemNum;
         nowRecyNum = level / (bgNum * itemNum);
-        initArry[0] = nowRecyNum;
-        initArry[1] = nowRecyNum;
-        initArry[2] = nowRecyNum;
-        initArry[3] = nowRecyNum;
+        stripLaps[0] = nowRecyNum;
+        stripLaps[1] = nowRecyNum;
+        stripLaps[2] = nowRecyNum;
+        stripLaps[3] = nowRecyNum;
 
         // Cleared so ItemChange records the height of the slot showing the current level.
-        isInitHight = false;
+        isInitHeight = false;
 
 
         for (int i = 0; i < bgNum; i++)
@@ -254,14 +254,14 @@ public class NewRoadBgItem : MonoBehaviour
         // 96), so no slot matched and a fixed height is used.
         if (level % (itemNum * bgNum) == 0)
         {
-            isInitHight = true;
-            nowHight = -10;
+            isInitHeight = true;
+            nowHeight = -10;
         }
 
         // Levels 1 to 3 keep the road at its start.
         if (level > 3)
         {
-            pivot.transform.localPosition = new Vector3(0, 0, -nowHight);
+            pivot.transform.localPosition = new Vector3(0, 0, -nowHeight);
         }
         else
         {
@@ -407,7 +407,7 @@ public class NewRoadBgItem : MonoBehaviour
         // The start marker appears only while strip 0 shows the first lap.
         if (i == 0)
         {
-            if (initArry[i] == 0)
+            if (stripLaps[i] == 0)
             {
                 BgManager.Instance.startObj.SetActive(true);
             }
@@ -418,7 +418,7 @@ public class NewRoadBgItem : MonoBehaviour
         }
 
 
-        if (initArry[i] < 0)
+        if (stripLaps[i] < 0)
         {
             return;
         }
@@ -427,16 +427,16 @@ public class NewRoadBgItem : MonoBehaviour
         {
             // Slot showing the current level (level - 1 is its zero-based number): strip height
             // plus the mark point's z, less 11, becomes the target pivot height.
-            if (i * itemNum + n + initArry[i] * (itemNum * bgNum) == level - 1 && !isInitHight)
+            if (i * itemNum + n + stripLaps[i] * (itemNum * bgNum) == level - 1 && !isInitHeight)
             {
-                isInitHight = true;
+                isInitHeight = true;
                 float bgHigh = i * itemH;
-                Vector3 tem = roadObj[i * itemNum + n].transform.parent.localPosition;
-                nowHight = bgHigh + tem.z - 11;
+                Vector3 markPos = roadObj[i * itemNum + n].transform.parent.localPosition;
+                nowHeight = bgHigh + markPos.z - 11;
             }
 
             // One-based level number; strip 2, slot 3, lap 1 gives 24 + 3 + 48 + 1 = 76.
-            int index = i * itemNum + n + initArry[i] * itemNum * bgNum + 1;
+            int index = i * itemNum + n + stripLaps[i] * itemNum * bgNum + 1;
 
             // While a level-up is pending the road is painted as if still on the previous level.
             if (GameManager.Instance.isShowTaskLevel)
@@ -519,22 +519,22 @@ public class NewRoadBgItem : MonoBehaviour
         {
             float thisHigh = bgArry[i].transform.localPosition.z;
             Vector3 pivotPos = pivot.transform.localPosition;
-            bgHight = thisHigh + pivotPos.z;
-            // bgHight is the strip's z after the pivot offset; strip 0 at 0 with the pivot at -180
+            bgHeight = thisHigh + pivotPos.z;
+            // bgHeight is the strip's z after the pivot offset; strip 0 at 0 with the pivot at -180
             // gives -180 < -171, so it moves to 228 and shows the next lap.
-            if (bgHight < -3 * itemH)
+            if (bgHeight < -3 * itemH)
             {
                 bgArry[i].transform.localPosition = new Vector3(0, 0, bgArry[i].transform.localPosition.z + bgNum * itemH);
-                initArry[i]++;
+                stripLaps[i]++;
 
                 ItemChange(i);
             }
-            else if (bgHight > itemH + 20)
+            else if (bgHeight > itemH + 20)
             {
                 // The strip moves back a lap and repaints only while its lap is above 0.
-                if (initArry[i] > 0)
+                if (stripLaps[i] > 0)
                 {
-                    initArry[i]--;
+                    stripLaps[i]--;
                     bgArry[i].transform.localPosition = new Vector3(0, 0, bgArry[i].transform.localPosition.z - bgNum * itemH);
                     ItemChange(i);
                 }
@@ -578,35 +578,35 @@ public class NewRoadBgItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Limits pivot z to the range from branch2High to branch1High; a drag may go 5 beyond the top
+    /// Limits pivot z to the range from minZ to maxZ; a drag may go 5 beyond the top
     /// and 10 beyond the bottom, which the release spring removes.
     /// </summary>
     private void ClampScrollZ(ref float y, bool isDrag = false)
     {
         // Part 0 gives -28.5 - 3 = -31.5, cast to -31; part 1 gives -60. The upper bound is lap *
         // 228.
-        int branch2High = (int)((-nowItemH) * (nowPart + 1) - 3);
-        int branch1High = nowRecyNum * bgNum * (int)itemH;
+        int minZ = (int)((-nowItemH) * (nowPart + 1) - 3);
+        int maxZ = nowRecyNum * bgNum * (int)itemH;
         if (isDrag)
         {
-            if (y > branch1High + 5)
+            if (y > maxZ + 5)
             {
-                y = branch1High + 5;
+                y = maxZ + 5;
             }
-            if (y < branch2High - 10)
+            if (y < minZ - 10)
             {
-                y = branch2High - 10;
+                y = minZ - 10;
             }
         }
         else
         {
-            if (y > branch1High)
+            if (y > maxZ)
             {
-                y = branch1High;
+                y = maxZ;
             }
-            if (y < branch2High)
+            if (y < minZ)
             {
-                y = branch2High;
+                y = minZ;
             }
         }
     }
