@@ -5,7 +5,7 @@ using _Scripts.CsvDataUtil;
 
 public class RoadBgItem : MonoBehaviour
 {
-    int[] initHight = new int[] { 950, 2522, 4094 };
+    int[] initHeight = new int[] { 950, 2522, 4094 };
 
     [System.NonSerialized]
     public RoadItem[] roadItem;
@@ -31,7 +31,7 @@ public class RoadBgItem : MonoBehaviour
     int nowPart = 0;
     int aimPart = 0;
 
-    float nowHight = 0;
+    float nowHeight = 0;
 
     bool isInit = false;
 
@@ -40,19 +40,19 @@ public class RoadBgItem : MonoBehaviour
 
     void FirstInit()
     {
-        initArry = new int[3];
+        stripLaps = new int[3];
         GameObject obj = Resources.Load("UI/Item/RoadItem") as GameObject;
         roadItem = new RoadItem[18];
         for (int j = 0; j < 3; j++)
         {
             for (int i = 0; i < 6; i++)
             {
-                GameObject tmp = GameObject.Instantiate(obj);
-                tmp.transform.parent = bgArry[j].transform;
-                tmp.transform.localScale = Vector3.one;
+                GameObject itemObj = GameObject.Instantiate(obj);
+                itemObj.transform.parent = bgArry[j].transform;
+                itemObj.transform.localScale = Vector3.one;
 
-                tmp.transform.localPosition = markPoint[i].transform.localPosition;
-                roadItem[j * 6 + i] = tmp.GetComponent<RoadItem>();
+                itemObj.transform.localPosition = markPoint[i].transform.localPosition;
+                roadItem[j * 6 + i] = itemObj.GetComponent<RoadItem>();
             }
         }
     }
@@ -66,7 +66,7 @@ public class RoadBgItem : MonoBehaviour
         }
         for(int i=0;i<3;i++)
         {
-            bgArry[i].transform.localPosition = new Vector3(0, initHight[i], 0);
+            bgArry[i].transform.localPosition = new Vector3(0, initHeight[i], 0);
         }
 
         scoreList = new List<int>(LocalDataManager.GetIntArray(LocalDataType.TaskScore));
@@ -86,9 +86,9 @@ public class RoadBgItem : MonoBehaviour
             aimRecyNum = nowRecyNum;
         }
 
-        initArry[0] = nowRecyNum;
-        initArry[1] = nowRecyNum;
-        initArry[2] = nowRecyNum;
+        stripLaps[0] = nowRecyNum;
+        stripLaps[1] = nowRecyNum;
+        stripLaps[2] = nowRecyNum;
 
         for (int i = 0; i < 3; i++)
         {
@@ -104,7 +104,7 @@ public class RoadBgItem : MonoBehaviour
         {
             if (level > 3)
             {
-                pivot.transform.localPosition = new Vector3(0, -nowHight, 0);
+                pivot.transform.localPosition = new Vector3(0, -nowHeight, 0);
             }
             else
             {
@@ -119,7 +119,7 @@ public class RoadBgItem : MonoBehaviour
     {
         if (level > 3)
         {
-            pivot.transform.localPosition = new Vector3(0, -nowHight + 200, 0);
+            pivot.transform.localPosition = new Vector3(0, -nowHeight + 200, 0);
         }
         else
         {
@@ -136,15 +136,15 @@ public class RoadBgItem : MonoBehaviour
         isInChange = false;
         if (level > 3)
         {
-            SpringPosition.Begin(pivot.gameObject, new Vector3(0, -nowHight, 0), 5);
+            SpringPosition.Begin(pivot.gameObject, new Vector3(0, -nowHeight, 0), 5);
         }
     }
 
     public void OnDrag(Vector2 delta)
     {
-        Vector2 vec = UICamera.currentCamera.ScreenToWorldPoint(UICamera.lastEventPosition);
-        Vector2 offset = vec - lastTouch;
-        lastTouch = vec;
+        Vector2 mousePosition = UICamera.currentCamera.ScreenToWorldPoint(UICamera.lastEventPosition);
+        Vector2 offset = mousePosition - lastTouch;
+        lastTouch = mousePosition;
         speedX = Mathf.Lerp(speedX, (offset.x / Time.fixedDeltaTime), 1);
         speedY = Mathf.Lerp(speedY, (offset.y / Time.fixedDeltaTime), 1);
         speedX = delta.x;
@@ -186,7 +186,7 @@ public class RoadBgItem : MonoBehaviour
         }
     }
 
-    int[] initArry;
+    int[] stripLaps;
     int nowLineId;
     int nowLineIndex;
 
@@ -194,7 +194,7 @@ public class RoadBgItem : MonoBehaviour
     {
         if (i == 0)
         {
-            if (initArry[i] == 0)
+            if (stripLaps[i] == 0)
             {
                 bgArry[3].SetActive(true);
                 lineArry[0].HideRoot(0);
@@ -208,7 +208,7 @@ public class RoadBgItem : MonoBehaviour
 
         if (i == aimPart)
         {
-            if (initArry[i] == aimRecyNum)
+            if (stripLaps[i] == aimRecyNum)
             {
                 lockObj.SetActive(true);
             }
@@ -218,20 +218,20 @@ public class RoadBgItem : MonoBehaviour
             }
         }
 
-        if(initArry[i] < 0)
+        if(stripLaps[i] < 0)
         {
             return;
         }
         for(int j=0;j<6;j++)
         {
             int index;
-            if (i * 6 + j + initArry[i] * 18 == level)
+            if (i * 6 + j + stripLaps[i] * 18 == level)
             {
-                float hh = i * h;
-                Vector3 p = roadItem[i * 6 + j].transform.localPosition;
-                nowHight = hh + p.y + 240;
+                float bgHigh = i * h;
+                Vector3 itemPos = roadItem[i * 6 + j].transform.localPosition;
+                nowHeight = bgHigh + itemPos.y + 240;
             }
-            index = i * 6 + j + initArry[i] * 18;
+            index = i * 6 + j + stripLaps[i] * 18;
             if (index > scoreList.Count / 2 || index == 0)
             {
                 roadItem[i * 6 + j].SetIndex(index, level, 1, 0);
@@ -273,27 +273,27 @@ public class RoadBgItem : MonoBehaviour
         }
     }
 
-    private float bgHight = 0;
+    private float bgHeight = 0;
 
 
     void UpdateItem()
     {
         for (int i = 0; i < 3; i++)
         {
-            float bgItemLocalHight = bgArry[i].transform.localPosition.y;
-            Vector3 o = pivot.transform.localPosition;
+            float bgItemLocalHeight = bgArry[i].transform.localPosition.y;
+            Vector3 pivotPos = pivot.transform.localPosition;
 
-            bgHight = bgItemLocalHight + o.y;
-            if(bgHight < -h )
+            bgHeight = bgItemLocalHeight + pivotPos.y;
+            if(bgHeight < -h )
             {
                 bgArry[i].transform.localPosition = new Vector3(0, bgArry[i].transform.localPosition.y + 3 * h, 0);
-                initArry[i]++;
+                stripLaps[i]++;
                 ItemChange(i);
             }
-            else if(bgHight > 2 * h + 20)
+            else if(bgHeight > 2 * h + 20)
             {
                 bgArry[i].transform.localPosition = new Vector3(0, bgArry[i].transform.localPosition.y - 3 * h, 0);
-                initArry[i]--;
+                stripLaps[i]--;
                 ItemChange(i);
             }
         }
@@ -312,16 +312,16 @@ public class RoadBgItem : MonoBehaviour
 
     void ClampScrollY(ref float y)
     {
-        int a = nowRecyNum * 3 * h;
-        if (y > a)
+        int maxY = nowRecyNum * 3 * h;
+        if (y > maxY)
         {
-            y = a;
+            y = maxY;
         }
 
-        int b = -h * (nowPart + 1) + (widget.height - h - 120);
-        if (y < b)
+        int minY = -h * (nowPart + 1) + (widget.height - h - 120);
+        if (y < minY)
         {
-            y = b;
+            y = minY;
         }
     }
 }
