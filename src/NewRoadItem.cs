@@ -139,15 +139,12 @@ public class NewRoadItem : MonoBehaviour
     }
     float xPos;
     float yPos;
-    public Vector3 ConvertObjToViewPos(Vector3 obj)
+    public Vector3 ConvertObjToViewPos(Vector3 worldPos)
     {
-        float height = uiHeight;
-        float width = uiWidth;
+        Vector3 viewportPos = GameCamera.Instance.MainCamera.WorldToViewportPoint(worldPos);
 
-        Vector3 posTx = GameCamera.Instance.MainCamera.WorldToViewportPoint(obj);
-
-        xPos = posTx.x * width;
-        yPos = posTx.y * height;
+        xPos = viewportPos.x * uiWidth;
+        yPos = viewportPos.y * uiHeight;
 
         return new Vector3(xPos, yPos, 0);
     }
