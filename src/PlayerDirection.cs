@@ -61,8 +61,8 @@ public class PlayerDirection : DirectionController
             {
                 offset = offset.normalized;
 
-                var temp = m_Camera.transform.rotation * new Vector3(offset.x, 0, offset.y);
-                var direction = new Vector2(temp.x, temp.z);
+                var worldDir = m_Camera.transform.rotation * new Vector3(offset.x, 0, offset.y);
+                var direction = new Vector2(worldDir.x, worldDir.z);
 
                 OnDirectionReceived(direction);
             }
