@@ -150,15 +150,15 @@ public class ModeStateManager : MonoBehaviour
         {
             isInit = true;
             // Tutorial has 2 steps, or 3 when Platform.GetVersion32() returns 1.
-            int tutor_num = 2;
+            int tutorStepCount = 2;
             if (Platform.GetVersion32() == 1)
             {
-                tutor_num = 3;
+                tutorStepCount = 3;
             }
-            // Tutorial runs while the stored Tutor flag is unset and fewer steps than tutor_num
+            // Tutorial runs while the stored Tutor flag is unset and fewer steps than tutorStepCount
             // are done, for example tutorNum 2 with 3 steps. Otherwise League runs with the
             // 60-second timeLen.
-            if (!LocalDataManager.GetLocalData(LocalDataType.Tutor, false) && GameManager.Instance.modeManager.tutorNum < tutor_num)
+            if (!LocalDataManager.GetLocalData(LocalDataType.Tutor, false) && GameManager.Instance.modeManager.tutorNum < tutorStepCount)
             {
                 this.type = E_ModeStateType.Tutorial;
                 this.current = this.modeMap[this.type];
@@ -181,7 +181,7 @@ public class ModeStateManager : MonoBehaviour
         // Each opponent's rank is the stored-experience rank id plus a random -3..3 (the int
         // maximum is exclusive), clamped to 1..21; for example id 20 plus 3 gives 23, stored as
         // 21.
-        Rank param = CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0));
+        Rank rank = CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0));
         this.timeModeRank = new int[4];
         this.timeModeName = new string[4];
         this.timeModeRole = new int[4];
@@ -190,7 +190,7 @@ public class ModeStateManager : MonoBehaviour
         int role = LocalDataManager.GetLocalData(LocalDataType.RoleId, 0);
         for (int i = 0; i < 4; i++)
         {
-            this.timeModeRank[i] = param.id + UnityEngine.Random.Range(-3, 4);
+            this.timeModeRank[i] = rank.id + UnityEngine.Random.Range(-3, 4);
             this.timeModeRank[i] = Mathf.Clamp(this.timeModeRank[i], 1, 21);
             this.timeModeName[i] = GameManager.Instance.fakeRankManager.GetRdName();
             // The first role is derived from the player's role and lastId, and each later one from
