@@ -109,10 +109,10 @@ public static class LocalDataManager
     /// </summary>
     public static void SetIntArray(LocalDataType name, params int[] intArray)
     {
-        string saveFormat = name.ToString();
+        string key = name.ToString();
         if (intArray.Length == 0)
         {
-            PlayerPrefs.DeleteKey(saveFormat);
+            PlayerPrefs.DeleteKey(key);
             return;
         }
 
@@ -124,7 +124,7 @@ public static class LocalDataManager
         }
         sb.Append(intArray[intArray.Length - 1]);
 
-        PlayerPrefs.SetString(saveFormat, sb.ToString());
+        PlayerPrefs.SetString(key, sb.ToString());
     }
 
     /// <summary>
@@ -132,16 +132,16 @@ public static class LocalDataManager
     /// </summary>
     public static int[] GetIntArray(LocalDataType name)
     {
-        string saveFormat = name.ToString();
+        string key = name.ToString();
 
-        if (PlayerPrefs.HasKey(saveFormat))
+        if (PlayerPrefs.HasKey(key))
         {
-            string[] arrayIndex = PlayerPrefs.GetString(saveFormat).Split('|');
-            int[] array = new int[arrayIndex.Length];
+            string[] parts = PlayerPrefs.GetString(key).Split('|');
+            int[] array = new int[parts.Length];
             int i = 0;
-            for (; i < arrayIndex.Length; i++)
+            for (; i < parts.Length; i++)
             {
-                array[i] = Convert.ToInt32(arrayIndex[i]);
+                array[i] = Convert.ToInt32(parts[i]);
             }
 
             return array;
