@@ -52,7 +52,7 @@ public static class HelpUtil
     private static Vector3 BigScale = new Vector3(3.2f, 3.2f, 3.2f);
 
     //段位图片适应
-    private static int[] rankLogoHight = new int[7] {94, 94, 90, 90, 94, 94, 110 };
+    private static int[] rankLogoHeight = new int[7] {94, 94, 90, 90, 94, 94, 110 };
     private static float[] rankLogoScale = new float[7] { 0.35f, 0.35f, 0.35f, 0.3f, 0.3f, 0.27f, 0.25f };
 
     //遍历transform
@@ -193,7 +193,7 @@ public static class HelpUtil
     //rankLogo和rankName name对应
     static public int GetRankLogoHight(int level)
     {
-        return rankLogoHight[level];
+        return rankLogoHeight[level];
     }
 
     static public float GetRankLogoScale(int level)
@@ -202,9 +202,9 @@ public static class HelpUtil
     }
 
     //根据int[]成Color
-    static public Color GetColor(int[] arry)
+    static public Color GetColor(int[] rgb)
     {
-        return new Color(arry[0] / 255f, arry[1] / 255f, arry[2] / 255f);
+        return new Color(rgb[0] / 255f, rgb[1] / 255f, rgb[2] / 255f);
     }
 
     static public string GetLevel(int level, string str)
