@@ -27,7 +27,7 @@ public class LeagueMode : ModeState
             GameManager.Instance.lastWinTeamType = E_TeamType.Enmey;
         }
 
-        int leagueTime = 1;
+        int levelUpLead = 1;
 
         if (Platform.GetVersion28() == 1)
         {
@@ -38,23 +38,23 @@ public class LeagueMode : ModeState
 
                 if (CurrentLevel == 1)
                 {
-                    leagueTime = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient1;
+                    levelUpLead = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient1;
                 }
 
                 else if (CurrentLevel == 2)
                 {
-                    leagueTime = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient2;
+                    levelUpLead = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient2;
                 }
 
                 else if (CurrentLevel == 3)
                 {
 
-                    leagueTime = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient3;
+                    levelUpLead = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient3;
                 }
 
                 else
                 {
-                    leagueTime = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient4;
+                    levelUpLead = _Scripts.CsvDataUtil.CsvUtils.GetLevelChange(level).gradient4;
                 }
             }
         }
@@ -62,7 +62,7 @@ public class LeagueMode : ModeState
 
 
 
-        if ((score0 - score1) > leagueTime)
+        if ((score0 - score1) > levelUpLead)
         {
             if (isPlayer)
             {
