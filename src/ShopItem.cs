@@ -22,11 +22,11 @@ public class ShopItem : MonoBehaviour
 	/// Maps an item id to its position in the owned-first display order (currentIndex); an absent
 	/// id gives 0, the first entry.
 	/// </summary>
-	private int GetCurrentIndex(int num)
+	private int GetCurrentIndex(int id)
 	{
 		for (int i = 0; i < this.currentIndex.Count; i++)
 		{
-			if (num == this.currentIndex[i])
+			if (id == this.currentIndex[i])
 			{
 				return i;
 			}
@@ -38,11 +38,11 @@ public class ShopItem : MonoBehaviour
 	/// Maps an item id to its position in indexList, which is also its object's position in
 	/// objList, as GetCurrentObj reads objList at that index; an absent id gives 0.
 	/// </summary>
-	private int GetInitIndex(int num)
+	private int GetInitIndex(int id)
 	{
 		for (int i = 0; i < this.indexList.Count; i++)
 		{
-			if (num == this.indexList[i])
+			if (id == this.indexList[i])
 			{
 				return i;
 			}
@@ -174,31 +174,31 @@ public class ShopItem : MonoBehaviour
 				// Locked-court progress is sceneProgress over the loop maximum, clamped to 0..1.
 				// It counts only for the court stored in sceneNum; others show 0. Example: 30 of
 				// 120 gives 0.25, shown as 25% with the gray cover filled 0.75.
-				int localData = LocalDataManager.GetLocalData(LocalDataType.sceneNum, 0);
-				int localData2 = LocalDataManager.GetLocalData(LocalDataType.sceneProgress, 0);
+				int sceneNum = LocalDataManager.GetLocalData(LocalDataType.sceneNum, 0);
+				int sceneProgress = LocalDataManager.GetLocalData(LocalDataType.sceneProgress, 0);
 				int progressMax = CsvUtils.GetProgressMax(LocalDataManager.GetLocalData(LocalDataType.sceneLoopNum, 0));
-				float num = (float)localData2 * 1f / (float)progressMax;
-				num = Mathf.Clamp01(num);
-				if (this.currentIndex[this.current0] != localData)
+				float progress = (float)sceneProgress / progressMax;
+				progress = Mathf.Clamp01(progress);
+				if (this.currentIndex[this.current0] != sceneNum)
 				{
-					num = 0f;
+					progress = 0f;
 				}
-				int num2 = Mathf.FloorToInt(num * 100f);
+				int percent = Mathf.FloorToInt(progress * 100f);
 				if (Platform.GetVersion29() == 1)
 				{
 					this.objList[this.current1].SetActive(false);
 					FakeManager.Instance.ShowScene(this.currentIndex[this.current0]);
 					this.sceneTex.mainTexture = FakeManager.Instance.ModelTex;
 					this.sceneTex.gameObject.SetActive(true);
-					this.sceneSpriteProgress.fillAmount = num;
-					this.sceneLabelProgress.text = num2 + "%";
+					this.sceneSpriteProgress.fillAmount = progress;
+					this.sceneLabelProgress.text = percent + "%";
 					GameCamera.Instance.CameraBehaviour.isShowModel = true;
 				}
 				else
 				{
 					this.objList[this.current1].SetActive(true);
-					this.objList[this.current1].transform.Find("Label").GetComponent<UILabel>().text = num2 + "%";
-					this.objList[this.current1].transform.Find("gray").GetComponent<UITexture>().fillAmount = 1f - num;
+					this.objList[this.current1].transform.Find("Label").GetComponent<UILabel>().text = percent + "%";
+					this.objList[this.current1].transform.Find("gray").GetComponent<UITexture>().fillAmount = 1f - progress;
 				}
 			}
 			else if (Platform.GetVersion29() == 1)
@@ -214,11 +214,11 @@ public class ShopItem : MonoBehaviour
 			this.movePos = HelpUtil.defRolePos;
 			if (isleft)
 			{
-				this.movePos.x = (float)this.moveDis;
+				this.movePos.x = this.moveDis;
 			}
 			else
 			{
-				this.movePos.x = (float)(-(float)this.moveDis);
+				this.movePos.x = -this.moveDis;
 			}
 			this.objList[this.current1].transform.localPosition = this.movePos;
 			SpringPosition.Begin(this.objList[this.current1], HelpUtil.defRolePos, 10f);
@@ -231,11 +231,11 @@ public class ShopItem : MonoBehaviour
 			this.movePos = HelpUtil.defBallPos;
 			if (isleft)
 			{
-				this.movePos.x = (float)this.moveDis;
+				this.movePos.x = this.moveDis;
 			}
 			else
 			{
-				this.movePos.x = (float)(-(float)this.moveDis);
+				this.movePos.x = -this.moveDis;
 			}
 			this.objList[this.current1].transform.localPosition = this.movePos;
 			SpringPosition.Begin(this.objList[this.current1], HelpUtil.defBallPos, 10f);
@@ -256,11 +256,11 @@ public class ShopItem : MonoBehaviour
 			this.movePos = HelpUtil.defRolePos;
 			if (isleft)
 			{
-				this.movePos.x = (float)(-(float)this.moveDis);
+				this.movePos.x = -this.moveDis;
 			}
 			else
 			{
-				this.movePos.x = (float)this.moveDis;
+				this.movePos.x = this.moveDis;
 			}
 			SpringPosition.Begin(this.objList[this.current1], this.movePos, 10f);
 			return;
@@ -270,11 +270,11 @@ public class ShopItem : MonoBehaviour
 			this.movePos = HelpUtil.defBallPos;
 			if (isleft)
 			{
-				this.movePos.x = (float)(-(float)this.moveDis);
+				this.movePos.x = -this.moveDis;
 			}
 			else
 			{
-				this.movePos.x = (float)this.moveDis;
+				this.movePos.x = this.moveDis;
 			}
 			SpringPosition.Begin(this.objList[this.current1], this.movePos, 1f);
 			return;
@@ -463,24 +463,24 @@ public class ShopItem : MonoBehaviour
 		{
 			this.newObj.SetActive(false);
 		}
-		bool active = false;
-		bool active2 = false;
+		bool hasNewRight = false;
+		bool hasNewLeft = false;
 		for (int i = this.current0 + 1; i < this.currentIndex.Count; i++)
 		{
 			if (LocalDataManager.IsNewInventory(this.type, this.currentIndex[i]))
 			{
-				active = true;
+				hasNewRight = true;
 			}
 		}
 		for (int j = this.current0 - 1; j >= 0; j--)
 		{
 			if (LocalDataManager.IsNewInventory(this.type, this.currentIndex[j]))
 			{
-				active2 = true;
+				hasNewLeft = true;
 			}
 		}
-		this.redPointL.SetActive(active2);
-		this.redPointR.SetActive(active);
+		this.redPointL.SetActive(hasNewLeft);
+		this.redPointR.SetActive(hasNewRight);
 		ShellManager.Instance.UpdateRedPoint();
 	}
 
@@ -604,11 +604,11 @@ public class ShopItem : MonoBehaviour
 	{
 		Platform.FlurryLogEventMap(FlurryTitle.AD_NEW, FlurryEvent.VideoAds4, "success");
 		Platform.FlurryLogEventMap(FlurryTitle.AD_NEW, FlurryEvent.VideoSum, "success");
-		int localData = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
+		int money = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
 		int diaCountAD = GlobalCsv.Get().diaCountAD;
 		ShellManager.Instance.stopUpdateMoney = true;
 		ShellManager.Instance.ShowDialogGetMoney(diaCountAD);
-		LocalDataManager.SetLocalData(LocalDataType.Money, localData + diaCountAD);
+		LocalDataManager.SetLocalData(LocalDataType.Money, money + diaCountAD);
 		Dictionary<string, object> data = new Dictionary<string, object>
 		{
 			{
