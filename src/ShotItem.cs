@@ -41,7 +41,7 @@ public class ShotItem : MonoBehaviour
 			base.Invoke("SetTime", 0.5f);
 			this.speed = this.allH;
 			// final_point is a percentage of the bar, so 50 gives 0, the centre.
-			this.finshPointX = (float)CsvUtils.GetFinalPoint(this.level).final_point * this.allH / 100f + this.leftX;
+			this.finishPointX = (float)CsvUtils.GetFinalPoint(this.level).final_point * this.allH / 100f + this.leftX;
 		}
 		this.thumb.transform.localPosition = new Vector3(this.leftX, 0f, 0f);
 		this.pos.x = this.leftX;
@@ -112,7 +112,7 @@ public class ShotItem : MonoBehaviour
 		int firstNum = this.GetFirstNum(this.realDeltaTime);
 		if (firstNum % 2 == 0)
 		{
-			this.pos.x = this.curve[this.nowShowIndex].Evaluate((float)secondNum * 1f / (float)this.baseNum) * this.allH + this.leftX;
+			this.pos.x = this.curve[this.nowShowIndex].Evaluate((float)secondNum / this.baseNum) * this.allH + this.leftX;
 			if (this.isTutorial && this.pos.x > (float)(this.pL + this.pR) / 2f)
 			{
 				Time.timeScale = 0.0001f;
@@ -122,10 +122,10 @@ public class ShotItem : MonoBehaviour
 		}
 		else
 		{
-			this.pos.x = this.curve[this.nowShowIndex].Evaluate(1f - (float)secondNum * 1f / (float)this.baseNum) * this.allH + this.leftX;
-			// The shot is forced on return pass shotAimNum once the thumb is left of finshPointX,
+			this.pos.x = this.curve[this.nowShowIndex].Evaluate(1f - (float)secondNum / this.baseNum) * this.allH + this.leftX;
+			// The shot is forced on return pass shotAimNum once the thumb is left of finishPointX,
 			// or on any later period.
-			if (this.pos.x < this.finshPointX && firstNum == this.shotAimNum[this.nowShowIndex])
+			if (this.pos.x < this.finishPointX && firstNum == this.shotAimNum[this.nowShowIndex])
 			{
 				this.ClickAction();
 			}
@@ -211,15 +211,15 @@ public class ShotItem : MonoBehaviour
 		return 0;
 	}
 
-	private int GetSecondNum(float num)
+	private int GetSecondNum(float time)
 	{
-		int firstNum = this.GetFirstNum(num);
-		return (int)((num - (float)firstNum * this.shotAimTime) / this.shotAimTime * (float)this.baseNum);
+		int firstNum = this.GetFirstNum(time);
+		return (int)((time - firstNum * this.shotAimTime) / this.shotAimTime * this.baseNum);
 	}
 
-	private int GetFirstNum(float num)
+	private int GetFirstNum(float time)
 	{
-		return Mathf.FloorToInt(num / this.shotAimTime);
+		return Mathf.FloorToInt(time / this.shotAimTime);
 	}
 
 	private float allH = 554f;
@@ -269,7 +269,7 @@ public class ShotItem : MonoBehaviour
 
 	private int gR;
 
-	private float finshPointX;
+	private float finishPointX;
 
 	private int nowShowIndex;
 
