@@ -6,17 +6,17 @@ using UnityEngine;
 
 public class ShotAnimationPos : MonoBehaviour
 {
-	public void Init(Vector3 _stPos, Vector3 _foward, Vector3 _right)
+	public void Init(Vector3 _stPos, Vector3 _forward, Vector3 _right)
 	{
 		this.stPos = _stPos;
-		this.foward = _foward;
+		this.forward = _forward;
 		this.right = _right;
 	}
 
-	public Vector3 GetShotPos(int num, float currentTime)
+	public Vector3 GetShotPos(int pathIndex, float currentTime)
 	{
-		// Curve values 1 and 0.5 give 3 units along foward and 1.5 along right.
-		this.pos = this.stPos + this.ArryZ[num].Evaluate(currentTime) * this.foward * this.scale + this.ArryX[num].Evaluate(currentTime) * this.right * this.scale;
+		// Curve values 1 and 0.5 give 3 units along forward and 1.5 along right.
+		this.pos = this.stPos + this.ArryZ[pathIndex].Evaluate(currentTime) * this.forward * this.scale + this.ArryX[pathIndex].Evaluate(currentTime) * this.right * this.scale;
 		return this.pos;
 	}
 
@@ -35,7 +35,7 @@ public class ShotAnimationPos : MonoBehaviour
 
 	private Vector3 stPos;
 
-	private Vector3 foward;
+	private Vector3 forward;
 
 	private Vector3 right;
 
