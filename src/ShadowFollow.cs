@@ -4,18 +4,18 @@ public class ShadowFollow : MonoBehaviour
 {
     [System.NonSerialized]
     public Transform target;
-    Vector3 pos;
+    Vector3 offset;
 
     void Start()
     {
-        pos = this.transform.position - target.position;
+        offset = this.transform.position - target.position;
     }
 
 	void Update ()
     {
         if(target.gameObject.activeSelf)
         {
-            this.transform.position = target.position + pos;
+            this.transform.position = target.position + offset;
         }
         else
         {
