@@ -5,7 +5,7 @@ static class StringEx
         uint hash = 0;
 
         if (s == null) return hash;
-        hash = (uint) 2166136261u;
+        hash = 2166136261u;
         for (int i = 0; i < s.Length; i++)
         {
             hash = (s[i] ^ hash) * 16777619u;
