@@ -25,22 +25,20 @@ public class StatusManager : MonoBehaviour
     /// </summary>
     public void ResultLeague(bool isWin, int score = 0)
     {
-        int n0 = 0;
         LeagueConfigNew lcfg = CsvUtils.GetLeagueConfigNew(LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1));
-        n0 = lcfg.winreward;
-        int n1 = lcfg.losereward;
+        int winReward = lcfg.winreward;
 
-        int n = LocalDataManager.GetLocalData(LocalDataType.LeagueExp);
-        int m = LocalDataManager.GetLocalData(LocalDataType.Money);
+        int leagueExp = LocalDataManager.GetLocalData(LocalDataType.LeagueExp);
+        int money = LocalDataManager.GetLocalData(LocalDataType.Money);
 
         if (isWin)
         {
-            LocalDataManager.SetLocalData(LocalDataType.LeagueExp, n + score);
+            LocalDataManager.SetLocalData(LocalDataType.LeagueExp, leagueExp + score);
         }
         if (isWin)
         {
-            GameManager.Instance.leagueRewardNum = n0 * score;
-            LocalDataManager.SetLocalData(LocalDataType.Money, m + n0 * score);
+            GameManager.Instance.leagueRewardNum = winReward * score;
+            LocalDataManager.SetLocalData(LocalDataType.Money, money + winReward * score);
         }
     }
 
@@ -51,20 +49,20 @@ public class StatusManager : MonoBehaviour
     /// </summary>
     public void ResultRound(bool isWin)
     {
-        int n = LocalDataManager.GetLocalData(LocalDataType.Exp, 0);
+        int exp = LocalDataManager.GetLocalData(LocalDataType.Exp, 0);
         if (isWin)
         {
-            n += GameManager.Instance.rankData.roundAdd;
+            exp += GameManager.Instance.rankData.roundAdd;
         }
         else
         {
-            n += GameManager.Instance.rankData.roundLose;
+            exp += GameManager.Instance.rankData.roundLose;
         }
 
-        LocalDataManager.SetLocalData(LocalDataType.Exp, n);
+        LocalDataManager.SetLocalData(LocalDataType.Exp, exp);
         FlurryRank();
 
-        UnlockManager.Instance.Unlock(E_UnlockType.Exp, n);
+        UnlockManager.Instance.Unlock(E_UnlockType.Exp, exp);
     }
 
     /// <summary>
@@ -74,27 +72,27 @@ public class StatusManager : MonoBehaviour
     /// </summary>
     public void ResultGame(bool isWin)
     {
-        int n = LocalDataManager.GetLocalData(LocalDataType.Exp, 0);
+        int exp = LocalDataManager.GetLocalData(LocalDataType.Exp, 0);
         if (isWin)
         {
-            n += GameManager.Instance.rankData.rankAdd;
+            exp += GameManager.Instance.rankData.rankAdd;
         }
         else
         {
-            n += GameManager.Instance.loseGameAddExp;
+            exp += GameManager.Instance.loseGameAddExp;
         }
 
-        LocalDataManager.SetLocalData(LocalDataType.Exp, n);
+        LocalDataManager.SetLocalData(LocalDataType.Exp, exp);
         FlurryRank();
 
-        UnlockManager.Instance.Unlock(E_UnlockType.Exp, n);
+        UnlockManager.Instance.Unlock(E_UnlockType.Exp, exp);
 
         //发送排行榜数据
-        int nTemp = (int)(System.DateTime.Now.Ticks / HelpUtil.rankRefreshTime) - LocalDataManager.GetLocalData(LocalDataType.RankTime);
-        // nTemp is the number of refresh periods since the stored RankTime: the current ticks
+        int periods = (int)(System.DateTime.Now.Ticks / HelpUtil.rankRefreshTime) - LocalDataManager.GetLocalData(LocalDataType.RankTime);
+        // periods is the number of refresh periods since the stored RankTime: the current ticks
         // divided by HelpUtil.rankRefreshTime, minus the stored period index. GetRankList must
         // receive it before GetPlayerRank reads the result.
-        GameManager.Instance.fakeRankManager.GetRankList(nTemp);
+        GameManager.Instance.fakeRankManager.GetRankList(periods);
         int rank = GameManager.Instance.fakeRankManager.GetPlayerRank();
 
         UnlockManager.Instance.Unlock(E_UnlockType.Rank, rank);
@@ -121,22 +119,22 @@ public class StatusManager : MonoBehaviour
         //胜利后加一
         if (isWin)
         {
-            int n = LocalDataManager.GetLocalData(LocalDataType.Win, 0);
-            ++n;
-            LocalDataManager.SetLocalData(LocalDataType.Win, n);
+            int wins = LocalDataManager.GetLocalData(LocalDataType.Win, 0);
+            ++wins;
+            LocalDataManager.SetLocalData(LocalDataType.Win, wins);
 
-            UnlockManager.Instance.Unlock(E_UnlockType.Win, n);
+            UnlockManager.Instance.Unlock(E_UnlockType.Win, wins);
 
             // The current streak grows on each win, and the best streak is raised once it is
-            // passed. Example: stored streak 3 and best 3 give n1 = 4, so best becomes 4.
-            int n1 = LocalDataManager.GetLocalData(LocalDataType.WinStreak, 0);
-            ++n1;
-            LocalDataManager.SetLocalData(LocalDataType.WinStreak, n1);
+            // passed. Example: stored streak 3 and best 3 give winStreak = 4, so best becomes 4.
+            int winStreak = LocalDataManager.GetLocalData(LocalDataType.WinStreak, 0);
+            ++winStreak;
+            LocalDataManager.SetLocalData(LocalDataType.WinStreak, winStreak);
 
-            int n2 = LocalDataManager.GetLocalData(LocalDataType.MaxStreak);
-            if (n1 > n2)
+            int maxStreak = LocalDataManager.GetLocalData(LocalDataType.MaxStreak);
+            if (winStreak > maxStreak)
             {
-                LocalDataManager.SetLocalData(LocalDataType.MaxStreak, n1);
+                LocalDataManager.SetLocalData(LocalDataType.MaxStreak, winStreak);
             }
         }
         //输了则清零
@@ -167,12 +165,12 @@ public class StatusManager : MonoBehaviour
     public void StatusTaskScore(int score0, int score1)
     {
         GameManager.Instance.isShowTaskLevel = true;
-        int n = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1);
-        LocalDataManager.SetLocalData(LocalDataType.TaskLevel, n + 1);
+        int taskLevel = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1);
+        LocalDataManager.SetLocalData(LocalDataType.TaskLevel, taskLevel + 1);
 
-        // A pair of scores is appended per task level while the pre-increment level n is at most
-        // 10000, so the pairs are stored in the order the levels were completed.
-        if (n <= 10000)
+        // A pair of scores is appended per task level while the pre-increment level taskLevel is
+        // at most 10000, so the pairs are stored in the order the levels were completed.
+        if (taskLevel <= 10000)
         {
             List<int> scores = new List<int>(LocalDataManager.GetIntArray(LocalDataType.TaskScore));
             scores.Add(score0);
@@ -180,7 +178,7 @@ public class StatusManager : MonoBehaviour
             LocalDataManager.SetIntArray(LocalDataType.TaskScore, scores.ToArray());
         }
 
-        int videoRole = CsvUtils.GetLevelVideoRole(n);
+        int videoRole = CsvUtils.GetLevelVideoRole(taskLevel);
         // KeyNum cycles from 1 up to HelpUtil.keyRecyleNum. On a level whose video role is 0 it
         // wraps back to 1 once it reaches the cap; on other levels it only climbs, and it stops at
         // the cap. A missing KeyNum defaults to the cap, so the first role-0 level sets it to 1.
