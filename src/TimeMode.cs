@@ -29,16 +29,16 @@ public class TimeMode : ModeState
     public override void EndDunk(Actor actor)
     {
         GameManager.Instance.State = GameManager.E_State.Half;
-        bool isActor = false;
+        bool isPlayerScore = false;
         if (actor.teamType == E_TeamType.Player)
         {
             score0++;
-            isActor = true;
+            isPlayerScore = true;
         }
         else
         {
             score1++;
-            isActor = false;
+            isPlayerScore = false;
         }
 
         // Difficulty rises when the player scores while leading by two or more, and falls when the
@@ -46,12 +46,12 @@ public class TimeMode : ModeState
         // raises it, and 2:2 after an enemy dunk lowers it. The clamp keeps it within 1 to 5.
         if ((score0 - score1) > 1)
         {
-            if(isActor)
+            if(isPlayerScore)
                 CurrentLevel += 1;
         }
         else
         {
-            if(!isActor)
+            if(!isPlayerScore)
                 CurrentLevel -= 1;
         }
         CurrentLevel = Mathf.Clamp(CurrentLevel, 1, 5);
