@@ -15,13 +15,13 @@ public class TimePlayer : MonoBehaviour
     public UISprite spriteRank1;
 
     /// <summary>
-    /// flag hides the whole row, but its fields are still filled. isSp hides the score label.
+    /// isHidden hides the whole row, but its fields are still filled. isSp hides the score label.
     /// Otherwise the Spritevs child is hidden and the stored player : enemy score for round num is
     /// shown, for example 5 : 3.
     /// </summary>
-    public void Set(int num, bool flag, bool isSp = false)
+    public void Set(int num, bool isHidden, bool isSp = false)
     {
-        if (flag)
+        if (isHidden)
         {
             gameObject.SetActive(false);
         }
@@ -43,7 +43,6 @@ public class TimePlayer : MonoBehaviour
         // Rank ids start at 1 and come in groups of three, and index is the group: ids 1 to 3 give
         // 0 and ids 4 to 6 give 1. The badge sprite and its scale depend only on the group.
         int index = (GameManager.Instance.rankData.id - 1) / 3;
-        int num1 = (GameManager.Instance.rankData.id - 1) % 3;
         HelpUtil.GetRankLogoName(spriteRank0, index);
         spriteRank0.MakePixelPerfect();
 
@@ -53,7 +52,6 @@ public class TimePlayer : MonoBehaviour
         // The opponent's badge uses the mode's own rank value, grouped the same way.
         int value = GameManager.Instance.modeManager.GetTimeModeRank();
         int index1 = (value - 1) / 3;
-        int num2 = (value - 1) % 3;
         HelpUtil.GetRankLogoName(spriteRank1, index1);
         spriteRank1.MakePixelPerfect();
 
