@@ -126,8 +126,7 @@ public class TrajectoryManager
         float distance = Mathf.Sqrt(dx * dx + dz * dz);
 
         // 计算总时间
-        float totalTime = distance / speed;
-        return totalTime;
+        return distance / speed;
     }
 
 
