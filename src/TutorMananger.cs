@@ -15,10 +15,10 @@ public class TutorMananger : MonoBehaviour
     public Transform ts;
     private GameObject tutorFx, tutorFx1, tutorFx2, tutorFx3;
     /// <summary>
-    /// Pool of marker objects, created once and reused every frame; num sets its size.
+    /// Pool of marker objects, created once and reused every frame; stepCount sets its size.
     /// </summary>
     GameObject[] step;
-    int num = 30;
+    int stepCount = 30;
 
     float fTime;
     bool isShow;
@@ -32,9 +32,9 @@ public class TutorMananger : MonoBehaviour
     {
         if (!LocalDataManager.GetLocalData(LocalDataType.FirstWholeMatch, false))
         {
-            step = new GameObject[num];
+            step = new GameObject[stepCount];
             GameObject prefab = Resources.Load("Misc/tutorStep") as GameObject;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < stepCount; i++)
             {
                 step[i] = Instantiate(prefab);
                 step[i].transform.parent = ts;
@@ -84,15 +84,15 @@ public class TutorMananger : MonoBehaviour
     {
         // Markers are placed every 20 units from st toward end, beginning one step away, and any
         // that would pass end are hidden. Example: a distance of 65 shows markers at 20, 40 and
-        // 60. At most num markers appear, so lines longer than 600 units are cut short. Each
+        // 60. At most stepCount markers appear, so lines longer than 600 units are cut short. Each
         // marker faces along the line.
-        float step0 = 20;
-        dir = (end - st).normalized * step0;
+        float spacing = 20;
+        dir = (end - st).normalized * spacing;
         float dis = Vector3.Distance(end, st);
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < stepCount; i++)
         {
-            if (step0 * (i + 1) > dis)
+            if (spacing * (i + 1) > dis)
             {
                 step[i].SetActive(false);
             }
@@ -105,11 +105,11 @@ public class TutorMananger : MonoBehaviour
         }
     }
 
-    public void ShowStep(Vector3 v30, Vector3 v31, bool isDunk)
+    public void ShowStep(Vector3 startPos, Vector3 endPos, bool isDunk)
     {
         // The end point is flattened to height 0 before it is stored, while the start keeps its
         // height.
-        v31.y = 0;
+        endPos.y = 0;
         if (step == null)
             return;
 
@@ -194,8 +194,8 @@ public class TutorMananger : MonoBehaviour
 
         // isShow is set even when isDunk is false, so the markers still appear.
         isShow = true;
-        st = v30;
-        end = v31;
+        st = startPos;
+        end = endPos;
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ public class TutorMananger : MonoBehaviour
 
         if (step != null)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < stepCount; i++)
             {
                 step[i].SetActive(false);
             }
