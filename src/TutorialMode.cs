@@ -18,7 +18,7 @@ public class TutorialMode : ModeState
 
     public override void EndDunk(Actor actor)
     {
-        var isNewer = false;
+        var isTutorialDone = false;
         if (actor.teamType == E_TeamType.Player)
         {
             // The counter lives on the mode manager across matches, so each player dunk moves the
@@ -33,7 +33,7 @@ public class TutorialMode : ModeState
             {
                 if (GameManager.Instance.modeManager.tutorNum >= 2)
                 {
-                    isNewer = true;
+                    isTutorialDone = true;
                     Platform.FlurryLogEventMap(FlurryTitle.Guide, FlurryEvent.Step, "Step2_Win");
                 }
                 else
@@ -45,7 +45,7 @@ public class TutorialMode : ModeState
             {
                 if (GameManager.Instance.modeManager.tutorNum == 3)
                 {
-                    isNewer = true;
+                    isTutorialDone = true;
                     Platform.FlurryLogEventMap(FlurryTitle.Guide, FlurryEvent.Step, "Step2_Win");
                 }
                 else if (GameManager.Instance.modeManager.tutorNum == 2)
@@ -64,7 +64,7 @@ public class TutorialMode : ModeState
             Platform.FlurryLogEventMap(FlurryTitle.Guide, FlurryEvent.Step, "Step2_Fail");
         }
 
-        if (isNewer)
+        if (isTutorialDone)
         {
             GameManager.Instance.isStop = true;
             GameManager.Instance.skinIdEnemy = GameManager.Instance.modeManager.GetTimeModeFirstRole();
