@@ -26,9 +26,9 @@ public class SDK : MonoBehaviour
         if (sdk == null)
         {
             //对象不存在
-            GameObject sdki = new GameObject();
-            sdki.name = "SDK";
-            sdk = sdki.AddComponent<SDK>();
+            GameObject sdkObject = new GameObject();
+            sdkObject.name = "SDK";
+            sdk = sdkObject.AddComponent<SDK>();
             sdk.GetReward = new UnityEvent();
             sdk.NoReward = new UnityEvent();
             GetSdk();
