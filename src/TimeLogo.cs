@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class TimeLogo : MonoBehaviour
 {
-    string[] sName = new string[] { 
+    string[] stageNames = new string[] { 
         "EIGHT-FIANL",
         "QUARTER-FINAL" ,
         "SEMI-FINAL" ,
@@ -21,7 +21,7 @@ public class TimeLogo : MonoBehaviour
 
     /// <summary>
     /// Index 0 shows yesObj, 2 shows noObj, and 1 hides both along with checkObj; any other value
-    /// leaves visibility unchanged. num must be 0 to 3 to index sName.
+    /// leaves visibility unchanged. num must be 0 to 3 to index stageNames.
     /// </summary>
     public void Set(int num,int index)
     {
@@ -42,6 +42,6 @@ public class TimeLogo : MonoBehaviour
                 noObj.SetActive(true);
                 break;
         }
-        labelInfo.text = sName[num];
+        labelInfo.text = stageNames[num];
     }
 }
