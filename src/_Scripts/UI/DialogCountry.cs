@@ -8,22 +8,22 @@ namespace _Scripts.UI
         public Transform root;
         public GameObject selectObj;
 
-        private Transform[] ts;
-        private int now;
+        private Transform[] flagItems;
+        private int selectedFlag;
         
 
         public void Set()
         {
-            GameObject tempItemObj = Resources.Load("UI/Item/CountryItem") as GameObject;
+            GameObject itemPrefab = Resources.Load("UI/Item/CountryItem") as GameObject;
             int itemHeight = 110;
             int itemWidth = 110;
-            ts = new Transform[HelpUtil.flagNum];
+            flagItems = new Transform[HelpUtil.flagNum];
             for (int i = 0; i < HelpUtil.flagNum; i++)
             {
                 int indexLine = 4-(i / 4);
                 int indexRow = i % 4;
 
-                GameObject tempObj = Instantiate(tempItemObj) as GameObject;
+                GameObject tempObj = Instantiate(itemPrefab);
 
                 tempObj.transform.parent = root;
                 tempObj.transform.localPosition = new Vector3(indexRow * itemWidth, indexLine * itemHeight, 0);
@@ -33,12 +33,12 @@ namespace _Scripts.UI
 
                 
                 tempObj.GetComponent<CountryItem>().Set(i);
-                ts[i] = tempObj.transform;
+                flagItems[i] = tempObj.transform;
                 
             }
 
-            now = LocalDataManager.GetLocalData(LocalDataType.PlayerFlag, 0);
-            Select(now);
+            selectedFlag = LocalDataManager.GetLocalData(LocalDataType.PlayerFlag, 0);
+            Select(selectedFlag);
 
             
             
@@ -47,15 +47,15 @@ namespace _Scripts.UI
 
         public void Select(int index)
         {
-            now = index;
-            selectObj.transform.parent = ts[index];
+            selectedFlag = index;
+            selectObj.transform.parent = flagItems[index];
             selectObj.transform.localPosition = new Vector3(0, 2, 0);
         }
 
         public override void CloseAction()
         {
             base.CloseAction();
-            LocalDataManager.SetLocalData(LocalDataType.PlayerFlag, now);
+            LocalDataManager.SetLocalData(LocalDataType.PlayerFlag, selectedFlag);
             ShellManager.Instance.activeMenu.Refresh();
         }
     }
