@@ -11,8 +11,8 @@ namespace _Scripts.UI
 
         public void Set()
         {
-            int tempExp = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
-            bg.transform.localPosition = new Vector3(0, (tempExp-4) * h, 0);
+            int leagueLevel = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
+            bg.transform.localPosition = new Vector3(0, (leagueLevel-4) * h, 0);
 
             Vector3 tempV3 = bg.transform.localPosition;
 
