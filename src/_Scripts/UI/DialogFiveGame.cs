@@ -45,7 +45,7 @@ namespace _Scripts.UI
         private Action _retry;
 
         private bool _isWin;
-        private bool isFianl;
+        private bool isFinal;
 
         private float aimExp;
         private string stepName;
@@ -118,7 +118,7 @@ namespace _Scripts.UI
                 }
                 if (num == 5)
                 {
-                    isFianl = true;
+                    isFinal = true;
                     buttonContinue.SetActive(false);
                 }
                 winObj.SetActive(true);
@@ -290,14 +290,14 @@ namespace _Scripts.UI
         IEnumerator addExp(int levelNum,int starNum)
         {
 
-            float fillAmout = texExp.fillAmount;
+            float fillAmount = texExp.fillAmount;
             if (isLevelUp)
             {
-                while (fillAmout < 1)
+                while (fillAmount < 1)
                 {
-                    fillAmout += Time.deltaTime;
-                    texExp.fillAmount = fillAmout;
-                    labelInfo.text = (int)(preExpMax * fillAmout) + "/" + preExpMax;
+                    fillAmount += Time.deltaTime;
+                    texExp.fillAmount = fillAmount;
+                    labelInfo.text = (int)(preExpMax * fillAmount) + "/" + preExpMax;
                     yield return null;
                 }
                 for (int i = 0; i < 3; i++)
@@ -318,8 +318,8 @@ namespace _Scripts.UI
 
                 texExp.mainTexture = textureArry[(nowRank.id - 1) / 3];
 
-                fillAmout = 0;
-                texExp.fillAmount = fillAmout;
+                fillAmount = 0;
+                texExp.fillAmount = fillAmount;
 
                 labelInfo.text = "0/" + nowExpMax;
 
@@ -327,17 +327,17 @@ namespace _Scripts.UI
 
             }
 
-            while (fillAmout < aimExp)
+            while (fillAmount < aimExp)
             {
-                fillAmout += Time.deltaTime;
-                texExp.fillAmount = fillAmout;
+                fillAmount += Time.deltaTime;
+                texExp.fillAmount = fillAmount;
                 if (isMax)
                 {
-                    labelInfo.text = (int)(nowExp * fillAmout) + "";
+                    labelInfo.text = (int)(nowExp * fillAmount) + "";
                 }
                 else
                 {
-                    labelInfo.text = (int)(nowExpMax * fillAmout) + "/" + nowExpMax;
+                    labelInfo.text = (int)(nowExpMax * fillAmount) + "/" + nowExpMax;
                 }
                 
                 yield return null;
@@ -370,13 +370,13 @@ namespace _Scripts.UI
 
         void AddMoneyData()
         {
-            int tempData = nowRank.award;
-            int localMney = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
-            LocalDataManager.SetLocalData(LocalDataType.Money, localMney + tempData);
+            int award = nowRank.award;
+            int money = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
+            LocalDataManager.SetLocalData(LocalDataType.Money, money + award);
 
             Dictionary<string, object> properties = new Dictionary<string, object>()
         {
-            {"useOrGain", 1}, {"gemNum", tempData }, {"gemPlace", 1}
+            {"useOrGain", 1}, {"gemNum", award }, {"gemPlace", 1}
         };
 
             ThinkingAnalytics.ThinkingAnalyticsAPI.Track("gem_use_or_gain", properties, "");
@@ -392,8 +392,8 @@ namespace _Scripts.UI
 
         private IEnumerator ShowAddMoney()
         {
-            int temp = (nowRank.award / 10);
-            int tempLen = nowRank.award / temp;
+            int moneyStep = (nowRank.award / 10);
+            int stepCount = nowRank.award / moneyStep;
             rightLabelMoney.text = "+" + nowRank.award;
             upObj.GetComponent<UITweener>().enabled = true;
             upObj.GetComponent<UITweener>().ResetToBeginning();
@@ -403,7 +403,7 @@ namespace _Scripts.UI
             {
                 rightMoneyAnim[i].SetActive(true);
             }
-            for (int i = 1; i <= tempLen; i++)
+            for (int i = 1; i <= stepCount; i++)
             {
                 if(i == 1)
                 {
@@ -414,7 +414,7 @@ namespace _Scripts.UI
                     yield return new WaitForSeconds(0.2f);
                 }
                 
-                upLabelMoney.text = (preMoney + i * temp).ToString();
+                upLabelMoney.text = (preMoney + i * moneyStep).ToString();
 
             }
             upLabelMoney.text = (preMoney + nowRank.award).ToString();
@@ -569,7 +569,7 @@ namespace _Scripts.UI
 
             thumb.transform.localPosition = pos;
 
-            if (!isFianl)
+            if (!isFinal)
             {
                 buttonContinue.SetActive(true);
             }
@@ -580,7 +580,7 @@ namespace _Scripts.UI
 
         void Update()
         {
-            if (!isOver && _isWin && isFianl && overFlag0 && overFlag1)
+            if (!isOver && _isWin && isFinal && overFlag0 && overFlag1)
             {
                 isOver = true;
                 ShellManager.Instance.ShowDialogResult(true);
@@ -619,7 +619,7 @@ namespace _Scripts.UI
 
         public override void CloseAction()
         {
-            if (!isFianl && !isReturn)
+            if (!isFinal && !isReturn)
             {
                 AdManager.Instance.ShowInterstitialAd();
                 isReturn = true;
