@@ -84,10 +84,10 @@ namespace _Scripts.UI
         public void Set()
         {
             noBack = true;
-            int num = LocalDataManager.GetLocalData(LocalDataType.CardNum);
+            int cardNum = LocalDataManager.GetLocalData(LocalDataType.CardNum);
             for (int i = 0; i < 3; i++)
             {
-                if (i < num)
+                if (i < cardNum)
                 {
                     card[i].SetActive(true);
                 }
@@ -160,9 +160,9 @@ namespace _Scripts.UI
 
             AdManager.Instance.ShowInterstitialAd();
 
-            int num2 = LocalDataManager.GetLocalData(LocalDataType.FiveWin, 0);
+            int fiveWin = LocalDataManager.GetLocalData(LocalDataType.FiveWin, 0);
 
-            if (!LocalDataManager.GetLocalData(LocalDataType.Rate, false) && num2 >= 3 &&
+            if (!LocalDataManager.GetLocalData(LocalDataType.Rate, false) && fiveWin >= 3 &&
                 !LocalDataManager.GetLocalData(LocalDataType.WinRateFlag, false))
             {
                 LocalDataManager.SetLocalData(LocalDataType.WinRateFlag, true);
@@ -386,8 +386,8 @@ namespace _Scripts.UI
             while (time<len)
             {
                 time += Time.deltaTime;
-                labelReward0.text = "" + ((int) ((len - time) * 1f / len * GameManager.Instance.leagueStarNum));
-                labelReward1.text = "" + ((int) ((len - time) * 1f / len * GameManager.Instance.leagueRewardNum));
+                labelReward0.text = "" + ((int) ((len - time) / len * GameManager.Instance.leagueStarNum));
+                labelReward1.text = "" + ((int) ((len - time) / len * GameManager.Instance.leagueRewardNum));
                 yield return null;
             }
 
@@ -413,9 +413,9 @@ namespace _Scripts.UI
 
         private void UpdatePlayerStartNum()
         {
-            int c = LocalDataManager.GetInventoryId(E_InventoryType.Role);
+            int roleId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
             int exp = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
-            itemList[playerIndex].Set(nowRank, "玩家", 0, (c + 6), exp);
+            itemList[playerIndex].Set(nowRank, "玩家", 0, (roleId + 6), exp);
         }
 
         private void SetInit(int delta, int nowRank, int len = 6)
@@ -427,8 +427,8 @@ namespace _Scripts.UI
                 {
                     playerIndex = i;
                     itemList[i].AddDepth();
-                    int c = LocalDataManager.GetInventoryId(E_InventoryType.Role);
-                    itemList[i].Set(rank, "玩家", 0, (c + 6), GameManager.Instance.leagueExp);
+                    int roleId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
+                    itemList[i].Set(rank, "玩家", 0, (roleId + 6), GameManager.Instance.leagueExp);
                 }
                 else
                 {
