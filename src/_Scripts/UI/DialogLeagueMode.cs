@@ -93,9 +93,9 @@ namespace _Scripts.UI
             spriteBg0.spriteName = "UI_zhanDou_deFen_di_" + icon0.Replace("BM_", string.Empty);
             spriteBg1.spriteName = "UI_zhanDou_deFen_di_" + icon1.Replace("BM_", string.Empty);
 
-            var csv = _Scripts.CsvDataUtil.CsvUtils.GetLeagueConfigNew(LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1));
-            winreward = csv.winreward;
-            losereward = csv.losereward;
+            var leagueConfig = _Scripts.CsvDataUtil.CsvUtils.GetLeagueConfigNew(LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1));
+            winreward = leagueConfig.winreward;
+            losereward = leagueConfig.losereward;
 
              nowStar = GameManager.Instance.leagueExp;
 
@@ -124,11 +124,11 @@ namespace _Scripts.UI
 
             isNextGame = true;
 
-            int num = LocalDataManager.GetLocalData(LocalDataType.FiveWin, 0) + 1;
-            LocalDataManager.SetLocalData(LocalDataType.FiveWin, num);
+            int fiveWin = LocalDataManager.GetLocalData(LocalDataType.FiveWin, 0) + 1;
+            LocalDataManager.SetLocalData(LocalDataType.FiveWin, fiveWin);
             if (!LocalDataManager.GetLocalData(LocalDataType.Rate, false))
             {
-                if (num >= 3 && isWin && !LocalDataManager.GetLocalData(LocalDataType.WinRateFlag, false))
+                if (fiveWin >= 3 && isWin && !LocalDataManager.GetLocalData(LocalDataType.WinRateFlag, false))
                 {
                     LocalDataManager.SetLocalData(LocalDataType.WinRateFlag, true);
                 }
