@@ -153,8 +153,8 @@ namespace _Scripts.UI
         private void AddMoneyData()
         {
             int award = this.nowRank.award;
-            int localData = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
-            LocalDataManager.SetLocalData(LocalDataType.Money, localData + award);
+            int money = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
+            LocalDataManager.SetLocalData(LocalDataType.Money, money + award);
         }
 
         private void AdDone()
@@ -190,18 +190,18 @@ namespace _Scripts.UI
             Platform.HideAdsBanner();
             if (Platform.ShowAdsInterstitialCustom())
             {
-                ShellManager.Instance.PlayBlackDelay(new System.Action(this.FinalBack), 0);
+                ShellManager.Instance.PlayBlackDelay(this.FinalBack, 0);
             }
             else
             {
-                ShellManager.Instance.PlayBlack(new System.Action(this.FinalBack), 0);
+                ShellManager.Instance.PlayBlack(this.FinalBack, 0);
             }
         }
 
         public void BackAction()
         {
             AudioManager.Instance.PlaySound(SoundIds.Ui_click);
-            ShellManager.Instance.ShowDialogQuitGame(new System.Action(this.Back));
+            ShellManager.Instance.ShowDialogQuitGame(this.Back);
         }
 
         public override void CloseAction()
@@ -219,11 +219,11 @@ namespace _Scripts.UI
                     Platform.HideAdsBanner();
                     if (Platform.ShowAdsInterstitialCustom())
                     {
-                        ShellManager.Instance.PlayBlackDelay(new System.Action(this.LoseGameClose), 0);
+                        ShellManager.Instance.PlayBlackDelay(this.LoseGameClose, 0);
                     }
                     else
                     {
-                        ShellManager.Instance.PlayBlack(new System.Action(this.LoseGameClose), 0);
+                        ShellManager.Instance.PlayBlack(this.LoseGameClose, 0);
                     }
                 }
             }
@@ -237,7 +237,7 @@ namespace _Scripts.UI
                 this.isDouble = true;
                 if (Platform.IsVideoAdsReady())
                 {
-                    Platform.ShowVideoAds(new System.Action(this.AdDone));
+                    Platform.ShowVideoAds(this.AdDone);
                 }
             }
         }
@@ -292,15 +292,15 @@ namespace _Scripts.UI
             {
                 this.isMax = false;
                 this.nowExpMax = CsvUtils.GetRank(this.nowRank.id + 1).rankExp - this.nowRank.rankExp;
-                this.aimExp = (this.nowExp - this.nowRank.rankExp) * 1f / ((float) this.nowExpMax);
+                this.aimExp = (this.nowExp - this.nowRank.rankExp) * 1f / this.nowExpMax;
             }
             base.StartCoroutine(this.addExp(levelNum, starNum));
         }
 
         private IEnumerator ShowAddMoney()
         {
-            int num = this.nowRank.award / 10;
-            int len = this.nowRank.award / num;
+            int moneyStep = this.nowRank.award / 10;
+            int len = this.nowRank.award / moneyStep;
             this.rightLabelMoney.text = "+" + this.nowRank.award;
             this.upObj.GetComponent<UITweener>().enabled = true;
             this.upObj.GetComponent<UITweener>().ResetToBeginning();
@@ -320,7 +320,7 @@ namespace _Scripts.UI
                 {
                     yield return new WaitForSeconds(0.2f);
                 }
-                this.upLabelMoney.text = (this.preMoney + (j * num)).ToString();
+                this.upLabelMoney.text = (this.preMoney + (j * moneyStep)).ToString();
             }
             this.upLabelMoney.text = (this.preMoney + this.nowRank.award).ToString();
             for (int k = 0; k < this.rightMoneyAnim.Length; k++)
@@ -357,10 +357,10 @@ namespace _Scripts.UI
             this.StartPlayerAnim();
             this.labelScore0.text = score0.ToString();
             this.labelScore1.text = score1.ToString();
-            string resource = CsvUtils.GetRole(GameManager.Instance.skinIdPlayer).resource;
-            this.spriteBg0.spriteName = "UI_zhanDou_deFen_di_" + resource.Replace("BM_", string.Empty);
-            string str2 = CsvUtils.GetRole(GameManager.Instance.skinIdEnemy).resource;
-            this.spriteBg1.spriteName = "UI_zhanDou_deFen_di_" + str2.Replace("BM_", string.Empty);
+            string playerResource = CsvUtils.GetRole(GameManager.Instance.skinIdPlayer).resource;
+            this.spriteBg0.spriteName = "UI_zhanDou_deFen_di_" + playerResource.Replace("BM_", string.Empty);
+            string enemyResource = CsvUtils.GetRole(GameManager.Instance.skinIdEnemy).resource;
+            this.spriteBg1.spriteName = "UI_zhanDou_deFen_di_" + enemyResource.Replace("BM_", string.Empty);
             if (this._isWin)
             {
                 if (!QualityManager.isShowFx())
@@ -386,11 +386,11 @@ namespace _Scripts.UI
             this.rankLogo.MakePixelPerfect();
             float scale = this.GetScale(levelNum);
             this.rankLogo.transform.localScale = new Vector3(scale, scale, scale);
-            int num3 = (this.preRank.id - 1) % 3;
+            int rankStepIndex = (this.preRank.id - 1) % 3;
             this.labelLevel.text = this.preRank.stepName;
             for (int i = 0; i < 3; i++)
             {
-                if (i == num3)
+                if (i == rankStepIndex)
                 {
                     this.levelObj[i].SetActive(true);
                 }
@@ -423,7 +423,7 @@ namespace _Scripts.UI
                 GameManager.Instance.actorList[i].transform.rotation = Quaternion.identity;
                 if ((i >= 2) && ((i < 5) && (i != 3)))
                 {
-                    GameManager.Instance.actorList[i].transform.position = new Vector3(((float) (i - 3)) * 30f, 0f, -50f);
+                    GameManager.Instance.actorList[i].transform.position = new Vector3((i - 3) * 30f, 0f, -50f);
                 }
                 else
                 {
@@ -466,7 +466,7 @@ namespace _Scripts.UI
             {
                 this.preExpMax = CsvUtils.GetRank(this.preRank.id + 1).rankExp - this.preRank.rankExp;
                 this.texExp.mainTexture = this.textureArry[(this.preRank.id - 1) / 3];
-                this.texExp.fillAmount = ((this.preExp - this.preRank.rankExp) * 1f) / ((float) this.preExpMax);
+                this.texExp.fillAmount = ((this.preExp - this.preRank.rankExp) * 1f) / this.preExpMax;
                 this.labelInfo.text = (this.preExp - this.preRank.rankExp) + "/" + this.preExpMax;
                 this.ShowAddExp();
             }
