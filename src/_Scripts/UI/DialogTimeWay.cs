@@ -80,11 +80,11 @@ namespace _Scripts.UI
                 Platform.HideAdsBanner();
                 if (Platform.ShowAdsInterstitialCustom())
                 {
-                    ShellManager.Instance.PlayBlackDelay(new System.Action(this.FinalClose), 1);
+                    ShellManager.Instance.PlayBlackDelay(this.FinalClose, 1);
                 }
                 else
                 {
-                    ShellManager.Instance.PlayBlack(new System.Action(this.FinalClose), 1);
+                    ShellManager.Instance.PlayBlack(this.FinalClose, 1);
                 }
             }
         }
