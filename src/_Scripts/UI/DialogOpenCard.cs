@@ -160,17 +160,17 @@ namespace _Scripts.UI
                 itemArry[index].ReSet(rewardType[showNum], rewardNum[showNum]);
             }
             showNum++;
-            int num = LocalDataManager.GetLocalData(LocalDataType.CardNum, 0);
-            if (num > 0)
+            int cardNum = LocalDataManager.GetLocalData(LocalDataType.CardNum, 0);
+            if (cardNum > 0)
             {
-                LocalDataManager.SetLocalData(LocalDataType.CardNum, num - 1);
+                LocalDataManager.SetLocalData(LocalDataType.CardNum, cardNum - 1);
             }
 
             if (!isAddOpen)
             {
                 isAddOpen = true;
-                int cout = LocalDataManager.GetLocalData(LocalDataType.CardShow, 1);
-                LocalDataManager.SetLocalData(LocalDataType.CardShow, cout + 1);
+                int cardShowCount = LocalDataManager.GetLocalData(LocalDataType.CardShow, 1);
+                LocalDataManager.SetLocalData(LocalDataType.CardShow, cardShowCount + 1);
             }
             UpdateDown();
         }
