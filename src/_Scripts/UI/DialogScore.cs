@@ -32,7 +32,7 @@ namespace _Scripts.UI
         private int _score1;
         
         private bool _isWin;
-        private bool _isFianl;
+        private bool _isFinal;
         private System.Action _action;
 
         private bool isClose;
@@ -72,7 +72,7 @@ namespace _Scripts.UI
             }
 
             _isWin = isWin;
-            _isFianl = isFinal;
+            _isFinal = isFinal;
             _action = action;
 
             ShellManager.Instance.HideGameMenu();
@@ -185,7 +185,7 @@ namespace _Scripts.UI
             }
             else if (_isWin)
             {
-                if (_isFianl)
+                if (_isFinal)
                 {
                     Close();
                     ShellManager.Instance.ShowDialogResult(_isWin);
