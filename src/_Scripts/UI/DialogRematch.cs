@@ -9,11 +9,11 @@ namespace _Scripts.UI
 
         private Action _action, _retry, _reset;
         private bool isReturn;
-        private float fTime;
+        private float endTime;
         public UITexture texRematch;
-        private float sTime;
+        private float startTime;
         public GameObject buttonContinue;
-        private float nowTime;
+        private float timeLeft;
         public void Set(Action action, Action retryAction, Action resetAction)
         {
             Platform.ShowAdsBanner();
@@ -22,8 +22,8 @@ namespace _Scripts.UI
             _reset = resetAction;
             
             noBack = true;
-            fTime = GameManager.Instance.adTime + Time.realtimeSinceStartup;
-            sTime = Time.realtimeSinceStartup;
+            endTime = GameManager.Instance.adTime + Time.realtimeSinceStartup;
+            startTime = Time.realtimeSinceStartup;
             
             
             HideContinue();
@@ -51,7 +51,7 @@ namespace _Scripts.UI
         public void RetryAction()
         {
             AudioManager.Instance.PlaySound(SoundIds.Ui_click);
-            if (fTime > Time.realtimeSinceStartup )
+            if (endTime > Time.realtimeSinceStartup )
             {
                 if (Platform.IsVideoAdsReady())
                 {
@@ -62,16 +62,16 @@ namespace _Scripts.UI
 
         private void Update()
         {
-            if (fTime > Time.realtimeSinceStartup)
+            if (endTime > Time.realtimeSinceStartup)
             {
-                nowTime = GameManager.Instance.adTime - (Time.realtimeSinceStartup - sTime);
-                if (nowTime / GameManager.Instance.adTime < 0.01f)
+                timeLeft = GameManager.Instance.adTime - (Time.realtimeSinceStartup - startTime);
+                if (timeLeft / GameManager.Instance.adTime < 0.01f)
                 {
                     texRematch.fillAmount = 0;
                 }
                 else
                 {
-                    texRematch.fillAmount = nowTime / GameManager.Instance.adTime;
+                    texRematch.fillAmount = timeLeft / GameManager.Instance.adTime;
                 }
                
                 
@@ -99,10 +99,10 @@ namespace _Scripts.UI
             Platform.FlurryLogEventMap(FlurryTitle.EachMatchResult, FlurryEvent.AD, GameManager.Instance.rankData.id+ "-" +  
                 GameManager.Instance.modeManager.GetPreGameNum());
             Platform.HideAdsBanner();
-            _UIBase.ShellManager.Instance.PlayBlackDelay(FianlAdDone,1);
+            _UIBase.ShellManager.Instance.PlayBlackDelay(FinalAdDone,1);
         }
 
-        private void FianlAdDone()
+        private void FinalAdDone()
         {
             _UIBase.ShellManager.Instance.UpdateGameMenu();
             _retry?.Invoke();
