@@ -103,61 +103,61 @@ namespace _Scripts.UI
         }
         
 
-        private void AddPlayer(int playerId)
+        private void AddPlayer(int itemId)
         {
             GameObject go = Instantiate(prefab0);
             if (go != null)
             {
-                playerIndex = playerId;
+                playerIndex = itemId;
                 
                 RankLeague rankLeague = go.GetComponent<RankLeague>();
                 int inventoryId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
-                int num = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
-                rankLeague.Set(nowRank, "玩家", 0, 6 + inventoryId, num, CsvUtils.GetLeagueReward(leagueLevel, nowRank), false);
+                int starNum = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
+                rankLeague.Set(nowRank, "玩家", 0, 6 + inventoryId, starNum, CsvUtils.GetLeagueReward(leagueLevel, nowRank), false);
 
-                table.AddItem(go, playerId);
+                table.AddItem(go, itemId);
             }
         }
         
-        private void AddItem(int rank, int playerId)
+        private void AddItem(int rank, int itemId)
         {
             GameObject go = Instantiate(prefab0);
             if (go != null)
             {
                 RankLeague rankLeague = go.GetComponent<RankLeague>();
-                int me = rank;
+                int aiIndex = rank;
                 if (rank > nowRank)
                 {
-                    me--;
+                    aiIndex--;
                 }
 
-                me--;
-                string name = GameManager.Instance.fakeRankManager.GetNameById(aiName[me]);
-                int num = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(me + 1);
-                rankLeague.Set(rank, name, flag[me], icon[me], num, CsvUtils.GetLeagueReward(leagueLevel, rank), false);
-                table.AddItem(go, playerId);
+                aiIndex--;
+                string name = GameManager.Instance.fakeRankManager.GetNameById(aiName[aiIndex]);
+                int starNum = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(aiIndex + 1);
+                rankLeague.Set(rank, name, flag[aiIndex], icon[aiIndex], starNum, CsvUtils.GetLeagueReward(leagueLevel, rank), false);
+                table.AddItem(go, itemId);
             }
         }
         
-        private void AddLong(int index, int playerId)
+        private void AddLong(int index, int itemId)
         {
             GameObject go = Instantiate(prefabLong);
             if (go != null)
             {
                 go.GetComponent<RankLeagueLevel>().Set(index - 1);
 
-                table.AddItem(go, playerId);
+                table.AddItem(go, itemId);
             }
         }
         
-        private void AddShort(int index, int playerId)
+        private void AddShort(int index, int itemId)
         {
             GameObject go = Instantiate(prefabShort);
             if (go != null)
             {
                 go.GetComponent<RankLeagueLevel>().Set(index - 1);
 
-                table.AddItem(go, playerId);
+                table.AddItem(go, itemId);
             }
         }
 
