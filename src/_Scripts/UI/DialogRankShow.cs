@@ -125,20 +125,20 @@ namespace _Scripts.UI
         
         
 
-        private void AddZone(bool isUp, int playerId)
+        private void AddZone(bool isUp, int itemId)
         {
             GameObject go = Instantiate(prefab1);
             if (go != null)
             {
                 go.GetComponent<RankZone>().Set(isUp);
-                table.AddItem(go, playerId);
+                table.AddItem(go, itemId);
             }
         }
         
         private int playerIndex = 0;
         
         //添加玩家自己
-        private void AddPlayer(int playerId)
+        private void AddPlayer(int itemId)
         {
             GameObject go = Instantiate(prefab2);
             if (go != null)
@@ -147,31 +147,31 @@ namespace _Scripts.UI
                 itemList.Add(rankLeague);
                 
                 int inventoryId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
-                int num = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
-                rankLeague.Set(oldRank, "玩家", 0, 6 + inventoryId, num, CsvUtils.GetLeagueReward(leagueLevel, nowRank), false);
+                int starNum = LocalDataManager.GetLocalData(LocalDataType.LeagueExp, 0);
+                rankLeague.Set(oldRank, "玩家", 0, 6 + inventoryId, starNum, CsvUtils.GetLeagueReward(leagueLevel, nowRank), false);
 
-                table.AddItem(go, playerId);
+                table.AddItem(go, itemId);
             }
         }
         
-        private void AddItem(int rank, int playerId)
+        private void AddItem(int rank, int itemId)
         {
             GameObject go = Instantiate(prefab0);
             if (go != null)
             {
                 RankLeague rankLeague = go.GetComponent<RankLeague>();
                 itemList.Add(rankLeague);
-                int me = rank;
+                int aiIndex = rank;
                 if (rank > oldRank)
                 {
-                    me--;
+                    aiIndex--;
                 }
 
-                me--;
-                string name = GameManager.Instance.fakeRankManager.GetNameById(aiName[me]);
-                int num = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(me + 1);
-                rankLeague.Set(rank, name, flag[me], icon[me], num, CsvUtils.GetLeagueReward(leagueLevel, rank), false);
-                table.AddItem(go, playerId);
+                aiIndex--;
+                string name = GameManager.Instance.fakeRankManager.GetNameById(aiName[aiIndex]);
+                int starNum = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(aiIndex + 1);
+                rankLeague.Set(rank, name, flag[aiIndex], icon[aiIndex], starNum, CsvUtils.GetLeagueReward(leagueLevel, rank), false);
+                table.AddItem(go, itemId);
             }
         }
 
