@@ -153,27 +153,27 @@ namespace _Scripts.UI
             StartAnim();
         }
 
-        private void AddPlayer(int playerId)
+        private void AddPlayer(int itemId)
         {
             var instance = Instantiate(prefab0);
             if (instance!= null)
             {
                 var script = instance.GetComponent<RankLeague>();
                 itemList.Add(script);
-                var icon = LocalDataManager.GetInventoryId(E_InventoryType.Role);
+                var roleId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
                 var starNum =  LocalDataManager.GetLocalData(LocalDataType.LeagueExp,0);
                 if (isUpgradeLevel)
                 {
-                    script.Set(oldRank, "玩家", 0,6 + icon, oldStarNum, oldRewardNum, isUpgradeLevel);
+                    script.Set(oldRank, "玩家", 0,6 + roleId, oldStarNum, oldRewardNum, isUpgradeLevel);
                 }
                 else
                 {
-                    script.Set(oldRank, "玩家", 0,6 + icon, starNum, CsvUtils.GetLeagueReward(leagueLevel,nowRank), isUpgradeLevel);
+                    script.Set(oldRank, "玩家", 0,6 + roleId, starNum, CsvUtils.GetLeagueReward(leagueLevel,nowRank), isUpgradeLevel);
                 }
-                table.AddItem(instance,playerId);
+                table.AddItem(instance,itemId);
             }
         }
-        private void AddItem(int rank, int playerId)
+        private void AddItem(int rank, int itemId)
         {
             var instance = Instantiate(prefab0);
             if (instance!= null)
@@ -189,7 +189,7 @@ namespace _Scripts.UI
                 var name = GameManager.Instance.fakeRankManager.GetNameById(aiName[index]);
                 var starNum = GameManager.Instance.fakeRankManager.GetCurrentLeagueScore(index + 1);
                 script.Set(rank, name, flag[index],icon[index], starNum , CsvUtils.GetLeagueReward(leagueLevel,rank), false);
-                table.AddItem(instance,playerId);
+                table.AddItem(instance,itemId);
             }
         }
         private void StartAnim()
@@ -232,7 +232,7 @@ namespace _Scripts.UI
             }
         }
 
-        private void AddLong(int index, int playerId,bool isSp = false)
+        private void AddLong(int index, int itemId,bool isSp = false)
         {
             var instance = Instantiate(prefabLong);
             if (instance!= null)
@@ -243,18 +243,18 @@ namespace _Scripts.UI
                 }
                 var script = instance.GetComponent<RankLeagueLevel>();
                 script.Set(index - 1);
-                table.AddItem(instance,playerId);
+                table.AddItem(instance,itemId);
             }
         }
         
-        private void AddShort(int index, int playerId)
+        private void AddShort(int index, int itemId)
         {
             var instance = Instantiate(prefabShort);
             if (instance!= null)
             {
                 var script = instance.GetComponent<RankLeagueLevel>();
                 script.Set(index- 1);
-                table.AddItem(instance,playerId);
+                table.AddItem(instance,itemId);
             }
         }
         
