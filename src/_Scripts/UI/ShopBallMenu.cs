@@ -35,33 +35,33 @@ namespace _Scripts.UI
 
             for (int i = 0; i < this.indexList.Count; i++)
             {
-                var gameObject = GameObject.Instantiate(Resources.Load("Ball/" + CsvUtils.GetBall((int)this.indexList[i]).resource)) as GameObject;
-                gameObject.transform.parent = GameManager.Instance.shopRoot;
-                gameObject.transform.localPosition = HelpUtil.defBallPos;
-                gameObject.GetComponent<Rigidbody>().isKinematic = true;
-                BallRot ballRot = gameObject.AddComponent<BallRot>();
-                gameObject.SetActive(false);
-                gameObject.layer = HelpUtil.ballLayer;
-                NGUITools.SetChildLayer(gameObject.transform, HelpUtil.ballLayer);
+                var ballObj = GameObject.Instantiate(Resources.Load("Ball/" + CsvUtils.GetBall(this.indexList[i]).resource)) as GameObject;
+                ballObj.transform.parent = GameManager.Instance.shopRoot;
+                ballObj.transform.localPosition = HelpUtil.defBallPos;
+                ballObj.GetComponent<Rigidbody>().isKinematic = true;
+                BallRot ballRot = ballObj.AddComponent<BallRot>();
+                ballObj.SetActive(false);
+                ballObj.layer = HelpUtil.ballLayer;
+                NGUITools.SetChildLayer(ballObj.transform, HelpUtil.ballLayer);
                 var shadow = GameObject.Instantiate(Resources.Load("Misc/BallShadow")) as GameObject;
-                shadow.transform.parent = gameObject.transform.parent;
-                shadow.AddComponent<ShadowFollow>().target = gameObject.transform;
+                shadow.transform.parent = ballObj.transform.parent;
+                shadow.AddComponent<ShadowFollow>().target = ballObj.transform;
                 ballRot.shadow = shadow;
                 if(QualityManager.isShowFx())
                 {
-                    var fx = GameObject.Instantiate(Resources.Load(CsvUtils.GetBallFxName((int)this.indexList[i]))) as GameObject;
-                    fx.transform.parent = gameObject.transform;
+                    var fx = GameObject.Instantiate(Resources.Load(CsvUtils.GetBallFxName(this.indexList[i]))) as GameObject;
+                    fx.transform.parent = ballObj.transform;
                     fx.transform.localPosition = Vector3.zero;
                     fx.transform.localScale = Vector3.one;
                 }
-                this.ballList.Add(gameObject);
+                this.ballList.Add(ballObj);
             }
 
-            GameObject gameObject1 = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
-            gameObject1.transform.parent = mainController.transform;
-            gameObject1.transform.localPosition = Vector3.zero;
-            gameObject1.transform.localScale = Vector3.one;
-            this.shopItem = gameObject1.GetComponent<ShopItem>();
+            GameObject shopItemObj = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
+            shopItemObj.transform.parent = mainController.transform;
+            shopItemObj.transform.localPosition = Vector3.zero;
+            shopItemObj.transform.localScale = Vector3.one;
+            this.shopItem = shopItemObj.GetComponent<ShopItem>();
             this.shopItem.Init(this.indexList, this.ballList);
             UIEventListener.Get(box).onDrag += this.onDrag;
             UIEventListener.Get(box).onPress += this.onPress;
