@@ -35,26 +35,26 @@ namespace _Scripts.UI
 
             for (int i = 0; i < this.indexList.Count; i++)
             {
-                var gameObject = GameObject.Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole((int)this.indexList[i]).resource)) as GameObject;
-                gameObject.transform.parent = GameManager.Instance.shopRoot;
-                gameObject.transform.localPosition = HelpUtil.defRolePos;
-                gameObject.transform.localScale = HelpUtil.GetActorScale(CsvUtils.GetRole((int)this.indexList[i]).modelType);
-                GameManager.Instance.SetActorSkin(gameObject, false);
-                gameObject.SetActive(false);
+                var roleObj = GameObject.Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole(this.indexList[i]).resource)) as GameObject;
+                roleObj.transform.parent = GameManager.Instance.shopRoot;
+                roleObj.transform.localPosition = HelpUtil.defRolePos;
+                roleObj.transform.localScale = HelpUtil.GetActorScale(CsvUtils.GetRole(this.indexList[i]).modelType);
+                GameManager.Instance.SetActorSkin(roleObj, false);
+                roleObj.SetActive(false);
                 if (!QualityManager.isShowShadowAndOutline())
                 {
                     var shadow = GameObject.Instantiate(Resources.Load("Misc/RoleShadow")) as GameObject;
-                    shadow.transform.parent = gameObject.transform;
+                    shadow.transform.parent = roleObj.transform;
                     shadow.transform.localPosition = Vector3.zero;
                 }
-                this.roleList.Add(gameObject);
+                this.roleList.Add(roleObj);
             }
 
-            GameObject gameObject1 = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
-            gameObject1.transform.parent = mainController.transform;
-            gameObject1.transform.localPosition = Vector3.zero;
-            gameObject1.transform.localScale = Vector3.one;
-            this.shopItem = gameObject1.GetComponent<ShopItem>();
+            GameObject shopItemObj = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
+            shopItemObj.transform.parent = mainController.transform;
+            shopItemObj.transform.localPosition = Vector3.zero;
+            shopItemObj.transform.localScale = Vector3.one;
+            this.shopItem = shopItemObj.GetComponent<ShopItem>();
             this.shopItem.Init(this.indexList, this.roleList);
             UIEventListener.Get(box).onDrag += this.onDrag;
         }
