@@ -23,11 +23,11 @@ namespace _Scripts.UI
                 IsInit = true;
                 indexList = CsvUtils.GetInventoryKey(E_InventoryType.Scene);
 
-                GameObject gameObject1 = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
-                gameObject1.transform.parent = mainController.transform;
-                gameObject1.transform.localPosition = Vector3.zero;
-                gameObject1.transform.localScale = Vector3.one;
-                this.shopItem = gameObject1.GetComponent<ShopItem>();
+                GameObject shopItemObj = GameObject.Instantiate(Resources.Load("UI/Item/ShopItem")) as GameObject;
+                shopItemObj.transform.parent = mainController.transform;
+                shopItemObj.transform.localPosition = Vector3.zero;
+                shopItemObj.transform.localScale = Vector3.one;
+                this.shopItem = shopItemObj.GetComponent<ShopItem>();
                 this.shopItem.Init(this.indexList, this.sceneList);
                 UIEventListener.Get(box).onDrag += this.onDrag;
                 UIEventListener.Get(box).onPress += this.onPress;
