@@ -73,8 +73,8 @@ namespace _Scripts.UI
         public void InitLeague()
         {
             GameManager.Instance.fakeRankManager.InitLeague();
-            int index = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
-            rankTex.mainTexture = texArry[index - 1];
+            int leagueLevel = LocalDataManager.GetLocalData(LocalDataType.LeagueLevel, 1);
+            rankTex.mainTexture = texArry[leagueLevel - 1];
             rankTex.MakePixelPerfect();
         }
 
@@ -107,16 +107,16 @@ namespace _Scripts.UI
             GetAdTime();
             shadow = GameManager.Instance.shopRoot.GetComponent<CharacterShadowTest>();
             GameManager.Instance.State = GameManager.E_State.UI;
-            var index = LocalDataManager.GetInventoryId(E_InventoryType.Role);
+            var roleId = LocalDataManager.GetInventoryId(E_InventoryType.Role);
 
-            roleObj = Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole(index).resource)) as GameObject;
+            roleObj = Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole(roleId).resource)) as GameObject;
             roleObj.transform.parent = GameManager.Instance.shopRoot;
             roleObj.transform.localPosition = defPos;
             roleObj.transform.localRotation = Quaternion.Euler(0, -10, 0);
-            roleObj.transform.localScale = HelpUtil.GetActorScale(CsvUtils.GetRole(index).modelType);
+            roleObj.transform.localScale = HelpUtil.GetActorScale(CsvUtils.GetRole(roleId).modelType);
 
             animator = roleObj.GetComponentInChildren<Animator>();
-            standNum = CsvUtils.GetRole(index).standAct;
+            standNum = CsvUtils.GetRole(roleId).standAct;
             standTime = 100;
             standTimeDis = UnityEngine.Random.Range(HelpUtil.standRdTime0, HelpUtil.standRdTime1);
 
@@ -194,12 +194,12 @@ namespace _Scripts.UI
             var exp = LocalDataManager.GetLocalData(LocalDataType.Exp, 0);
             var rank = CsvUtils.GetRankByScore(exp);
 
-            var index = (rank.id - 1) % 3;
-            var index2 = (rank.id - 1) / 3;
+            var rankStepIndex = (rank.id - 1) % 3;
+            var rankIndex = (rank.id - 1) / 3;
 
             for (int i = 0; i < 3; i++)
             {
-                if (i <= index)
+                if (i <= rankStepIndex)
                 {
                     star[i].spriteName = "xingxing";
                 }
@@ -223,14 +223,14 @@ namespace _Scripts.UI
 
             labelName.text = rank.stepName;
 
-            HelpUtil.GetRankLogoName(rankLogo, index2);
+            HelpUtil.GetRankLogoName(rankLogo, rankIndex);
             rankLogo.MakePixelPerfect();
-            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(index2), 0);
+            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(rankIndex), 0);
 
 
             for (int i = 0; i < 3; i++)
             {
-                if (i == index)
+                if (i == rankStepIndex)
                 {
                     levelObj[i].SetActive(true);
                 }
