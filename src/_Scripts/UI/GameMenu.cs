@@ -395,16 +395,16 @@ namespace _Scripts.UI
             }
             if(manager != null && manager.type == E_ModeStateType.Tutorial)
             {
-                int value = 0;
+                int enemyTutorNum = 0;
                 if(Platform.GetVersion32() == 0)
                 {
-                    value = 1;
+                    enemyTutorNum = 1;
                 }
                 else
                 {
-                    value = 2;
+                    enemyTutorNum = 2;
                 }
-                if (GameManager.Instance.modeManager.tutorNum == value && isEnemyCatchBall == false)
+                if (GameManager.Instance.modeManager.tutorNum == enemyTutorNum && isEnemyCatchBall == false)
                 {
                     if (Ball.Instance != null && Ball.Instance.Catcher != null)
                     {
