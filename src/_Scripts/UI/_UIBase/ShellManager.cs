@@ -105,9 +105,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogOpenBoxNew(int id, int progress, int maxNum)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBoxNew"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogOpenBoxNew component = gameObject.GetComponent<DialogOpenBoxNew>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBoxNew"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogOpenBoxNew component = dialogObj.GetComponent<DialogOpenBoxNew>();
 			if (component != null)
 			{
 				component.Set(id, progress, maxNum);
@@ -117,9 +117,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogOpenBox(int id)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBox"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogOpenBox component = gameObject.GetComponent<DialogOpenBox>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenBox"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogOpenBox component = dialogObj.GetComponent<DialogOpenBox>();
 			if (component != null)
 			{
 				component.Set(id);
@@ -130,17 +130,17 @@ namespace _Scripts.UI._UIBase
 		public void ShowDialogResultProgress()
 		{
 			Debug.Log("游戏结束");
-			GameObject gameObject;
+			GameObject dialogObj;
 			if (Platform.GetVersion29() == 0)
 			{
-				gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgress"));
+				dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgress"));
 			}
 			else
 			{
-				gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgressNew"));
+				dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultProgressNew"));
 			}
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogResultProgress component = gameObject.GetComponent<DialogResultProgress>();
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogResultProgress component = dialogObj.GetComponent<DialogResultProgress>();
 			if (component != null)
 			{
 				component.Set();
@@ -150,9 +150,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogResultEasy(Action action, bool isWin, int sc0, int sc1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultEasy"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogResultEasy component = gameObject.GetComponent<DialogResultEasy>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResultEasy"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogResultEasy component = dialogObj.GetComponent<DialogResultEasy>();
 			if (component != null)
 			{
 				component.Set(action, isWin, sc0, sc1);
@@ -162,9 +162,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogOpenCard(bool isWin = true)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenCard"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogOpenCard component = gameObject.GetComponent<DialogOpenCard>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogOpenCard"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogOpenCard component = dialogObj.GetComponent<DialogOpenCard>();
 			if (component != null)
 			{
 				component.Set(isWin);
@@ -174,9 +174,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogAdRewardNew(int id, int type)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdRewardNew"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogAdRewardNew component = gameObject.GetComponent<DialogAdRewardNew>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdRewardNew"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogAdRewardNew component = dialogObj.GetComponent<DialogAdRewardNew>();
 			if (component != null)
 			{
 				component.Set(id, type);
@@ -186,9 +186,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogCountry()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogCountry"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogCountry component = gameObject.GetComponent<DialogCountry>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogCountry"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogCountry component = dialogObj.GetComponent<DialogCountry>();
 			if (component != null)
 			{
 				component.Set();
@@ -198,9 +198,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogAdReward(int id, int type = 0)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdReward"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogAdReward component = gameObject.GetComponent<DialogAdReward>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogAdReward"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogAdReward component = dialogObj.GetComponent<DialogAdReward>();
 			if (component != null)
 			{
 				component.Set(id, type);
@@ -210,9 +210,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRankReward(int oldLevel, int newLevel, int rankNum, int rewardNum)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankReward"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRankReward component = gameObject.GetComponent<DialogRankReward>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankReward"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRankReward component = dialogObj.GetComponent<DialogRankReward>();
 			if (component != null)
 			{
 				component.Set(oldLevel, newLevel, rankNum, rewardNum);
@@ -222,9 +222,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRankRewardNew(bool isDay, int level, int rewardNum)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankRewardNew"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRankRewardNew component = gameObject.GetComponent<DialogRankRewardNew>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankRewardNew"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRankRewardNew component = dialogObj.GetComponent<DialogRankRewardNew>();
 			if (component != null)
 			{
 				component.Set(isDay, level, rewardNum);
@@ -234,9 +234,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogInfo1()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo1"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogInfo1 component = gameObject.GetComponent<DialogInfo1>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo1"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogInfo1 component = dialogObj.GetComponent<DialogInfo1>();
 			if (component != null)
 			{
 				component.Set();
@@ -246,9 +246,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogTimeWay(Action action)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeWay"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogTimeWay component = gameObject.GetComponent<DialogTimeWay>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeWay"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogTimeWay component = dialogObj.GetComponent<DialogTimeWay>();
 			if (component != null)
 			{
 				component.Set(action);
@@ -258,9 +258,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogInfo()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogInfo component = gameObject.GetComponent<DialogInfo>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogInfo"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogInfo component = dialogObj.GetComponent<DialogInfo>();
 			if (component != null)
 			{
 				component.Set();
@@ -270,9 +270,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogGetMoney(int num = -1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogGetMoney"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogGetMoney component = gameObject.GetComponent<DialogGetMoney>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogGetMoney"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogGetMoney component = dialogObj.GetComponent<DialogGetMoney>();
 			if (component != null)
 			{
 				component.Set(num);
@@ -282,9 +282,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogScoreInGame(Action action, int sc0, int sc1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScoreInGame"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogScoreInGame component = gameObject.GetComponent<DialogScoreInGame>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScoreInGame"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogScoreInGame component = dialogObj.GetComponent<DialogScoreInGame>();
 			if (component != null)
 			{
 				component.Set(action, sc0, sc1);
@@ -294,9 +294,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogTimeMode(Action action, bool isWin, int _score0, int _score1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeMode"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogTimeMode component = gameObject.GetComponent<DialogTimeMode>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogTimeMode"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogTimeMode component = dialogObj.GetComponent<DialogTimeMode>();
 			if (component != null)
 			{
 				component.Set(action, isWin, _score0, _score1);
@@ -317,9 +317,9 @@ namespace _Scripts.UI._UIBase
 				return;
 			}
 			GameManager.Instance.leagueMoney += rewardNum;
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogLeagueMode component = gameObject.GetComponent<DialogLeagueMode>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogLeagueMode component = dialogObj.GetComponent<DialogLeagueMode>();
 			if (component != null)
 			{
 				component.Set(this.showAction, this.isWin, this.score0, this.score1);
@@ -329,9 +329,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogLeagueMode(Action action, bool isWin, int _score0, int _score1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogLeagueMode component = gameObject.GetComponent<DialogLeagueMode>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogLeagueMode"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogLeagueMode component = dialogObj.GetComponent<DialogLeagueMode>();
 			if (component != null)
 			{
 				component.Set(action, isWin, _score0, _score1);
@@ -341,9 +341,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogResult(bool isWin)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResult"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogResult component = gameObject.GetComponent<DialogResult>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogResult"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogResult component = dialogObj.GetComponent<DialogResult>();
 			if (component != null)
 			{
 				component.Set(isWin);
@@ -353,9 +353,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogScore(bool isWin, bool isFinal, Action action, int score0, int score1, bool isDrawMode = false)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogScore component = gameObject.GetComponent<DialogScore>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogScore component = dialogObj.GetComponent<DialogScore>();
 			if (component != null)
 			{
 				component.Set(isWin, isFinal, action, score0, score1, isDrawMode);
@@ -365,9 +365,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogScore1(bool isWin, Action action, int score0, int score1, bool isDrawMode = false)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore1"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogScore1 component = gameObject.GetComponent<DialogScore1>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogScore1"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogScore1 component = dialogObj.GetComponent<DialogScore1>();
 			if (component != null)
 			{
 				component.Set(isWin, action, score0, score1, isDrawMode);
@@ -377,9 +377,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogExit()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogExit"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogExit"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogQuery component = dialogObj.GetComponent<DialogQuery>();
 			if (component != null)
 			{
 				component.Set(E_QuertyType.Exit);
@@ -389,9 +389,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRate()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRate"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRate"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogQuery component = dialogObj.GetComponent<DialogQuery>();
 			if (component != null)
 			{
 				component.Set(E_QuertyType.Rate);
@@ -401,9 +401,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogQuitGame(Action action)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuitGame"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuitGame"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogQuery component = dialogObj.GetComponent<DialogQuery>();
 			if (component != null)
 			{
 				component.Set(E_QuertyType.QuitGame, action);
@@ -413,9 +413,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRematch(Action action, Action rty, Action res)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRematch"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRematch component = gameObject.GetComponent<DialogRematch>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRematch"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRematch component = dialogObj.GetComponent<DialogRematch>();
 			if (component != null)
 			{
 				component.Set(action, rty, res);
@@ -425,9 +425,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogFiveGame(int id, Action retryAction, Action resetAction, int maxWinNum)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogFiveGame"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogFiveGame component = gameObject.GetComponent<DialogFiveGame>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogFiveGame"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogFiveGame component = dialogObj.GetComponent<DialogFiveGame>();
 			if (component != null)
 			{
 				component.Set(id, retryAction, resetAction, maxWinNum);
@@ -437,9 +437,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogQuery()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuery"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogQuery component = gameObject.GetComponent<DialogQuery>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogQuery"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogQuery component = dialogObj.GetComponent<DialogQuery>();
 			if (component != null)
 			{
 				component.Set();
@@ -449,9 +449,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRank()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRank"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRank component = gameObject.GetComponent<DialogRank>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRank"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRank component = dialogObj.GetComponent<DialogRank>();
 			if (component != null)
 			{
 				component.Set();
@@ -461,9 +461,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogSetting()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogSetting"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogSetting component = gameObject.GetComponent<DialogSetting>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogSetting"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogSetting component = dialogObj.GetComponent<DialogSetting>();
 			if (component != null)
 			{
 				component.Set();
@@ -473,9 +473,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRankShow(Action action, bool isWin, int _score0, int _score1)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankShowNew"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRankShowNew component = gameObject.GetComponent<DialogRankShowNew>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankShowNew"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRankShowNew component = dialogObj.GetComponent<DialogRankShowNew>();
 			if (component != null)
 			{
 				component.Set(action, isWin, _score0, _score1);
@@ -485,9 +485,9 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowDialogRankLeague()
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankLeagueNewNew"));
-			this.InitPopupObj(gameObject, this.popupsRoot);
-			DialogRankLeagueNewNew component = gameObject.GetComponent<DialogRankLeagueNewNew>();
+			GameObject dialogObj = (GameObject)Instantiate(Resources.Load("UI/Dialog/DialogRankLeagueNewNew"));
+			this.InitPopupObj(dialogObj, this.popupsRoot);
+			DialogRankLeagueNewNew component = dialogObj.GetComponent<DialogRankLeagueNewNew>();
 			if (component != null)
 			{
 				component.Set();
@@ -497,19 +497,19 @@ namespace _Scripts.UI._UIBase
 
 		private ShellMenu GenMenu(int index)
 		{
-			string text = ((E_MenuType)index).ToString();
-			GameObject gameObject = Instantiate(Resources.Load("UI/Menu/" + text)) as GameObject;
-			this.InitPopupObj(gameObject, base.transform);
-			gameObject.name = ((E_MenuType)index).ToString();
-			return gameObject.GetComponent<ShellMenu>();
+			string menuName = ((E_MenuType)index).ToString();
+			GameObject menuObj = Instantiate(Resources.Load("UI/Menu/" + menuName)) as GameObject;
+			this.InitPopupObj(menuObj, base.transform);
+			menuObj.name = ((E_MenuType)index).ToString();
+			return menuObj.GetComponent<ShellMenu>();
 		}
 
 		private ShellHeader GenHeader(int index)
 		{
-			string text = ((E_HeaderType)index).ToString();
-			GameObject gameObject = Instantiate(Resources.Load("UI/Header/" + text)) as GameObject;
-			this.InitPopupObj(gameObject, base.transform);
-			return gameObject.GetComponent<ShellHeader>();
+			string headerName = ((E_HeaderType)index).ToString();
+			GameObject headerObj = Instantiate(Resources.Load("UI/Header/" + headerName)) as GameObject;
+			this.InitPopupObj(headerObj, base.transform);
+			return headerObj.GetComponent<ShellHeader>();
 		}
 
 		private void Init()
