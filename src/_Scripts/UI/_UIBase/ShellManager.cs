@@ -516,14 +516,11 @@ namespace _Scripts.UI._UIBase
 		{
 			this.menuMap = new Dictionary<E_MenuType, ShellMenu>();
 			this.headerMap = new Dictionary<E_HeaderType, ShellHeader>();
-			int num = 0;
-			num = 2;
-			for (int i = 1; i < num; i++)
+			for (int i = 1; i < (int)E_HeaderType.Max; i++)
 			{
 				this.headerMap.Add((E_HeaderType)i, this.GenHeader(i));
 			}
-			num = 7;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < (int)E_MenuType.Max; i++)
 			{
 				ShellMenu shellMenu = this.GenMenu(i);
 				this.menuMap.Add((E_MenuType)i, shellMenu);
@@ -574,15 +571,15 @@ namespace _Scripts.UI._UIBase
 
 		private void showActiveMenu(ShellMenu curMenu)
 		{
-			ShellMenu shellMenu = this.activeMenu;
+			ShellMenu preMenu = this.activeMenu;
 			this.activeMenu = curMenu;
-			ShellHeader preHeader = (shellMenu != null && shellMenu.headerType != E_HeaderType.None) ? this.headerMap[shellMenu.headerType] : null;
-			ShellHeader preHeader2 = (shellMenu != null && shellMenu.subHeaderType != E_HeaderType.None) ? this.headerMap[shellMenu.subHeaderType] : null;
+			ShellHeader preHeader = (preMenu != null && preMenu.headerType != E_HeaderType.None) ? this.headerMap[preMenu.headerType] : null;
+			ShellHeader preSubHeader = (preMenu != null && preMenu.subHeaderType != E_HeaderType.None) ? this.headerMap[preMenu.subHeaderType] : null;
 			ShellHeader header = (curMenu.headerType != E_HeaderType.None) ? this.headerMap[curMenu.headerType] : null;
 			ShellHeader subHeader = (curMenu.subHeaderType != E_HeaderType.None) ? this.headerMap[curMenu.subHeaderType] : null;
-			this.showMenu(shellMenu, curMenu);
+			this.showMenu(preMenu, curMenu);
 			this.showHeader(preHeader, header, curMenu.headerIndex);
-			this.showHeader(preHeader2, subHeader, curMenu.subHeaderIndex);
+			this.showHeader(preSubHeader, subHeader, curMenu.subHeaderIndex);
 			if (curMenu is GameMenu)
 			{
 				this.menuMap[E_MenuType.TopMenu].OnExit();
@@ -717,13 +714,13 @@ namespace _Scripts.UI._UIBase
 
 		public void ShowProgress()
 		{
-			int num = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1) - 1;
-			int sceneReward = GameManager.Instance.GetSceneReward(num);
-			int localData = LocalDataManager.GetLocalData(LocalDataType.sceneProgress, 0);
+			int passedLevel = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1) - 1;
+			int sceneReward = GameManager.Instance.GetSceneReward(passedLevel);
+			int sceneProgress = LocalDataManager.GetLocalData(LocalDataType.sceneProgress, 0);
 			int progressMax = CsvUtils.GetProgressMax(LocalDataManager.GetLocalData(LocalDataType.sceneLoopNum, 0));
 			if (Platform.GetVersion29() == 0)
 			{
-				if (localData >= progressMax)
+				if (sceneProgress >= progressMax)
 				{
 					this.isShowBox = true;
 					this.ShowDialogOpenBox(sceneReward);
@@ -735,9 +732,9 @@ namespace _Scripts.UI._UIBase
 			}
 			else
 			{
-				int id = (localData <= progressMax) ? GameManager.Instance.GetCloestSceneReward(num) : 0;
+				int id = (sceneProgress <= progressMax) ? GameManager.Instance.GetCloestSceneReward(passedLevel) : 0;
 				this.isShowBox = false;
-				this.ShowDialogOpenBoxNew(id, localData, progressMax);
+				this.ShowDialogOpenBoxNew(id, sceneProgress, progressMax);
 			}
 		}
 
@@ -764,9 +761,9 @@ namespace _Scripts.UI._UIBase
 			}
 			CoinNode coinNode = this.queue.Peek();
 			this.coin_change_time -= Time.unscaledDeltaTime;
-			float num = 1f - this.coin_change_time / 0.5f;
-			num = Mathf.Min(1f, num);
-			this.coinLabel.text = string.Empty + (int)DOVirtual.EasedValue((float)coinNode.coinBase, (float)(coinNode.coinBase + coinNode.coinDelta), num, Ease.Linear);
+			float progress = 1f - this.coin_change_time / 0.5f;
+			progress = Mathf.Min(1f, progress);
+			this.coinLabel.text = string.Empty + (int)DOVirtual.EasedValue(coinNode.coinBase, coinNode.coinBase + coinNode.coinDelta, progress, Ease.Linear);
 			if (this.coin_change_time < 0f)
 			{
 				this.queue.Dequeue();
@@ -785,29 +782,29 @@ namespace _Scripts.UI._UIBase
 			item.coinBase = oldNum;
 			item.coinDelta = coin_num;
 			coin_num /= 4;
-			int num;
+			int coinCount;
 			if (coin_num < 5)
 			{
-				num = Mathf.CeilToInt((float)(2 * coin_num) / 5f + 1f);
+				coinCount = Mathf.CeilToInt((2 * coin_num) / 5f + 1f);
 			}
 			else if (coin_num < 15)
 			{
-				num = Mathf.CeilToInt((float)(7 * coin_num) / 10f - 0.5f);
+				coinCount = Mathf.CeilToInt((7 * coin_num) / 10f - 0.5f);
 			}
 			else if (coin_num < 30)
 			{
-				num = Mathf.CeilToInt((float)(4 * coin_num) / 15f + 6f);
+				coinCount = Mathf.CeilToInt((4 * coin_num) / 15f + 6f);
 			}
 			else
 			{
-				num = Mathf.CeilToInt((float)coin_num / 20f + 12.5f);
+				coinCount = Mathf.CeilToInt(coin_num / 20f + 12.5f);
 			}
-			if (QualityManager.CurrentQuality == Quality.Low && num > 3)
+			if (QualityManager.CurrentQuality == Quality.Low && coinCount > 3)
 			{
-				num = 3;
+				coinCount = 3;
 			}
 			this.initPos = Vector3.zero;
-			this.coins = new UISprite[num];
+			this.coins = new UISprite[coinCount];
 			for (int i = 0; i < this.coins.Length; i++)
 			{
 				GameObject coinObject = new GameObject();
@@ -823,16 +820,16 @@ namespace _Scripts.UI._UIBase
 				this.coins[i].height = 70;
 				int _i = i;
 				bool isAudio = true;
-				float num2 = 1f;
+				float moveTime = 1f;
 				if (isSp)
 				{
-					if (num == 1)
+					if (coinCount == 1)
 					{
 						isAudio = false;
 					}
-					num2 = 0.5f;
+					moveTime = 0.5f;
 				}
-				DOTween.Sequence().Append(this.coins[_i].transform.DOLocalMove(this.initPos + new Vector3((float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-150, 150), 0f), num2, false)).AppendInterval((float)(_i / 3) * 0.1f).Append(this.coins[_i].transform.DOMove(this.coinSprite.transform.position, num2, false)).AppendCallback(delegate()
+				DOTween.Sequence().Append(this.coins[_i].transform.DOLocalMove(this.initPos + new Vector3(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-150, 150), 0f), moveTime, false)).AppendInterval((_i / 3) * 0.1f).Append(this.coins[_i].transform.DOMove(this.coinSprite.transform.position, moveTime, false)).AppendCallback(delegate()
 				{
 					if (coinObject != null)
 					{
