@@ -35,31 +35,31 @@ namespace _Scripts.UI._UIBase{
 
         private void Awake()
         {
-            UITweener[] tweenerArray = GetComponents<UITweener>();
-            UITweener[] collection = null;
+            UITweener[] ownTweens = GetComponents<UITweener>();
+            UITweener[] tweensInChildren = null;
             if (findTweenersInChildren)
             {
-                collection = GetComponentsInChildren<UITweener>(true);
+                tweensInChildren = GetComponentsInChildren<UITweener>(true);
             }
 
-            tweens = new UITweener[(tweenerArray != null ? tweenerArray.Length : 0) +
-                                   (collection != null ? collection.Length : 0)];
+            tweens = new UITweener[(ownTweens != null ? ownTweens.Length : 0) +
+                                   (tweensInChildren != null ? tweensInChildren.Length : 0)];
             int index = 0;
 
-            if (tweenerArray != null)
+            if (ownTweens != null)
             {
-                for (int i = 0; i < tweenerArray.Length; i++)
+                for (int i = 0; i < ownTweens.Length; i++)
                 {
-                    tweens[index] = tweenerArray[i];
+                    tweens[index] = ownTweens[i];
                     index++;
                 }
             }
 
-            if (collection != null)
+            if (tweensInChildren != null)
             {
-                for (int i = 0; i < collection.Length; i++)
+                for (int i = 0; i < tweensInChildren.Length; i++)
                 {
-                    tweens[index] = collection[i];
+                    tweens[index] = tweensInChildren[i];
                     index++;
                 }
             }
@@ -284,17 +284,17 @@ namespace _Scripts.UI._UIBase{
             {
                 return;
             }
-            var num = false;
+            var anyPlaying = false;
             foreach (UITweener item in tweens)
             {
                 if ((item != null) && (item.style == UITweener.Style.Once) && item.enabled &&
                     ((item.gameObject).activeSelf))
                 {
-                    num = true;
+                    anyPlaying = true;
                     break;
                 }
             }
-            if (num)
+            if (anyPlaying)
             {
                 return;
             }
