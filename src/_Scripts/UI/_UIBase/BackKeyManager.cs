@@ -67,7 +67,7 @@ namespace _Scripts.UI._UIBase{
             string type = string.Empty;
             if (obj.GetComponent<UIDialog>() != null)
             {
-                type = ((Behaviour)(obj.GetComponent<UIDialog>())).GetType().ToString();
+                type = obj.GetComponent<UIDialog>().GetType().ToString();
             }
 
             float depth = _instance.CalcDistBetween(obj);
