@@ -17,7 +17,7 @@ namespace _Scripts.UI._UIBase
             if (widget == null)
                 widget = gameObject.AddComponent<UIWidget>();
 
-            int adjustedHeight = Convert.ToSingle(Screen.height) / (float)Screen.width > Convert.ToSingle(ManualHeight) / ManualWidth ? Mathf.RoundToInt(Convert.ToSingle(ManualWidth) / Screen.width * Screen.height) : ManualHeight;
+            int adjustedHeight = Convert.ToSingle(Screen.height) / Screen.width > Convert.ToSingle(ManualHeight) / ManualWidth ? Mathf.RoundToInt(Convert.ToSingle(ManualWidth) / Screen.width * Screen.height) : ManualHeight;
             int adjustedWidth = Mathf.RoundToInt(adjustedHeight * Screen.width / (float)Screen.height);
 
             widget.width = adjustedWidth;

@@ -14,7 +14,7 @@ namespace _Scripts.UI._UIBase
             _UIRoot = GetComponent<UIRoot>();
             if (_UIRoot != null)
             {
-                if (Convert.ToSingle(Screen.height) / (float)Screen.width > Convert.ToSingle(ManualHeight) / ManualWidth)
+                if (Convert.ToSingle(Screen.height) / Screen.width > Convert.ToSingle(ManualHeight) / ManualWidth)
                 {
                     _UIRoot.manualHeight = Mathf.RoundToInt(Convert.ToSingle(ManualWidth) / Screen.width * Screen.height);
                 }
