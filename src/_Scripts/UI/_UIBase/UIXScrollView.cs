@@ -51,7 +51,7 @@ namespace _Scripts.UI._UIBase
             singleRoot = SingleScroll.transform.Find("Container");
             wrapContent = loopRoot.gameObject.GetComponent<UIWrapContent>();
 
-            isVertical = LoopScroll.movement == UIScrollView.Movement.Vertical ? true : false;
+            isVertical = LoopScroll.movement == UIScrollView.Movement.Vertical;
         }
 
         void GenLoop()
@@ -59,7 +59,7 @@ namespace _Scripts.UI._UIBase
             loopItemArry = new GameObject[ITEMNUM];
             for (int i = 0; i < ITEMNUM; ++i)
             {
-                loopItemArry[i] = Instantiate(_prefab) as GameObject;
+                loopItemArry[i] = Instantiate(_prefab);
                 loopItemArry[i].transform.parent = loopRoot;
                 loopItemArry[i].transform.localScale = Vector3.one;
                 loopItemArry[i].transform.localPosition = Vector3.zero;
@@ -72,7 +72,7 @@ namespace _Scripts.UI._UIBase
             singleItemArry = new GameObject[ITEMNUM];
             for (int i = 0; i < ITEMNUM; ++i)
             {
-                singleItemArry[i] = Instantiate(_prefab) as GameObject;
+                singleItemArry[i] = Instantiate(_prefab);
                 singleItemArry[i].transform.parent = singleRoot;
                 singleItemArry[i].transform.localScale = Vector3.one;
                 singleItemArry[i].transform.localPosition = Vector3.zero;
@@ -150,15 +150,15 @@ namespace _Scripts.UI._UIBase
             var trans = obj.transform;
             var panel = obj.GetComponent<UIPanel>();
 
-            Vector3 offset = trans.localPosition;
-            offset = (trans.localPosition = target) - offset;
+            Vector3 delta = trans.localPosition;
+            delta = (trans.localPosition = target) - delta;
 
-            Vector2 co = panel.clipOffset;
+            Vector2 clipOffset = panel.clipOffset;
 
-            co.x -= offset.x;
-            co.y -= offset.y;
+            clipOffset.x -= delta.x;
+            clipOffset.y -= delta.y;
 
-            panel.clipOffset = co;
+            panel.clipOffset = clipOffset;
         }
     }
 }
