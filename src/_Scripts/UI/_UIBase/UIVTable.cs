@@ -308,8 +308,7 @@ namespace _Scripts.UI._UIBase
                 pivot.position = top.position;
                 pivot.localScale = Vector3.one;
                 pivot.localRotation = Quaternion.identity;
-                Vector3 localPosition = pivot.localPosition;
-                topPosition = localPosition.y;
+                topPosition = pivot.localPosition.y;
             }
         }
 
@@ -559,8 +558,7 @@ namespace _Scripts.UI._UIBase
 
         public void SetScrollY(int index)
         {
-            float itemY = GetItemY(index);
-            SetScrollY(itemY);
+            SetScrollY(GetItemY(index));
         }
 
         public void SetScrollY(float y)
