@@ -370,9 +370,8 @@ namespace _Scripts.UI._UIBase
                         selectionChanged = true;
 
                     var pivotVector = pivot.localPosition;
-                    var pivotX_ = pivotX;
                     var columnPos = columns[selectedCol].scale.transform.localPosition;
-                    pivotVector.x = pivotX_ - columnPos.x;
+                    pivotVector.x = pivotX - columnPos.x;
                     SpringPosition.Begin(pivot.gameObject, pivotVector, 13f).ignoreTimeScale = true;
                 }
                 else if (scrollMode == ScrollMode.Vertical && scrollY)
@@ -574,12 +573,12 @@ namespace _Scripts.UI._UIBase
         }
 
 
-        private void SetCollidersActive(TableRow row, bool collidersActve)
+        private void SetCollidersActive(TableRow row, bool collidersActive)
         {
-            if (row.collidersActive == collidersActve)
+            if (row.collidersActive == collidersActive)
                 return;
 
-            row.collidersActive = collidersActve;
+            row.collidersActive = collidersActive;
 
             if (colliderManagementType == ColliderManagementType.Standard)
             {
@@ -589,12 +588,12 @@ namespace _Scripts.UI._UIBase
                 foreach (var collider_ in entryColliders)
                 {
                     if (collider_ != null)
-                        collider_.enabled = collidersActve;
+                        collider_.enabled = collidersActive;
                 }
             }
             else
             {
-                row.entryTransform.BroadcastMessage("EnableColliders", collidersActve,
+                row.entryTransform.BroadcastMessage("EnableColliders", collidersActive,
                     SendMessageOptions.DontRequireReceiver);
             }
         }
@@ -642,8 +641,7 @@ namespace _Scripts.UI._UIBase
                 pivot.position = center.position;
                 pivot.localScale = new Vector3(1, 1, 1);
                 pivot.localEulerAngles = new Vector3(0, 0, 0);
-                var vec = pivot.localPosition;
-                pivotX = vec.x;
+                pivotX = pivot.localPosition.x;
             }
 
             if (leftScrollArrow != null) leftScrollArrow.DismissImmediate();
