@@ -135,17 +135,17 @@ public class FakeManager : MonoBehaviour
         roleObj0.transform.parent = tsRoot[0];
         roleObj0.transform.localPosition = Vector3.zero;
         roleObj0.transform.localRotation = Quaternion.identity;
-        int stadAct = CsvUtils.GetRole(id0).standAct;
+        int standAct = CsvUtils.GetRole(id0).standAct;
         // The state name is Stand plus standAct padded to two digits, for example 3 becomes "03".
-        roleObj0.GetComponentInChildren<Animator>().Play(MyAnimationName.Stand + stadAct.ToString("00"));
+        roleObj0.GetComponentInChildren<Animator>().Play(MyAnimationName.Stand + standAct.ToString("00"));
 
         roleObj1 = Instantiate(Resources.Load("Actor/" + CsvUtils.GetRole(id1).resource)) as GameObject;
         tsRoot[1].transform.localPosition= GetRolePos(id1 -1);
         roleObj1.transform.parent=tsRoot[1];
         roleObj1.transform.localPosition = Vector3.zero;
         roleObj1.transform.localRotation = Quaternion.identity;
-        stadAct = CsvUtils.GetRole(id1).standAct;
-        roleObj1.GetComponentInChildren<Animator>().Play(MyAnimationName.Stand + stadAct.ToString("00"));
+        standAct = CsvUtils.GetRole(id1).standAct;
+        roleObj1.GetComponentInChildren<Animator>().Play(MyAnimationName.Stand + standAct.ToString("00"));
     }
 
     /// <summary>
