@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour
         //生成队员信息
         for (int i = 0; i < actorNum; i++)
         {
-            GameObject obj = Instantiate(actorObjPlayer) as GameObject;
+            GameObject obj = Instantiate(actorObjPlayer);
             obj.transform.parent = actorRoot;
             obj.transform.position = Vector3.zero;
 			SetActorSkin(obj, true);
@@ -268,10 +268,10 @@ public class GameManager : MonoBehaviour
             //低画质关闭阴影
             if (!QualityManager.isShowShadowAndOutline())
             {
-                GameObject prefubObj = Instantiate(Resources.Load("Misc/RoleShadow")) as GameObject;
-                prefubObj.transform.parent = obj.transform;
-                prefubObj.transform.localPosition = new Vector3(0, 0.2f, 0);
-                actor.shadowObj = prefubObj;
+                GameObject roleShadow = Instantiate(Resources.Load("Misc/RoleShadow")) as GameObject;
+                roleShadow.transform.parent = obj.transform;
+                roleShadow.transform.localPosition = new Vector3(0, 0.2f, 0);
+                actor.shadowObj = roleShadow;
             }
         }
 
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
         //生成敌人信息
         for (int i = 0; i < enemyNum; i++)
         {
-            GameObject obj = Instantiate(actorObjEnemy)	as GameObject;
+            GameObject obj = Instantiate(actorObjEnemy);
             obj.transform.parent = actorRoot;
             obj.transform.position = Vector3.zero;
 			SetActorSkin(obj, true);
@@ -302,10 +302,10 @@ public class GameManager : MonoBehaviour
             //低画质关闭阴影
             if (!QualityManager.isShowShadowAndOutline())
             {
-                GameObject prefubObj = Instantiate(Resources.Load("Misc/RoleShadow")) as GameObject;
-                prefubObj.transform.parent = obj.transform;
-                prefubObj.transform.localPosition = new Vector3(0, 0.2f, 0);
-                actor.shadowObj = prefubObj;
+                GameObject roleShadow = Instantiate(Resources.Load("Misc/RoleShadow")) as GameObject;
+                roleShadow.transform.parent = obj.transform;
+                roleShadow.transform.localPosition = new Vector3(0, 0.2f, 0);
+                actor.shadowObj = roleShadow;
             }
         }
         for (int i = 0; i < actorList.Count; i++)
@@ -338,8 +338,7 @@ public class GameManager : MonoBehaviour
     }
     public int GetInitLevel()
     {
-        int level = Mathf.Clamp(Mathf.FloorToInt(rankData.id * 5/20f),1,5);
-        return level;
+        return Mathf.Clamp(Mathf.FloorToInt(rankData.id * 5/20f),1,5);
     }
     //生成球
     public void GenBall()
@@ -367,8 +366,8 @@ public class GameManager : MonoBehaviour
         }
         else if(level>= 5)
         {
-            int level1 = LocalDataManager.GetLocalData(LocalDataType.KeyNum, HelpUtil.keyRecyleNum);
-            if (CsvUtils.GetLevelVideoRole(level) == 0 && level1== HelpUtil.keyRecyleNum)
+            int keyNum = LocalDataManager.GetLocalData(LocalDataType.KeyNum, HelpUtil.keyRecyleNum);
+            if (CsvUtils.GetLevelVideoRole(level) == 0 && keyNum== HelpUtil.keyRecyleNum)
             {
                 
                 keyObj.SetActive(true);
@@ -442,7 +441,7 @@ public class GameManager : MonoBehaviour
         {
             //新存档预备
             List<int> list = CsvUtils.GetInventoryKey(E_InventoryType.Role);
-            hash = new HashSet<string>();
+            handledControllerNames = new HashSet<string>();
             for (int i = 0; i < list.Count; i++)
             {
                 GameObject actorObj = Resources.Load("Actor/" + CsvUtils.GetRole(list[i]).resource) as GameObject;
@@ -450,16 +449,16 @@ public class GameManager : MonoBehaviour
             }
         }
     }
-    private HashSet<string> hash;
+    private HashSet<string> handledControllerNames;
 
     private void addAnimationEvent(GameObject go)
     {
         Animator anim = go.transform.GetChild(0).GetComponent<Animator>();
-        if (hash.Contains(anim.runtimeAnimatorController.name))
+        if (handledControllerNames.Contains(anim.runtimeAnimatorController.name))
         {
             return;
         }
-        hash.Add(anim.runtimeAnimatorController.name);
+        handledControllerNames.Add(anim.runtimeAnimatorController.name);
         AnimatorOverrideController animOverride = new AnimatorOverrideController();
         animOverride.runtimeAnimatorController = anim.runtimeAnimatorController;
         for (int i = 0; i < animOverride.clips.Length; i++)
