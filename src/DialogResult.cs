@@ -41,7 +41,7 @@ public class DialogResult : UIDialog
 
     private Animator animator;
 
-    private int h = 120;
+    private int itemHeight = 120;
     private bool _isWin;
 
     private bool _isRate;
@@ -58,10 +58,9 @@ public class DialogResult : UIDialog
     
     private string getShowName()
     {
-        int n = UnityEngine.Random.Range(0, CsvUtils.GetRole(roleNum).cheerAct.Length);
-        int num = CsvUtils.GetRole(roleNum).cheerAct[n];
-        string actName = MyAnimationName.Win + (num).ToString("00");
-        return actName;
+        int index = UnityEngine.Random.Range(0, CsvUtils.GetRole(roleNum).cheerAct.Length);
+        int actId = CsvUtils.GetRole(roleNum).cheerAct[index];
+        return MyAnimationName.Win + actId.ToString("00");
     }
 
     public void Set(bool isWin)
@@ -167,7 +166,7 @@ public class DialogResult : UIDialog
 
         for (int i = 0; i < 6; ++i)
         {
-            fakeRankItem[i].transform.localPosition = new Vector3(0, (2 - i) * h, 0);
+            fakeRankItem[i].transform.localPosition = new Vector3(0, (2 - i) * itemHeight, 0);
         }
         
         StartCoroutine(InitMoneyAnim());
@@ -359,46 +358,46 @@ public class DialogResult : UIDialog
 
     private IEnumerator addExp()
     {
-        float index = spriteExp.fillAmount;
+        float fill = spriteExp.fillAmount;
         if (isLevelUp)
         {
-            while (index < 1)
+            while (fill < 1)
             {
-                index += Time.deltaTime;
-                spriteExp.fillAmount = index;
-                labelInfo.text = (int)(preExpMax * index) + "/" + preExpMax;
+                fill += Time.deltaTime;
+                spriteExp.fillAmount = fill;
+                labelInfo.text = (int)(preExpMax * fill) + "/" + preExpMax;
                 yield return null;
             }
 
             rankObj.SetActive(true);
 
-            UITweener[] us = rankObj.GetComponentsInChildren<UITweener>();
+            UITweener[] tweeners = rankObj.GetComponentsInChildren<UITweener>();
 
-            for (int i = 0; i < us.Length; i++)
+            for (int i = 0; i < tweeners.Length; i++)
             {
-                us[i].ResetToBeginning();
-                us[i].PlayForward();
+                tweeners[i].ResetToBeginning();
+                tweeners[i].PlayForward();
             }
 
             yield return new WaitForSeconds(1);
             labelName.text = stepName;
 
-            index = 0;
-            spriteExp.fillAmount = index;
+            fill = 0;
+            spriteExp.fillAmount = fill;
             labelInfo.text = "0/" + nowExpMax;
         }
 
-        while (index < aimExp)
+        while (fill < aimExp)
         {
-            index += Time.deltaTime;
-            spriteExp.fillAmount = index;
+            fill += Time.deltaTime;
+            spriteExp.fillAmount = fill;
             if (isMax)
             {
-                labelInfo.text = ((int)(nowExp * index)).ToString();
+                labelInfo.text = ((int)(nowExp * fill)).ToString();
             }
             else
             {
-                labelInfo.text = ((int)(nowExpMax * index)) + "/" + nowExpMax;
+                labelInfo.text = ((int)(nowExpMax * fill)) + "/" + nowExpMax;
             }
 
             yield return null;
@@ -429,27 +428,27 @@ public class DialogResult : UIDialog
 
             for (int i = 0; i < 6; ++i)
             {
-                fakeRankItem[i].transform.localPosition = new Vector3(0, (2 - i) * h, 0);
+                fakeRankItem[i].transform.localPosition = new Vector3(0, (2 - i) * itemHeight, 0);
 
                 if (i < 2)
                 {
-                    int index1 = nowFakeRank - 3 + i;
+                    int nodeIndex = nowFakeRank - 3 + i;
                     // First or second place has fewer than two ranks above it to show.
-                    fakeRankItem[i].SetActive(index1 >= 0);
-                    if (index1 >= 0)
+                    fakeRankItem[i].SetActive(nodeIndex >= 0);
+                    if (nodeIndex >= 0)
                     {
-                        fakeRankItem[i].GetComponent<RankItem>().Set(index1, nodeList[index1], true);
+                        fakeRankItem[i].GetComponent<RankItem>().Set(nodeIndex, nodeList[nodeIndex], true);
                     }
                 }
                 else if (i < 5)
                 {
-                    int index1 = nowFakeRank - 2 + i;
-                    fakeRankItem[i].GetComponent<RankItem>().Set(index1 - 1, nodeList[index1], true);
+                    int nodeIndex = nowFakeRank - 2 + i;
+                    fakeRankItem[i].GetComponent<RankItem>().Set(nodeIndex - 1, nodeList[nodeIndex], true);
                 }
                 else
                 {
-                    int index1 = nowFakeRank - 1;
-                    fakeRankItem[i].GetComponent<RankItem>().Set(index1, nodeList[index1], true);
+                    int nodeIndex = nowFakeRank - 1;
+                    fakeRankItem[i].GetComponent<RankItem>().Set(nodeIndex, nodeList[nodeIndex], true);
                 }
                 
             }
@@ -467,9 +466,9 @@ public class DialogResult : UIDialog
         yield return new WaitForSeconds(1f);
 
         SpringPosition.Begin(fakeRankItem[5], Vector3.zero, 5);
-        SpringPosition.Begin(fakeRankItem[2], new Vector3(0, -h, 0), 5);
-        SpringPosition.Begin(fakeRankItem[3], new Vector3(0, -2 * h, 0), 5);
-        SpringPosition.Begin(fakeRankItem[4], new Vector3(0, -3 * h, 0), 5);
+        SpringPosition.Begin(fakeRankItem[2], new Vector3(0, -itemHeight, 0), 5);
+        SpringPosition.Begin(fakeRankItem[3], new Vector3(0, -2 * itemHeight, 0), 5);
+        SpringPosition.Begin(fakeRankItem[4], new Vector3(0, -3 * itemHeight, 0), 5);
 
         yield return new WaitForSeconds(1f);
         for (int i = 2; i < 5; i++)
@@ -492,8 +491,8 @@ public class DialogResult : UIDialog
     private void AddMoneyData()
     {
         int award = nowRank.award;
-        int moneyPlus = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
-        LocalDataManager.SetLocalData(LocalDataType.Money, moneyPlus + award);
+        int money = LocalDataManager.GetLocalData(LocalDataType.Money, 0);
+        LocalDataManager.SetLocalData(LocalDataType.Money, money + award);
         
     }
     
@@ -504,8 +503,8 @@ public class DialogResult : UIDialog
 
     private IEnumerator ShowAddMoney()
     {
-        int num = nowRank.award / 10;
-        int len = nowRank.award / num;
+        int step = nowRank.award / 10;
+        int len = nowRank.award / step;
 
         rightLabelMoney.text = "+" + nowRank.award;
 
@@ -530,7 +529,7 @@ public class DialogResult : UIDialog
                 yield return new WaitForSeconds(.2f);
             }
 
-            upLabelMoney.text = (preMoney + i * num).ToString();
+            upLabelMoney.text = (preMoney + i * step).ToString();
         }
 
         upLabelMoney.text = (preMoney + nowRank.award).ToString();
@@ -631,7 +630,7 @@ public class DialogResult : UIDialog
 
     private IEnumerator addStar()
     {
-        int num = GameManager.Instance.rankData.rankAdd;
+        int rankAdd = GameManager.Instance.rankData.rankAdd;
 
         starObj.GetComponent<UITweener>().enabled = true;
         starObj.GetComponent<UITweener>().ResetToBeginning();
@@ -639,10 +638,10 @@ public class DialogResult : UIDialog
 
         float dur = starObj.GetComponent<UITweener>().duration;
 
-        for (int i = 1; i <= num; i++)
+        for (int i = 1; i <= rankAdd; i++)
         {
             yield return new WaitForSeconds(dur);
-            labelNum.text = "+" + (num + i);
+            labelNum.text = "+" + (rankAdd + i);
         }
 
         starObj.transform.localScale = Vector3.one;
