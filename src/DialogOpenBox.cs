@@ -140,11 +140,10 @@ public class DialogOpenBox : _Scripts.UI._UIBase.UIDialog
     {
 
    
-        Dictionary<string, object> properties19 = new Dictionary<string, object>();
-        properties19.Add("adsid", 3);
-        properties19.Add("Level_num", LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
-        Dictionary<string, object> param19 = properties19;
-        ThinkingAnalyticsAPI.Track("AdsExposure", param19, "");
+        Dictionary<string, object> exposureProps = new Dictionary<string, object>();
+        exposureProps.Add("adsid", 3);
+        exposureProps.Add("Level_num", LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
+        ThinkingAnalyticsAPI.Track("AdsExposure", exposureProps, "");
 
         isOpen = true;
         buttonAd.SetActive(false);
@@ -170,8 +169,7 @@ public class DialogOpenBox : _Scripts.UI._UIBase.UIDialog
             properties.Add("useOrGain", 1);
             properties.Add("gemNum", adNum);
             properties.Add("gemPlace", 3);
-            Dictionary<string, object> param = properties;
-            ThinkingAnalyticsAPI.Track("gem_use_or_gain", param, "");
+            ThinkingAnalyticsAPI.Track("gem_use_or_gain", properties, "");
             _Scripts.UI._UIBase.ShellManager.Instance.ShowCoin(sceneTex[3].transform, GameManager.Instance.leagueMoney, adNum, labelMoney, spriteMoney, false);
             GameManager.Instance.leagueMoney += adNum;
         }
@@ -181,17 +179,17 @@ public class DialogOpenBox : _Scripts.UI._UIBase.UIDialog
 
     void UpdateData()
     {
-        int tId = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1);
+        int taskLevel = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1);
         int loopNum = LocalDataManager.GetLocalData(LocalDataType.sceneLoopNum, 0);
         int max = CsvUtils.GetProgressMax(loopNum);
         LocalDataManager.SetLocalData(LocalDataType.sceneProgress, 0);
         LocalDataManager.SetLocalData(LocalDataType.sceneLoopNum, loopNum + 1);
-        int n = GameManager.Instance.GetNextScene(tId);
-        if(n == -1)
+        int sceneNum = GameManager.Instance.GetNextScene(taskLevel);
+        if(sceneNum == -1)
         {
-            n = CsvUtils.GetInitAdScene();
+            sceneNum = CsvUtils.GetInitAdScene();
         }
-        LocalDataManager.SetLocalData(LocalDataType.sceneNum,n );
+        LocalDataManager.SetLocalData(LocalDataType.sceneNum,sceneNum );
     }
 
     public override void CloseAction()
