@@ -83,18 +83,18 @@ public class DialogScore1 : UIDialog
 
                     int levelNum = LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1);
 
-                    int roleFlag = CsvUtils.GetLevelVideoRole(levelNum - 1);
-                    int ballFlag = CsvUtils.GetLevelVideoBall(levelNum - 1);
+                    int roleId = CsvUtils.GetLevelVideoRole(levelNum - 1);
+                    int ballId = CsvUtils.GetLevelVideoBall(levelNum - 1);
 
-                    if (roleFlag != 0 && !LocalDataManager.IsHaveInventory(E_InventoryType.Role, roleFlag))
+                    if (roleId != 0 && !LocalDataManager.IsHaveInventory(E_InventoryType.Role, roleId))
                     {
-                        ShellManager.Instance.ShowDialogAdRewardNew(roleFlag, 0);
+                        ShellManager.Instance.ShowDialogAdRewardNew(roleId, 0);
                         return;
                     }
 
-                    if (ballFlag != 0 && !LocalDataManager.IsHaveInventory(E_InventoryType.Ball, ballFlag))
+                    if (ballId != 0 && !LocalDataManager.IsHaveInventory(E_InventoryType.Ball, ballId))
                     {
-                        ShellManager.Instance.ShowDialogAdRewardNew(ballFlag, 1);
+                        ShellManager.Instance.ShowDialogAdRewardNew(ballId, 1);
                         return;
                     }
 
