@@ -42,26 +42,25 @@ public class FakeRankManager:MonoBehaviour
 
     public string GetFakeName(int index,int id)
     {
-        int name = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
-        return playerName[(id + name*index)% playerName.Length];
+        int nameIndex = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
+        return playerName[(id + nameIndex*index)% playerName.Length];
     }
 
     public int GetFakeFlag(int index,int id)
     {
-        int flag = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
-        return (id + flag*index)%HelpUtil.flagNum;
+        int nameIndex = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
+        return (id + nameIndex*index)%HelpUtil.flagNum;
     }
 
     public int GetFakeIcon(int index,int id)
     {
-        int flag = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
-        return (id + flag * index) % HelpUtil.iconNum;
+        int nameIndex = LocalDataManager.GetLocalData(LocalDataType.RankNameIndex);
+        return (id + nameIndex * index) % HelpUtil.iconNum;
     }
 
     string GetNameNum(int id)
     {
-        string str = "00000";
-        return (id * factNum % primeNum).ToString(str);
+        return (id * factNum % primeNum).ToString("00000");
     }
 
     string randomName;
