@@ -206,7 +206,7 @@ public class CharacterShadowTest : MonoBehaviour
     {
         Vector3 extents;
         Vector3 center;
-        if (GetAllRendereBounds(out center, out extents))
+        if (GetAllRendererBounds(out center, out extents))
         {
             float distance = extents.x;
             if (extents.y > distance)
@@ -301,10 +301,10 @@ public class CharacterShadowTest : MonoBehaviour
     /// <summary>
     /// 获得模型包围盒
     /// </summary>
-    private bool GetAllRendereBounds(out Vector3 center, out Vector3 extents)
+    private bool GetAllRendererBounds(out Vector3 center, out Vector3 extents)
     {
         int n = mRenderList.Count;
-        bool flag = false;
+        bool hasBounds = false;
         Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
         Vector3 max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
         for (int i = 0; i < n; ++i)
@@ -348,7 +348,7 @@ public class CharacterShadowTest : MonoBehaviour
                 }
 
 
-                flag = true;
+                hasBounds = true;
             }
 
         }
@@ -361,7 +361,7 @@ public class CharacterShadowTest : MonoBehaviour
         extents.z = (0.6f * (max.z - min.z)) + 50;
  
      
-        return flag;
+        return hasBounds;
     }
 
 }
