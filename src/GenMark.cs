@@ -9,45 +9,45 @@ public class GenMark : MonoBehaviour {
         if (flag)
         {
             flag = false;
-            Func();
+            CollectMarks();
         }
     }
 
-    void Func() {
+    void CollectMarks() {
         RoadMarkPoint rmp = GetComponent<RoadMarkPoint>();
 
         rmp.markPoint = new GameObject[len];
         for (int i = 0; i < len; ++i) {
             rmp.markPoint[i] = transform.Find("pointRoot").GetChild(i).gameObject;
         }
-        SwapObj(rmp.markPoint);
+        SortByZ(rmp.markPoint);
 
         rmp.lineObjYellow = new GameObject[len];
         for (int i = 0; i < len; ++i)
         {
             rmp.lineObjYellow[i] = transform.Find("lineRootYellow").GetChild(i).gameObject;
         }
-        SwapObj(rmp.lineObjYellow);
+        SortByZ(rmp.lineObjYellow);
 
         rmp.lineObjBlue = new GameObject[len];
         for (int i = 0; i < len; ++i)
         {
             rmp.lineObjBlue[i] = transform.Find("lineRootBlue").GetChild(i).gameObject;
         }
-        SwapObj(rmp.lineObjBlue);
+        SortByZ(rmp.lineObjBlue);
     }
 
     //排序
-    void SwapObj(GameObject[] arry)
+    void SortByZ(GameObject[] arry)
     {
         for (int i = 0; i < len - 1; ++i) {
 
             for (int j = 0; j < len - i - 1; ++j) {
 
                 if (arry[j].transform.localPosition.z > arry[j + 1].transform.localPosition.z) {
-                    GameObject vec3 = arry[j];
+                    GameObject temp = arry[j];
                     arry[j] = arry[j + 1];
-                    arry[j + 1] = vec3;
+                    arry[j + 1] = temp;
                 }
             }
         }
