@@ -139,24 +139,24 @@ public class ChangeUI : MonoBehaviour
         spriteBg[1].color = HelpUtil.GetColor(CsvUtils.GetRole(idPlayer).colorValue);
         spriteBg[0].color = HelpUtil.GetColor(CsvUtils.GetRole(idEnemy).colorValue);
         float scale = 0.25f;
-        int p = 1;
+        int playerLevel = 1;
         if (GameManager.Instance.rankData == null)
         {
-            p = (CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0)).id - 1) / 3;
+            playerLevel = (CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0)).id - 1) / 3;
         }else
         {
-            p = (GameManager.Instance.rankData.id - 1) / 3;
+            playerLevel = (GameManager.Instance.rankData.id - 1) / 3;
         }
 
-        HelpUtil.GetRankLogoName(spriteRank[1], p);
+        HelpUtil.GetRankLogoName(spriteRank[1], playerLevel);
         spriteRank[1].MakePixelPerfect();
-        scale = HelpUtil.GetRankLogoScale(p);
+        scale = HelpUtil.GetRankLogoScale(playerLevel);
         spriteRank[1].transform.localScale = new Vector3(scale, scale, scale);
 
-        int c = (GameManager.Instance.fakeRankManager.rankId - 1) / 3;
-        HelpUtil.GetRankLogoName(spriteRank[0], c);
+        int enemyLevel = (GameManager.Instance.fakeRankManager.rankId - 1) / 3;
+        HelpUtil.GetRankLogoName(spriteRank[0], enemyLevel);
         spriteRank[0].MakePixelPerfect();
-        scale = HelpUtil.GetRankLogoScale(c);
+        scale = HelpUtil.GetRankLogoScale(enemyLevel);
         spriteRank[0].transform.localScale = new Vector3(scale, scale, scale);
     }
 
@@ -182,26 +182,26 @@ public class ChangeUI : MonoBehaviour
         spriteBg[1].color = HelpUtil.GetColor(CsvUtils.GetRole(idPlayer).colorValue);
         spriteBg[0].color = HelpUtil.GetColor(CsvUtils.GetRole(idEnemy).colorValue);
         float scale = 0.25f;
-        int p = 1;
+        int playerLevel = 1;
         if (GameManager.Instance.rankData == null)
         {
-            p = (CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0)).id - 1) / 3;
+            playerLevel = (CsvUtils.GetRankByScore(LocalDataManager.GetLocalData(LocalDataType.Exp, 0)).id - 1) / 3;
         }
         else
         {
-            p = (GameManager.Instance.rankData.id - 1) / 3;
+            playerLevel = (GameManager.Instance.rankData.id - 1) / 3;
         }
 
 
-        HelpUtil.GetRankLogoName(spriteRank[1], p);
+        HelpUtil.GetRankLogoName(spriteRank[1], playerLevel);
         spriteRank[1].MakePixelPerfect();
-        scale = HelpUtil.GetRankLogoScale(p);
+        scale = HelpUtil.GetRankLogoScale(playerLevel);
         spriteRank[1].transform.localScale = new Vector3(scale, scale, scale);
 
-        int rankId = (GameManager.Instance.modeManager.GetTimeModeRank()-1) / 3;
-        HelpUtil.GetRankLogoName(spriteRank[0], rankId);
+        int enemyLevel = (GameManager.Instance.modeManager.GetTimeModeRank()-1) / 3;
+        HelpUtil.GetRankLogoName(spriteRank[0], enemyLevel);
         spriteRank[0].MakePixelPerfect();
-        scale = HelpUtil.GetRankLogoScale(rankId);
+        scale = HelpUtil.GetRankLogoScale(enemyLevel);
         spriteRank[0].transform.localScale = new Vector3(scale, scale, scale);
 
     }
