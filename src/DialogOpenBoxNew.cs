@@ -186,11 +186,11 @@ public class DialogOpenBoxNew : UIDialog
     
     public void AdDone()
     {
-        Dictionary<string, object> paras = new Dictionary<string, object>();
-        paras.Add("adsid", 5);
+        Dictionary<string, object> exposureProps = new Dictionary<string, object>();
+        exposureProps.Add("adsid", 5);
 
-        paras.Add("Level_num", LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
-        ThinkingAnalyticsAPI.Track("AdsExposure",paras);
+        exposureProps.Add("Level_num", LocalDataManager.GetLocalData(LocalDataType.TaskLevel, 1));
+        ThinkingAnalyticsAPI.Track("AdsExposure",exposureProps);
 
         isOpen = true;
         buttonAd.SetActive(false);
@@ -213,11 +213,11 @@ public class DialogOpenBoxNew : UIDialog
             int awardNum = GlobalCsv.Get().diaProgress;
             LocalDataManager.SetLocalData(LocalDataType.Money, moneyNow + awardNum);
             
-            Dictionary<string, object> paras2 = new Dictionary<string, object>();
-            paras2.Add("useOrGain", 1);
-            paras2.Add("gemNum", awardNum);
-            paras2.Add("gemPlace", 3);
-            ThinkingAnalyticsAPI.Track("gem_use_or_gain",paras2);
+            Dictionary<string, object> gemProps = new Dictionary<string, object>();
+            gemProps.Add("useOrGain", 1);
+            gemProps.Add("gemNum", awardNum);
+            gemProps.Add("gemPlace", 3);
+            ThinkingAnalyticsAPI.Track("gem_use_or_gain",gemProps);
 
 
             ShellManager.Instance.ShowCoin(coinRoot.transform, GameManager.Instance.leagueMoney, awardNum, labelMoney,
