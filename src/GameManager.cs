@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
             }
         }
     }
-    void DestoryBall()
+    void DestroyBall()
     {
         if (Ball.Instance != null)
         {
@@ -209,7 +209,7 @@ public class GameManager : MonoBehaviour
             Ball.Instance = null;
         }
     }
-    void DestoryTeam()
+    void DestroyTeam()
     {
         if (actorList.Count != 0)
         {
@@ -343,13 +343,13 @@ public class GameManager : MonoBehaviour
     //生成球
     public void GenBall()
     {
-        DestoryBall();
+        DestroyBall();
         InitBall();
     }
     //生成球员
     public void GenTeams()
     {
-        DestoryTeam();
+        DestroyTeam();
         InitTeam();
     }
     public void GenKey()
