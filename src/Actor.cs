@@ -386,7 +386,7 @@ public class Actor : MonoBehaviour
         }
     }
     //求两点之间的距离平方
-    public float SqrtDisTarget(Transform target)
+    public float SqrDisTarget(Transform target)
     {
         // Returns the squared distance, which avoids a square root; compare it with squared
         // ranges, e.g. 4 for a range of 2.
@@ -394,7 +394,7 @@ public class Actor : MonoBehaviour
     }
 
     //求两点之间的距离平方
-    public float SqrtDisTarget(Vector3 target)
+    public float SqrDisTarget(Vector3 target)
     {
         return Vector3.SqrMagnitude(target - transform.position);
     }

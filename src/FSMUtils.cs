@@ -29,9 +29,9 @@ public static class FSMUtils
     //按照距离求最近的Actor
     public static Actor GetNearestActor(IEnumerable<Actor> actors, Transform target)
     {
-      // Sorts the whole sequence by SqrtDisTarget in ascending order and takes the first actor. An
+      // Sorts the whole sequence by SqrDisTarget in ascending order and takes the first actor. An
       // empty sequence throws, and OrderBy keeps input order for ties.
-      return   actors.OrderBy(x=>x.SqrtDisTarget(target)).ToList()[0];
+      return   actors.OrderBy(x=>x.SqrDisTarget(target)).ToList()[0];
     }
 
     public static Vector3 GetMidShotPos(Actor actor,Ball _Ball)

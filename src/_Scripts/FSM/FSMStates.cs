@@ -54,7 +54,7 @@ namespace _Scripts.FSM
             }
 
             Vector3 ball = BallPos();
-            if (actor.SqrtDisTarget(ball) > 4 * offset.sqrMagnitude)
+            if (actor.SqrDisTarget(ball) > 4 * offset.sqrMagnitude)
             {
                 ball += offset;
             }
@@ -79,7 +79,7 @@ namespace _Scripts.FSM
             Actor carrier = Ball.Instance.Catcher;
             if (carrier != null && carrier != actor)
             {
-                float distance = Mathf.Sqrt(actor.SqrtDisTarget(target));
+                float distance = Mathf.Sqrt(actor.SqrDisTarget(target));
                 target += carrier.transform.forward.Flat().normalized * (distance * 0.5f);
             }
 
@@ -220,7 +220,7 @@ namespace _Scripts.FSM
             }
 
             float stop = Attri.m_RushStopDistance;
-            if (rushDir.sqrMagnitude < 0.01f || actor.SqrtDisTarget(target.transform.position.Flat()) > stop * stop)
+            if (rushDir.sqrMagnitude < 0.01f || actor.SqrDisTarget(target.transform.position.Flat()) > stop * stop)
             {
                 rushDir = FSMUtils.ActorMoveTowardsTarget(actor, target.transform);
             }
