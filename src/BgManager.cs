@@ -128,7 +128,7 @@ public class BgManager : MonoBehaviour
 	{
 		int index = LocalDataManager.GetInventoryId(E_InventoryType.Scene);
 		int playerIndex = LocalDataManager.GetInventoryId(E_InventoryType.Role);
-		int aiIndex = _Scripts.CsvDataUtil.CsvUtils.GetEnmeyNum(playerIndex, -10000);
+		int aiIndex = _Scripts.CsvDataUtil.CsvUtils.GetEnemyNum(playerIndex, -10000);
 
 		ChangeColor(index, playerIndex, aiIndex);
 	}

@@ -197,11 +197,11 @@ public class ModeStateManager : MonoBehaviour
             // the role before it.
             if (i == 0)
             {
-                this.timeModeRole[i] = CsvUtils.GetEnmeyNum(role, lastId);
+                this.timeModeRole[i] = CsvUtils.GetEnemyNum(role, lastId);
             }
             else
             {
-                this.timeModeRole[i] = CsvUtils.GetEnmeyNum(role, this.timeModeRole[i - 1]);
+                this.timeModeRole[i] = CsvUtils.GetEnemyNum(role, this.timeModeRole[i - 1]);
             }
         }
         this.enemyflagNum = UnityEngine.Random.Range(0, HelpUtil.flagNum);

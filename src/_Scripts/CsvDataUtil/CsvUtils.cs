@@ -10,7 +10,7 @@
  * - Dial and FinalPoint rows are chosen by their difficulty column, Shoot rows by id = difficulty.
  * - League scores and rewards come from LeagueNew: row = place (1..9), column = tier of the
  *   league level (1 bronze .. 7 challenger).
- * Rows are always scanned in ascending id order, so every rule but GetEnmeyNum is deterministic.
+ * Rows are always scanned in ascending id order, so every rule but GetEnemyNum is deterministic.
  */
 using System;
 using System.Collections.Generic;
@@ -203,7 +203,7 @@ namespace _Scripts.CsvDataUtil
 		/// Role (skin) of the opponent for the player's role: a random entry of enemySkin of the
 		/// RoleGroup row for that role, never lastEnemyId.
 		/// </summary>
-		public static int GetEnmeyNum(int playerRoleId, int lastEnemyId)
+		public static int GetEnemyNum(int playerRoleId, int lastEnemyId)
 		{
 			List<int> keys = Sorted(csv.KeysOfRoleGroup());
 			RoleGroup group = csv.GetRoleGroup(keys.Find(id => csv.GetRoleGroup(id).role == playerRoleId));
