@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour
         }
 
         //复位队员位置
-        RessetPos();
+        ResetPos();
     }
     public void SetSkinInDunk(bool isGame)
     {
@@ -648,7 +648,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 复位队员位置
     /// </summary>
-    public void RessetPos()
+    public void ResetPos()
     {
         for (int i = 0; i < actorList.Count; i++)
         {
@@ -769,7 +769,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     /// <param name="level"></param>
     /// <returns></returns>
-    public int GetCloestSceneReward(int level)
+    public int GetClosestSceneReward(int level)
     {
         int minLevel = 100000;
 

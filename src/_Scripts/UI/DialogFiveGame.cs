@@ -83,7 +83,7 @@ namespace _Scripts.UI
                 Ball.Instance.ResetResult();
             }
             GameCamera.Instance.CameraBehaviour.SwitchResult();
-            GameManager.Instance.RessetPos();
+            GameManager.Instance.ResetPos();
             GameManager.Instance.actorList[0].transform.position = Vector3.zero;
             GameManager.Instance.actorList[0].transform.rotation = Quaternion.identity;
 

@@ -415,7 +415,7 @@ namespace _Scripts.UI
         private void StartPlayerAnim()
         {
             GameCamera.Instance.CameraBehaviour.SwitchTime();
-            GameManager.Instance.RessetPos();
+            GameManager.Instance.ResetPos();
             GameManager.Instance.actorList[0].transform.position = Vector3.zero;
             GameManager.Instance.actorList[0].transform.rotation = Quaternion.identity;
             for (int i = 1; i < 10; i++)

@@ -732,7 +732,7 @@ namespace _Scripts.UI._UIBase
 			}
 			else
 			{
-				int id = (sceneProgress <= progressMax) ? GameManager.Instance.GetCloestSceneReward(passedLevel) : 0;
+				int id = (sceneProgress <= progressMax) ? GameManager.Instance.GetClosestSceneReward(passedLevel) : 0;
 				this.isShowBox = false;
 				this.ShowDialogOpenBoxNew(id, sceneProgress, progressMax);
 			}
