@@ -38,7 +38,7 @@ public class FakeManager : MonoBehaviour
     [System.NonSerialized]
     public GameObject roleObj0, roleObj1;
     /// <summary>
-    /// Only the latest reward or card model is tracked here, and DestoryReward removes that one.
+    /// Only the latest reward or card model is tracked here, and DestroyReward removes that one.
     /// </summary>
     GameObject rewardObj;
     /// <summary>
@@ -203,7 +203,7 @@ public class FakeManager : MonoBehaviour
         rewardObj.GetComponentInChildren<Animator>().Play(MyAnimationName.Win + actId.ToString("00"));
     }
 
-    public void DestoryReward()
+    public void DestroyReward()
     {
         if (rewardObj != null)
         {

@@ -36,7 +36,7 @@ namespace _Scripts.UI
 
         public override void CloseAction()
         {
-            FakeManager.Instance.DestoryReward();
+            FakeManager.Instance.DestroyReward();
 
             Close();
 
