@@ -1,7 +1,7 @@
 /*
  * Bridge to the current Android activity: each ad is requested by calling a Java method named
  * after an ADType value. ShowADVideo adds the reward and no-reward actions to two UnityEvents.
- * ADCallBackCS, called with the native result, then invokes one event and clears both. GetInstence
+ * ADCallBackCS, called with the native result, then invokes one event and clears both. GetInstance
  * creates the single instance on demand.
  */
 using UnityEngine;
@@ -21,7 +21,7 @@ public class SDK : MonoBehaviour
     /// On first use, a new object named SDK is built with fresh events, and the Android activity is
     /// fetched.
     /// </summary>
-    public static SDK GetInstence()
+    public static SDK GetInstance()
     {
         if (sdk == null)
         {
@@ -72,7 +72,7 @@ public class SDK : MonoBehaviour
             case RuntimePlatform.WindowsEditor:
                 if (name == ADType.SDK_LOGIN.ToString())
                 {
-                    GetInstence().ADCallBackCS("1");
+                    GetInstance().ADCallBackCS("1");
                 }
                 break;
             case RuntimePlatform.Android:
@@ -84,8 +84,8 @@ public class SDK : MonoBehaviour
                 {
                     Debug.Log(e);
                     // No callback comes for a failed call, so a video's actions are dropped here.
-                    GetInstence().GetReward.RemoveAllListeners();
-                    GetInstence().NoReward.RemoveAllListeners();
+                    GetInstance().GetReward.RemoveAllListeners();
+                    GetInstance().NoReward.RemoveAllListeners();
                 }
                 break;
         }
