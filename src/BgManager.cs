@@ -34,7 +34,7 @@ public class BgManager : MonoBehaviour
 
 		for (int i = 0; i < bg.Length; i++)
 		{
-			if (QualityManager.isShowSceneExtraSamll())
+			if (QualityManager.isShowSceneExtraSmall())
 			{
 				GameObject prefab = Resources.Load("Scene/SceneExtraSamll" + i) as GameObject;
 				if (prefab != null)

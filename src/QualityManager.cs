@@ -47,7 +47,7 @@ public class QualityManager
     {
         return CurrentQuality >= Quality.Low;
     }
-    public static bool isShowSceneExtraSamll()
+    public static bool isShowSceneExtraSmall()
     {
         return CurrentQuality >= Quality.Low;
     }
