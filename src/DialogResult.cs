@@ -328,7 +328,7 @@ public class DialogResult : UIDialog
 
             HelpUtil.GetRankLogoName(rankLogo, level);
             rankLogo.MakePixelPerfect();
-            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(level), 0);
+            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHeight(level), 0);
         }
         else
         {

@@ -191,7 +191,7 @@ public static class HelpUtil
     }
 
     //rankLogo和rankName name对应
-    static public int GetRankLogoHight(int level)
+    static public int GetRankLogoHeight(int level)
     {
         return rankLogoHeight[level];
     }

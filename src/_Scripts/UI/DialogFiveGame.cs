@@ -161,7 +161,7 @@ namespace _Scripts.UI
 
             HelpUtil.GetRankLogoName(rankLogo, rankIndex);
             rankLogo.MakePixelPerfect();
-            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(rankIndex), 0);
+            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHeight(rankIndex), 0);
 
             int levelIndex = (preRank.id - 1) % 3;
             labelLevel.text = preRank.stepName;
@@ -314,7 +314,7 @@ namespace _Scripts.UI
                 labelLevel.text = nowRank.stepName;
                 HelpUtil.GetRankLogoName(rankLogo, levelNum);
                 rankLogo.MakePixelPerfect();
-                rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(levelNum), 0);
+                rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHeight(levelNum), 0);
 
                 texExp.mainTexture = textureArry[(nowRank.id - 1) / 3];
 

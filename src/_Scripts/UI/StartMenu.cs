@@ -225,7 +225,7 @@ namespace _Scripts.UI
 
             HelpUtil.GetRankLogoName(rankLogo, rankIndex);
             rankLogo.MakePixelPerfect();
-            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHight(rankIndex), 0);
+            rankLogo.transform.localPosition = new Vector3(0, HelpUtil.GetRankLogoHeight(rankIndex), 0);
 
 
             for (int i = 0; i < 3; i++)
